@@ -1,0 +1,182 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class AnimateTextureXY2 : MonoBehaviour
+{
+	private Transform myTransform;
+
+	public bool pingPong;
+
+	public float preWait;
+
+	public bool triggerOnce;
+
+	public bool playSound;
+
+	public bool running;
+
+	public float framesX;
+
+	public float framesY;
+
+	public float freq;
+
+	private float steprateX;
+
+	private float steprateY;
+
+	private float stepTime;
+
+	private float stepTimeX;
+
+	private float stepTimeY;
+
+	private bool bounceDirection;
+
+	public IEnumerator Start()
+	{
+		myTransform = transform;
+		// Width and height of one frame in texture-offset units; 4 columns give 0.25 per step.
+		steprateX = 1 / framesX;
+		steprateY = 1 / framesY;
+		// The first frame is shown and sound starts only after the pre-wait delay.
+		yield return new WaitForSeconds(preWait);
+		ImagePos(0f, 0f);
+		running = true;
+		if (playSound)
+		{
+			audio.Play();
+		}
+	}
+
+	public void Update()
+	{
+		if (!running)
+		{
+			return;
+		}
+
+		stepTime += Time.deltaTime;
+		// Advance at most one frame per Update once more than freq seconds have built up.
+		if (stepTime <= freq)
+		{
+			return;
+		}
+
+		if (!bounceDirection)
+		{
+			stepTimeX += 1;
+			if (!(stepTimeX < framesX))
+			{
+				stepTimeX = 0;
+				stepTimeY += 1;
+				if (!(stepTimeY < framesY))
+				{
+					if (!pingPong)
+					{
+						if (triggerOnce)
+						{
+							running = false;
+							StartCoroutine(ExitAnimation());
+						}
+						else
+						{
+							stepTimeY = 0;
+						}
+					}
+					else
+					{
+						// Reversing starts one column before the last, so the last frame is not
+						// shown twice.
+						stepTimeX = framesX - 2;
+						stepTimeY = framesY - 1;
+						bounceDirection = true;
+					}
+				}
+			}
+		}
+		else
+		{
+			stepTimeX -= 1;
+			if (!(stepTimeX >= 0))
+			{
+				stepTimeX = framesX - 1;
+				stepTimeY -= 1;
+				if (!(stepTimeY >= 0))
+				{
+					if (triggerOnce)
+					{
+						running = false;
+						StartCoroutine(ExitAnimation());
+					}
+					else
+					{
+						// Forward play restarts at column 1, so the first frame is not repeated at
+						// the turn.
+						stepTimeX = 1;
+						stepTimeY = 0;
+						bounceDirection = false;
+					}
+				}
+			}
+		}
+
+		if (running)
+		{
+			ImagePos(stepTimeX, stepTimeY);
+			// Subtracting keeps the leftover time rather than dropping it.
+			stepTime -= freq;
+		}
+	}
+
+	public IEnumerator SetRun(bool enableRun, float pause, bool setTriggerOnce, bool reset)
+	{
+		if (reset)
+		{
+			Reset();
+		}
+
+		yield return new WaitForSeconds(pause);
+		myTransform.renderer.enabled = true;
+		triggerOnce = setTriggerOnce;
+		running = enableRun;
+	}
+
+	public void Reset()
+	{
+		bounceDirection = false;
+		running = false;
+		stepTimeX = 0;
+		stepTimeY = 0;
+	}
+
+	public void ImagePos(float x, float y)
+	{
+		// Rows are flipped because texture offset grows upward, so row 0 is the top row of the
+		// sheet.
+		myTransform.renderer.material.mainTextureOffset = new Vector2(steprateX * x, steprateY * (framesY - 1 - y));
+	}
+
+	public void OnBecameVisible()
+	{
+		if (running)
+		{
+			enabled = true;
+		}
+	}
+
+	public void OnBecameInvisible()
+	{
+		// Frames stop advancing while off screen; OnBecameVisible resumes only if running.
+		enabled = false;
+	}
+
+	public IEnumerator ExitAnimation()
+	{
+		yield return new WaitForSeconds(0.1f);
+		myTransform.renderer.enabled = false;
+	}
+}

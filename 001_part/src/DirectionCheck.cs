@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Flashes red on contact with a differently named collider and green on a same-named one, then
+/// white after a second.
+/// </summary>
+[System.Serializable]
+public class DirectionCheck: MonoBehaviour
+{
+
+	public virtual IEnumerator OnTriggerEnter( Collider hit )
+	{
+		if( hit.name != transform.name )
+		{
+			renderer.material.color= new Vector4( 1, 0, 0, 1 );
+		}
+		else
+		{
+			renderer.material.color= new Vector4( 0, 1, 0, 1 );
+		}
+		yield return new WaitForSeconds( 1 );
+		renderer.material.color= new Vector4( 1, 1, 1, 1 );
+	}
+}

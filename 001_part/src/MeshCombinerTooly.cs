@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+[RequireComponent (typeof (MeshRenderer))]
+[RequireComponent (typeof (MeshFilter))]
+public class MeshCombinerTooly : MonoBehaviour
+{
+
+    private bool deleteMergedMeshes = true;
+    public int allowDetail = 1;
+
+    /// <summary>
+    /// Waits allowDetail seconds before merging; zero or less merges on the first frame.
+    /// </summary>
+    IEnumerator Start()
+    {
+        if (allowDetail > 0)
+            yield return new WaitForSeconds(allowDetail);
+
+        int i = 0;
+        Component[] filters = GetComponentsInChildren(typeof(MeshFilter));
+        // GetComponentsInChildren includes this object's own MeshFilter, so a count of 1 means no
+        // children to merge.
+        if(filters.Length == 1)
+        {
+            print("No combine objects found");
+            yield break;
+        }
+
+        foreach (MeshFilter f in filters)
+        {
+            filters[i] = f;
+            ++i;
+        }
+        // Takes the material from the first child (index 1); index 0 is this object itself.
+        Material oldMat = filters[1].transform.renderer.sharedMaterial;
+
+        CombineInstance[] combine = new CombineInstance[filters.Length];
+
+        int M = 0;
+        while (M < filters.Length)
+        {
+            // Index 0 is this object, so its current mesh is merged in too.
+            combine[M].mesh = ((MeshFilter)filters[M].GetComponent(typeof(MeshFilter))).sharedMesh;
+            combine[M].transform = filters[M].transform.localToWorldMatrix;
+            if (deleteMergedMeshes)
+            {
+                // Index 0 is only deactivated, not destroyed, since destroying it would also
+                // destroy this object; line 57 reactivates it.
+                if(M == 0)
+                    filters[M].gameObject.active = false;
+                else
+                    Destroy(filters[M].gameObject);
+            }
+            else
+                filters[M].gameObject.active = false;
+            M++;
+        }
+        ((MeshFilter)transform.GetComponent(typeof(MeshFilter))).mesh = new Mesh();
+        ((MeshFilter)transform.GetComponent(typeof(MeshFilter))).mesh.CombineMeshes(combine);
+        transform.gameObject.active = true;
+
+        //reset
+        transform.localScale = new Vector3(1, 1, 1);
+        transform.localPosition = Vector3.zero;
+        Quaternion quat = transform.localRotation;
+        Vector3 org = Vector3.zero;
+        quat.eulerAngles = org;
+        transform.localRotation = quat;
+
+        transform.renderer.material = oldMat;
+
+        // Removes only this component once the merge is done; the combined mesh stays.
+        Destroy(this);
+    }
+}
