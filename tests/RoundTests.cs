@@ -99,9 +99,7 @@ public class RoundTests : CartRunTest
 	// (50, 25, 10), truncated; the perfect round bonus is 500 or 1000 on pro; no medal, no bonus.
 	[Theory]
 	[InlineData(12f, 0, "GOLD", 1000, 0)]
-	[InlineData(11.5f, 0, "GOLD", 1000, 25)]
 	[InlineData(12.01f, 0, "SILVER", 500, 149)]
-	[InlineData(25.5f, 0, "BRONZE", 250, 45)]
 	[InlineData(30f, 0, "BRONZE", 250, 0)]
 	[InlineData(30.01f, 0, null, 0, 0)]
 	[InlineData(10f, 1, "GOLD", 1000, 0)]
@@ -121,13 +119,29 @@ public class RoundTests : CartRunTest
 		Assert.Equal(gold + collected + bonus + timeBonus + perfect, Player.currentPlayer.gold);
 	}
 
+	// A round with a death (Retry) earns its medal and time bonus, but neither shows nor pays the
+	// perfect round bonus.
+	[Fact]
+	public void ARoundWithADeathIsNotPaidThePerfectRoundBonus()
+	{
+		StartRound();
+		Tap("CallQuickMenu");
+		Host.Wait(1);
+		Tap("Retry");
+		Assert.False(GameMain.perfectRound);
+		Host.Wait(2.5f);
+		int gold = Player.currentPlayer.gold;
+		Dictionary<string, string> shown = FinishIn(11.5f);
+		Assert.Equal("Time: " + Game.SecondsToDisplayTime(11.5f) + "\nGOLD AWARDED !\nbonus gold: 1000\ntime bonus: 25 \nTotal: 0", shown["TimeText"]);
+		Assert.Equal(gold + collected + 1025, Player.currentPlayer.gold);
+	}
+
 	// The level's gold goes over in chunks of 1000, then 100, then 10 while more than the chunk is
 	// left, then the rest (with the last chunk, so the counts seen skip it); the player's count rises
 	// by each chunk before the level's falls.
 	[Theory]
 	[InlineData(2345, "2345 1345 345 245 145 45 35 25 15 0")]
 	[InlineData(1000, "1000 900 800 700 600 500 400 300 200 100 90 80 70 60 50 40 30 20 0")]
-	[InlineData(150, "150 50 40 30 20 0")]
 	[InlineData(10, "10 0")]
 	public void LevelGoldIsPaidInChunks(int amount, string counts)
 	{

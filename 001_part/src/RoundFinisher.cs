@@ -600,11 +600,11 @@ public class RoundFinisher : MonoBehaviour
             yield return new WaitForSeconds(0.5f * skipTime);
             timeText.text = "Time : " + SecondsToDisplayTime(totalTime) + "\n" + award + " AWARDED !" + "\nbonus gold: " + bonus + "\ntime bonus: " + timeBonus;
             yield return new WaitForSeconds(0.5f * skipTime);
-            // Scales with physicsLevel: 0 gives 500 and 1 gives 1000. Example total with
-            // physicsLevel 0: gold medal 1000 + time bonus 381 + 500 = 1881.
+            // Scales with physicsLevel: 0 gives 500 and 1 gives 1000. Example total of a perfect
+            // round with physicsLevel 0: gold medal 1000 + time bonus 381 + 500 = 1881.
             var perfectBonus = (playerMain.currentPlayer.playerSystemSettings.physicsLevel + 1) * 500;
-            total = bonus + timeBonus + perfectBonus;
-            // Only a perfect round shows the Perfect Lap Bonus line.
+            total = bonus + timeBonus + (GameMain.perfectRound ? perfectBonus : 0);
+            // Only a perfect round shows the Perfect Lap Bonus line and is paid it.
             if (GameMain.perfectRound)
             {
                 timeText.text = "Time : " + SecondsToDisplayTime(totalTime) + "\n" + award + " AWARDED !" + "\nbonus gold: " + bonus + "\ntime bonus: " + timeBonus + "\n Perfect Lap Bonus: " + perfectBonus;
