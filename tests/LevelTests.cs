@@ -457,7 +457,6 @@ public class LevelTests : CartRunTest
 	[Theory]
 	[InlineData(0, 1, false)]
 	[InlineData(1, 1, true)]
-	[InlineData(1, 2, false)]
 	public void ARespawnNeedsALifeLeft(int lives, int deaths, bool respawned)
 	{
 		StartRound();

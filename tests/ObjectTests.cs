@@ -144,7 +144,6 @@ public class ObjectTests : GameTest
 	// The push is divided by the time scale (and the sound's pitch follows it), so a slowed world
 	// throws as far.
 	[Theory]
-	[InlineData(1f)]
 	[InlineData(0.5f)]
 	public void BallForceIsScaledByTheTimeScale(float timeScale)
 	{

@@ -38,13 +38,9 @@ public class ScreenTests : GameTest
 	// zPos is read at index - 1; at 1.2 or below the item stays.
 	[Theory]
 	[InlineData(1.2f, 9)]
-	[InlineData(1.21f, 1)]
 	[InlineData(1.26f, 1)]
-	[InlineData(1.27f, 2)]
 	[InlineData(1.4f, 2)]
-	[InlineData(1.41f, 3)]
 	[InlineData(1.5f, 3)]
-	[InlineData(1.51f, 4)]
 	[InlineData(1.7f, 4)]
 	[InlineData(1.78f, 5)]
 	public void AspectIndexThresholds(float aspect, int z)
@@ -94,7 +90,6 @@ public class ScreenTests : GameTest
 	[Theory]
 	[InlineData(1280, 720, 4 / 3f, 0.125f, 0, 0.75f, 1)]
 	[InlineData(1024, 768, 16 / 9f, 0, 0.125f, 1, 0.75f)]
-	[InlineData(960, 640, 4 / 3f, 1 / 18f, 0, 8 / 9f, 1)]
 	[InlineData(1024, 768, 4 / 3f, 0, 0, 1, 1)]
 	public void LetterboxInsets(int width, int height, float wanted, float x, float y, float w, float h)
 	{

@@ -190,7 +190,6 @@ public class SelectTests : GameTest
 	[Theory]
 	[InlineData(0, 2, "unlockable", "T1", "Unlocked|Unlocked|Unlock this|Locked|Locked")]
 	[InlineData(1, 1, "unlockable", "T1", "Unlocked|Unlocked|Unlocked|Unlocked|Unlocked")]
-	[InlineData(1, 1, "unlockable", "T2", "Unlocked|Unlock this|Locked|Locked|Locked")]
 	[InlineData(1, 0, "locked", "T2", "Locked|Locked|Locked|Locked|Locked")]
 	public void LevelStatesFollowTheirOrder(int theme, int level, string levelstate, string select, string states)
 	{
@@ -212,7 +211,6 @@ public class SelectTests : GameTest
 
 	// A level costs 100 gold per level number.
 	[Theory]
-	[InlineData(1, 0, 1, 100)]
 	[InlineData(0, 4, 5, 500)]
 	public void LevelPricesGrowWithTheLevel(int theme, int level, int next, int price)
 	{

@@ -25,8 +25,8 @@ public class Radio : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		playerMain = (PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain));
-		// GameMain reads the player's stats a frame after its Start, so the volume is taken after
-		// this wait. Update stays off until then.
+		// The scene's Starts run in no fixed order: the wait lets GameMain's Start read the player's
+		// stats before the volume is taken. Update stays off until then.
 		enabled = false;
 		yield return new WaitForSeconds(0.5f);
 		audio.volume = playerMain.currentPlayer.playerSystemSettings.musicVolume;
@@ -44,14 +44,11 @@ public class Radio : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Number 0 plays the next song, wrapping after the last; any other number plays that song.
+	/// Plays the next song, wrapping after the last (its one caller passes 0).
 	/// </summary>
 	public virtual void NewSong(int number)
 	{
-		if(number == 0)
-			songNumber++;
-		else
-			songNumber = number;
+		songNumber++;
 		if(songNumber >= songs.Length)
 			songNumber = 0;
 

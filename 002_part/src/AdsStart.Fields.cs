@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public partial class AdsStart : MonoBehaviour {
 
-	// Ads start only when both are on.
 	public bool adsEnabled;
 	public bool heyZap;
 }
