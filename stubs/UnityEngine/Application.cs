@@ -11,31 +11,24 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime;
-		public static float unscaledDeltaTime;
 		public static float realtimeSinceStartup;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static int frameCount;
 
-		public static float timeSinceLevelLoad { get { return time - Application.levelLoadTime; } }
-		public static float fixedTime { get { return time; } }
-
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+			time = deltaTime = realtimeSinceStartup = 0f;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
 			frameCount = 0;
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-
 	public static class Application
 	{
 		public static int loadedLevel;
 		public static string loadedLevelName = "";
-		internal static float levelLoadTime;
 
 		/// <summary>The folder the settings file is kept in; stand-in only: the host and tests set it.</summary>
 		public static string persistentDataPath = System.IO.Path.GetTempPath();
@@ -46,18 +39,11 @@ namespace UnityEngine
 		/// <summary>Stand-in only: the addresses OpenURL was asked to open.</summary>
 		public static List<string> openedURLs = new List<string>();
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
-		public static int levelCount { get { return Engine.scenes.Count; } }
-
 		/// <summary>Loads the scene at the end of this frame: its objects go, the host builds the new one.</summary>
 		public static void LoadLevel(string name)
 		{
 			Scene.pendingLevel = name;
-			levelLoadTime = Time.time;
 		}
-
-		public static void LoadLevel(int index) { LoadLevel(Engine.scenes[index]); }
 
 		public static void Quit()
 		{
@@ -75,7 +61,6 @@ namespace UnityEngine
 		{
 			loadedLevel = 0;
 			loadedLevelName = "";
-			levelLoadTime = 0;
 			quitRequested = false;
 			openedURLs.Clear();
 		}
@@ -92,8 +77,6 @@ namespace UnityEngine
 				return BitConverter.ToString(hash).Replace("-", "").ToLowerInvariant();
 			}
 		}
-
-		public static string deviceModel { get { return "stand-in"; } }
 	}
 
 	/// <summary>One deterministic sequence per seed (xorshift), as the settings file's encryption needs.</summary>
@@ -132,58 +115,34 @@ namespace UnityEngine
 		{
 			return max <= min ? min : min + (int)(Next() % (uint)(max - min));
 		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get { return new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)).normalized * value; }
-		}
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public static class Screen
 	{
 		public static int width = 1024;
 		public static int height = 768;
-		public static bool fullScreen;
-		public static int sleepTimeout;
 
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 		public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
 
 		public static void SetResolution(int w, int h, bool full)
 		{
 			width = w;
 			height = h;
-			fullScreen = full;
 			Console.WriteLine("[engine] Screen.SetResolution " + w + "x" + h);
 		}
 	}
-
-	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
 
 	public static class RenderSettings
 	{
 		public static Color fogColor = Color.grey;
 		public static Color ambientLight = Color.grey;
-		public static bool fog;
-		public static float fogDensity;
-		public static float fogStartDistance;
-		public static float fogEndDistance = 300f;
-	}
-
-	public static class QualitySettings
-	{
-		public static int currentLevel;
-		public static void SetQualityLevel(int index) { currentLevel = index; }
-		public static int GetQualityLevel() { return currentLevel; }
 	}
 
 	/// <summary>The immediate-mode GUI: focus calls are recorded only (nothing is drawn).</summary>
@@ -194,6 +153,5 @@ namespace UnityEngine
 
 		public static void SetNextControlName(string name) { nextControlName = name; }
 		public static void FocusControl(string name) { focusedControl = name; }
-		public static string GetNameOfFocusedControl() { return focusedControl ?? ""; }
 	}
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public float depth;
-		public Color backgroundColor = Color.black;
 		private float aspectValue = -1f;
 
 		public static Camera main
@@ -34,7 +32,6 @@ namespace UnityEngine
 		public float pixelHeight { get { return Screen.height * rect.height; } }
 		public Rect pixelRect { get { return new Rect(Screen.width * rect.x, Screen.height * rect.y, pixelWidth, pixelHeight); } }
 		public float aspect { get { return aspectValue > 0 ? aspectValue : pixelWidth / pixelHeight; } set { aspectValue = value; } }
-		public void ResetAspect() { aspectValue = -1f; }
 
 		private float TanHalf { get { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 
@@ -93,11 +90,6 @@ namespace UnityEngine
 		public float length;
 	}
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-	}
-
 	/// <summary>Plays a clip for its length (in real time, by its pitch) and keeps what the scripts set.</summary>
 	public class AudioSource : Behaviour
 	{
@@ -107,8 +99,6 @@ namespace UnityEngine
 		public float volume { get { return volumeValue; } set { volumeValue = Mathf.Clamp01(value); } }
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		private float startedAt = -1f;
 
 		public bool isPlaying
@@ -121,22 +111,12 @@ namespace UnityEngine
 			}
 		}
 
-		public float time
-		{
-			get { return startedAt < 0f ? 0f : Time.realtimeSinceStartup - startedAt; }
-			set { startedAt = Time.realtimeSinceStartup - value; }
-		}
-
 		public void Play() { startedAt = Time.realtimeSinceStartup; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { startedAt = -1f; }
-		public void Pause() { startedAt = -1f; }
-		public void PlayOneShot(AudioClip oneShot) { }
 		public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AnimationClip : Object
 	{
@@ -150,19 +130,16 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip clip;
 		public float speed = 1f;
-		public float weight;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float time;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return time / length; } set { time = value * length; } }
 	}
 
 	/// <summary>Animation states by clip name; a played state runs for its length at its speed (scaled time).</summary>
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		private List<AnimationState> states = new List<AnimationState>();
 		private float lastUpdate;
@@ -197,16 +174,7 @@ namespace UnityEngine
 
 		public bool isPlaying { get { Advance(); return states.Any(s => s.enabled); } }
 
-		public bool IsPlaying(string name)
-		{
-			Advance();
-			AnimationState s = this[name];
-			return s != null && s.enabled;
-		}
-
 		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(PlayMode mode) { return Play(); }
-		public bool Play(string name, PlayMode mode) { return Play(name); }
 
 		public bool Play(string name)
 		{
@@ -217,25 +185,16 @@ namespace UnityEngine
 			foreach (AnimationState other in states)
 				other.enabled = false;
 			s.enabled = true;
-			s.weight = 1f;
 			if (s.speed < 0f && s.time == 0f)
 				s.time = s.length;
 			return true;
 		}
 
-		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name); }
-		public void Blend(string name) { Play(name); }
-		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
-		public void Sample() { }
 	}
 
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
-	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
+	public class Shader : Object { }
 
 	public class Material : Object
 	{
@@ -244,7 +203,6 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset;
 		public Vector2 mainTextureScale = Vector2.one;
 		public Shader shader;
-		private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
 		public Material() { }
 
@@ -260,23 +218,14 @@ namespace UnityEngine
 
 		public void SetTextureOffset(string propertyName, Vector2 offset)
 		{
-			offsets[propertyName] = offset;
 			if (propertyName == "_MainTex")
 				mainTextureOffset = offset;
-		}
-
-		public Vector2 GetTextureOffset(string propertyName)
-		{
-			Vector2 v;
-			return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero;
 		}
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows;
-		public bool receiveShadows;
 		internal bool isVisible;
 		private Material materialValue;
 
@@ -288,12 +237,9 @@ namespace UnityEngine
 		}
 
 		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public class Mesh : Object
 	{
@@ -301,13 +247,11 @@ namespace UnityEngine
 		public List<CombineInstance> parts = new List<CombineInstance>();
 
 		public void CombineMeshes(CombineInstance[] combine) { parts = combine.ToList(); }
-		public void Clear() { parts.Clear(); }
 	}
 
 	public struct CombineInstance
 	{
 		public Mesh mesh;
-		public int subMeshIndex;
 		public Matrix4x4 transform;
 	}
 
@@ -317,17 +261,9 @@ namespace UnityEngine
 		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
-		public float characterSize = 1f;
-		public int fontSize;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
 	}
 
 	public class GUIElement : Behaviour { }
@@ -335,64 +271,22 @@ namespace UnityEngine
 	public class GUIText : GUIElement
 	{
 		public string text = "";
-		public Material material = new Material();
-		public Vector2 pixelOffset;
 	}
-
-	public class GUITexture : GUIElement
-	{
-		public Color color = Color.grey;
-		public Texture texture;
-	}
-
-	public enum LightType { Spot, Directional, Point }
 
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
 		public float intensity = 0.5f;
-		public float range = 10f;
-		public LightType type = LightType.Point;
 	}
 
 	/// <summary>Particles are not drawn: emission is a switch the scripts set.</summary>
 	public class ParticleSystem : Component
 	{
 		public bool enableEmission = true;
-		public bool loop = true;
-		public float duration = 5f;
-		public Color startColor = Color.white;
-		public float startSize = 1f;
-		public float startSpeed = 5f;
-		public float emissionRate = 10f;
-		public bool isPlaying { get { return enableEmission; } }
-		public void Play() { enableEmission = true; }
-		public void Stop() { enableEmission = false; }
-		public void Clear() { }
-		public void Emit(int count) { }
 	}
 
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public bool enabled = true;
-		public float minEmission;
-		public float maxEmission;
-		public void Emit() { }
-		public void Emit(int count) { }
-		public void ClearParticles() { }
-	}
-
-	public class ParticleAnimator : Component
-	{
-		public bool autodestruct;
-	}
-
-	public class ParticleRenderer : Renderer { }
-
-	public class LineRenderer : Renderer
-	{
-		public void SetPosition(int index, Vector3 position) { }
-		public void SetVertexCount(int count) { }
 	}
 }

@@ -36,7 +36,6 @@ namespace UnityEngine
 		public static void Frame(float dt)
 		{
 			Time.realtimeSinceStartup += dt;
-			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
@@ -89,7 +88,6 @@ namespace UnityEngine
 		internal object waitingFor;
 		internal float resumeAt;
 		internal bool done;
-		internal string methodName;
 	}
 
 	public class YieldInstruction { }
@@ -423,17 +421,6 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static IEnumerator Later(MonoBehaviour owner, string methodName, float time, float repeat)
-		{
-			yield return new WaitForSeconds(time);
-			do
-			{
-				owner.Call(methodName, null);
-				if (repeat > 0)
-					yield return new WaitForSeconds(repeat);
-			} while (repeat > 0);
-		}
-
 		internal static void EndFrame()
 		{
 			foreach (KeyValuePair<float, Object> entry in destroyQueue.Where(e => e.Key <= Time.time).ToList())
@@ -445,7 +432,7 @@ namespace UnityEngine
 			{
 				string level = pendingLevel;
 				pendingLevel = null;
-				foreach (GameObject g in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad).ToList())
+				foreach (GameObject g in SceneObjects().Where(g => g.transform.parent == null).ToList())
 					DestroyNow(g);
 				coroutines.RemoveAll(c => c.owner.IsDestroyed);
 				Application.loadedLevelName = level;

@@ -7,16 +7,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary }
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, LeftShift = 304, RightShift = 303, Menu = 319 }
+	public enum KeyCode { Escape = 27, Menu = 319 }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -33,17 +32,9 @@ namespace UnityEngine
 		private static readonly HashSet<string> pressed = new HashSet<string>();
 
 		public static Vector3 acceleration { get; private set; }
-		public static bool multiTouchEnabled { get; set; }
 
 		/// <summary>Stand-in only: the touches on the screen until set again.</summary>
 		public static void SetTouches(params Touch[] touches) { touchList = touches; }
-
-		/// <summary>Stand-in only: the mouse's left button and position.</summary>
-		public static void SetMouse(bool button0, Vector3 position)
-		{
-			mouseDown = button0;
-			mouse = position;
-		}
 
 		/// <summary>Stand-in only: a key (KeyCode or key name) or a named button pressed for one frame.</summary>
 		public static void Press(string name) { pressed.Add(Name(name)); }
@@ -96,26 +87,21 @@ namespace UnityEngine
 		}
 
 		public static int touchCount { get { return touchList.Length; } }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static bool GetKey(string name) { return held.Contains(Name(name)); }
 		public static bool GetKey(KeyCode key) { return GetKey(key.ToString()); }
 		public static bool GetKeyDown(string name) { return down.Contains(Name(name)); }
-		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
 		public static bool GetKeyUp(string name) { return up.Contains(Name(name)); }
-		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(key.ToString()); }
 		public static bool GetButton(string name) { return GetKey(name); }
 		public static bool GetButtonDown(string name) { return GetKeyDown(name); }
 		public static bool GetButtonUp(string name) { return GetKeyUp(name); }
 		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 	}
 
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+	public enum TouchScreenKeyboardType { Default }
 
 	public class TouchScreenKeyboard
 	{
@@ -125,8 +111,6 @@ namespace UnityEngine
 		public string text;
 		public bool done;
 		public bool active = true;
-
-		public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default); }
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type)
 		{

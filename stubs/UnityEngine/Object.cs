@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return id; }
-
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.IsDestroyed; }
 
 		internal virtual bool IsDestroyed { get { return destroyed; } }
@@ -43,14 +41,10 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static Object Instantiate(Object original) { return Scene.Instantiate(original, null, null); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Scene.Instantiate(original, position, rotation);
 		}
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Scene.Instantiate(original, null, null); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
@@ -58,15 +52,6 @@ namespace UnityEngine
 		{
 			if (!IsNull(obj))
 				Scene.destroyQueue.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
-		}
-
-		public static void DestroyImmediate(Object obj) { Scene.DestroyNow(obj); }
-
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target is Component c ? c.gameObject : target as GameObject;
-			if (go != null)
-				go.transform.root.gameObject.keepOnLoad = true;
 		}
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
@@ -80,14 +65,12 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane }
 
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfValue = true;
 		internal bool isPrefab;
-		internal bool keepOnLoad;
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; private set; }
@@ -101,12 +84,6 @@ namespace UnityEngine
 			transform.gameObject = this;
 			components.Add(transform);
 			Scene.objects.Add(this);
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		internal override bool IsDestroyed { get { return destroyed; } }
@@ -131,26 +108,10 @@ namespace UnityEngine
 			Scene.ActivationChanged(before, ActiveBehaviours(), this);
 		}
 
-		public void SetActiveRecursively(bool value)
-		{
-			List<Behaviour> before = ActiveBehaviours();
-			SetSelfRecursively(transform, value);
-			Scene.ActivationChanged(before, ActiveBehaviours(), this);
-		}
-
-		private static void SetSelfRecursively(Transform t, bool value)
-		{
-			t.gameObject.activeSelfValue = value;
-			foreach (Transform child in t.children)
-				SetSelfRecursively(child, value);
-		}
-
 		private List<Behaviour> ActiveBehaviours()
 		{
 			return Scene.Tree(this).Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>().ToList();
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type type) { return Scene.AddComponent(this, type); }
 
@@ -159,8 +120,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 
@@ -176,14 +135,10 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -195,21 +150,6 @@ namespace UnityEngine
 				received |= b.Call(methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			foreach (GameObject g in Scene.Tree(this).Where(g => g.activeInHierarchy).ToList())
-				g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>().mesh = new Mesh();
-			go.AddComponent<MeshRenderer>();
-			go.AddComponent<BoxCollider>();
-			return go;
 		}
 
 		/// <summary>An active scene object by name, or by path "A/B/C" from a root object.</summary>
@@ -258,24 +198,14 @@ namespace UnityEngine
 		public Animation animation { get { return gameObject.animation; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Camera camera { get { return gameObject.camera; } }
-		public Light light { get { return gameObject.light; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
-		public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
 		public GUIText guiText { get { return gameObject.guiText; } }
 
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
 		public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
 		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -299,7 +229,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		public bool useGUILayout = true;
 
 		internal MethodInfo Method(string methodName) { return Scene.Method(GetType(), methodName); }
 
@@ -328,38 +257,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = Method(methodName);
-			object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-			Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, args));
-			c.methodName = methodName;
-			return c;
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in Scene.coroutines.Where(c => c.owner == this && c.methodName == methodName))
-				c.done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Scene.coroutines.Where(c => c.owner == this))
-				c.done = true;
-		}
-
-		public void Invoke(string methodName, float time) { StartCoroutine(Scene.Later(this, methodName, time, -1f)); }
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			StartCoroutine(Scene.Later(this, methodName, time, repeatRate));
-		}
-
-		public void CancelInvoke() { StopCoroutine("Invoke"); }
-
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -373,12 +270,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 }

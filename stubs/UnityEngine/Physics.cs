@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial material;
 
 		public Rigidbody attachedRigidbody
 		{
@@ -47,8 +46,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class PhysicMaterial : Object { }
-
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
@@ -56,26 +53,8 @@ namespace UnityEngine
 		internal override Bounds LocalBox { get { return new Bounds(center, size); } }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Bounds LocalBox { get { return new Bounds(center, Vector3.one * radius * 2f); } }
-	}
-
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-	}
-
 	public class WheelCollider : Collider
 	{
-		public float radius = 0.5f;
-		public float suspensionDistance = 0.1f;
-		public float motorTorque;
-		public float brakeTorque;
-		public float steerAngle;
-
 		/// <summary>Touching the ground; stand-in only: the host sets it.</summary>
 		public bool isGrounded { get; set; }
 	}
@@ -94,21 +73,16 @@ namespace UnityEngine
 			get { return kinematic; }
 			set { if (value && !kinematic) velocity = angularVelocity = Vector3.zero; kinematic = value; }
 		}
-		public bool useGravity = true;
 		public bool freezeRotation;
-		public Vector3 centerOfMass;
 		public float maxAngularVelocity = Physics.maxAngularVelocity;
 		private Vector3 force, torque;
 
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
 
 		public void AddForce(Vector3 f, ForceMode mode) { Apply(ref force, ref velocity, f, mode); }
 		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f), ForceMode.Force); }
-		public void AddRelativeForce(Vector3 f, ForceMode mode) { AddForce(transform.TransformDirection(f), mode); }
 		public void AddRelativeForce(float x, float y, float z) { AddRelativeForce(new Vector3(x, y, z)); }
 		public void AddRelativeTorque(float x, float y, float z) { AddRelativeTorque(new Vector3(x, y, z)); }
-		public void AddTorque(Vector3 t) { AddTorque(t, ForceMode.Force); }
 		public void AddTorque(Vector3 t, ForceMode mode) { Apply(ref torque, ref angularVelocity, t, mode); }
 
 		/// <summary>A force adds up until the next step; an impulse or velocity change acts at once.</summary>
@@ -125,14 +99,6 @@ namespace UnityEngine
 		}
 
 		public void AddRelativeTorque(Vector3 t) { AddTorque(transform.TransformDirection(t), ForceMode.Force); }
-		public void AddRelativeTorque(Vector3 t, ForceMode mode) { AddTorque(transform.TransformDirection(t), mode); }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		internal void Integrate(float dt)
 		{
@@ -160,31 +126,21 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public Vector3 point;
-		public Vector3 normal;
 		public Collider thisCollider;
 		public Collider otherCollider;
 	}
 
 	public class Collision
 	{
-		public Collider collider;
 		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts;
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point;
-		public Vector3 normal;
 		public float distance;
 		public Vector2 textureCoord;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -201,23 +157,6 @@ namespace UnityEngine
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
-
-		public static bool Raycast(Ray ray, float distance)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, distance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			return Raycast(new Ray(origin, direction), distance);
-		}
 
 		/// <summary>The nearest box of an enabled collider on an active object that the ray meets.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
@@ -253,14 +192,10 @@ namespace UnityEngine
 				if (dist > distance || (found && dist >= hitInfo.distance))
 					continue;
 				int u = axis == 0 ? 2 : 0, v = axis == 1 ? 2 : 1;
-				Vector3 n = Vector3.zero;
-				n[axis] = -Mathf.Sign(d[axis]);
 				hitInfo = new RaycastHit
 				{
-					point = point,
 					distance = dist,
 					collider = c,
-					normal = c.transform.TransformDirection(n).normalized,
 					textureCoord = new Vector2((local[u] - box.min[u]) / box.size[u], (local[v] - box.min[v]) / box.size[v])
 				};
 				found = true;
@@ -322,9 +257,8 @@ namespace UnityEngine
 				Vector3 vb = other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector3.zero;
 				argument = new Collision
 				{
-					collider = other,
 					relativeVelocity = va - vb,
-					contacts = new[] { new ContactPoint { point = self.bounds.center, thisCollider = self, otherCollider = other } }
+					contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other } }
 				};
 			}
 			List<GameObject> receivers = new List<GameObject> { self.gameObject };
