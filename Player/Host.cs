@@ -178,14 +178,14 @@ public static class Host
 		if (hit != go)
 			note = "touch on " + name + " at " + F(p.x) + "," + F(p.y) + " meets " + (hit == null ? "nothing" : Path(hit));
 		Vector2 at = new Vector2(p.x, p.y);
-		Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began, tapCount = 1 });
+		Input.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
 		Engine.Frame(FrameTime);
 		int frames = Mathf.RoundToInt(seconds / FrameTime);
 		for (int i = 0; i < frames; i++)
 		{
 			Vector2 step = move / frames;
 			at += step;
-			Input.SetTouches(new Touch { fingerId = 0, position = at, deltaPosition = step, tapCount = 1,
+			Input.SetTouches(new Touch { position = at, deltaPosition = step,
 				phase = move == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved });
 			Engine.Frame(FrameTime);
 		}

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: what the device gives (touches, mouse, keys and buttons, axes,
-// tilt) and the on-screen keyboard. The setters marked "stand-in only" are how the host and tests
+// Stand-in for the Unity engine: what the device gives (touches, keys and buttons, axes, tilt; no
+// mouse) and the on-screen keyboard. The setters marked "stand-in only" are how the host and tests
 // play the device.
 using System;
 using System.Collections.Generic;
@@ -13,18 +13,14 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public static class Input
 	{
 		private static Touch[] touchList = new Touch[0];
-		private static bool mouseDown;
-		private static Vector3 mouse;
 		private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		private static readonly HashSet<string> held = new HashSet<string>();
 		private static readonly HashSet<string> down = new HashSet<string>();
@@ -39,8 +35,8 @@ namespace UnityEngine
 		/// <summary>Stand-in only: a key (KeyCode or key name) or a named button pressed for one frame.</summary>
 		public static void Press(string name) { pressed.Add(Name(name)); }
 
-		/// <summary>Stand-in only: a key or named button held down or let go.</summary>
-		public static void Hold(string name, bool isDown)
+		/// <summary>A key or named button held down or let go, for Press's one frame.</summary>
+		private static void Hold(string name, bool isDown)
 		{
 			name = Name(name);
 			if (isDown && held.Add(name))
@@ -75,8 +71,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			touchList = new Touch[0];
-			mouseDown = false;
-			mouse = Vector3.zero;
 			axes.Clear();
 			held.Clear();
 			down.Clear();
@@ -88,8 +82,8 @@ namespace UnityEngine
 
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
-		public static Vector3 mousePosition { get { return mouse; } }
+		public static bool GetMouseButton(int button) { return false; }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 		public static bool GetKey(string name) { return held.Contains(Name(name)); }
 		public static bool GetKey(KeyCode key) { return GetKey(key.ToString()); }
