@@ -72,15 +72,15 @@ public static partial class Scenes
 		GameObject s1 = Obj("Settings1Menu", panel, x, 0, -1);
 		Slider("SoundFx", s1, 0.35f, 0, 10, 1, 0);
 		Slider("MusicVolume", s1, 0.24f, 1, 10, 1, 0);
-		Slider("CameraDistance", s1, 0.13f, 2, 20, 1000, 0);
+		Slider("CameraDistance", s1, 0.13f, 2, 9, 900, 100);
 		Slider("PreferredCamera", s1, 0.02f, 3, 2, 2, 0);
 		Slider("Quality", s1, -0.09f, 4, 5, 5, 0);
 		Slider("AirControl", s1, -0.2f, 5, 10, 10, 0);
 		Button("Settings2", s1, 0, -0.33f, -0.15f, 0.08f, 0.25f);
 		Button("MainMenu", s1, 0, -0.33f, 0.15f, 0.08f, 0.25f);
 		GameObject s2 = Obj("Settings2Menu", panel, x, 0, -2);
-		Slider("ButtonSize", s2, 0.35f, 6, 20, 2, 0);
-		Slider("LeverSize", s2, 0.24f, 7, 20, 2, 0);
+		Slider("ButtonSize", s2, 0.35f, 6, 10, 1, 0.5f);
+		Slider("LeverSize", s2, 0.24f, 7, 10, 1, 0.5f);
 		Slider("ScreenRatio", s2, 0.13f, 8, 5, 5, 0);
 		Slider("Difficulty", s2, 0.02f, 9, 1, 1, 0);
 		Slider("Detail", s2, -0.09f, 10, 2, 2, 0);

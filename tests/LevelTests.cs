@@ -229,6 +229,22 @@ public class LevelTests : CartRunTest
 		Assert.InRange(Time.time - started, 10.3f, 10.5f);
 	}
 
+	// Without auto-hide the tab stays out until an icon is used, each time it is opened.
+	[Fact]
+	public void WithoutAutoHideTheTabStaysOut()
+	{
+		StartRound();
+		Options.autohideCenterMenu = false;
+		for (int i = 0; i < 2; i++)
+		{
+			Tap("TabShifter");
+			Host.Wait(5);
+			Assert.Equal(-0.1f, Host.Find("TabShifter").transform.localPosition.z, 3);
+			Tap("TabShifter/SwitchCam");
+			Host.Wait(0.5f);
+		}
+	}
+
 	// The time stretcher from the pad slows time for a while; with none held no power-up runs,
 	// whichever way it is asked for, and the centre menu does not offer it.
 	[Fact]

@@ -151,10 +151,10 @@ public class MenuTests : GameTest, IDisposable
 		Slide("PreferredCamera", 1);
 		Assert.Equal("SoundFx 0.3", Host.TextOf("SoundFx/Value"));
 		Assert.Equal(0.3f, SoundFX.soundfxVol);
-		Assert.Equal("CameraDistance 300", Host.TextOf("CameraDistance/Value"));
+		Assert.Equal("CameraDistance 400", Host.TextOf("CameraDistance/Value"));
 		Assert.Equal(0.8f, Host.Find("MineCart/CartRadio").GetComponent<AudioSource>().volume, 4);
 		Go("Settings2");
-		Slide("LeverSize", 0.9f);
+		Slide("LeverSize", 0.3f);
 		Slide("Difficulty", 0.9f);
 		Slide("ScreenRatio", 0.4f);
 		Assert.Equal("Difficulty 1", Host.TextOf("Difficulty/Value"));
@@ -162,11 +162,11 @@ public class MenuTests : GameTest, IDisposable
 
 		StartMenu();
 		playerSystemSettings s = Player.currentPlayer.playerSystemSettings;
-		Assert.Equal(new[] { 0.3f, 0.8f, 1.8f }, new[] { s.soundfxVolume, s.musicVolume, s.leverSize }, new FloatNear());
-		Assert.Equal(new[] { 300, 2, 1, 2 }, new[] { s.camViewDistance, s.preferedCamPos, s.physicsLevel, s.screenRatio });
+		Assert.Equal(new[] { 0.3f, 0.8f, 0.8f }, new[] { s.soundfxVolume, s.musicVolume, s.leverSize }, new FloatNear());
+		Assert.Equal(new[] { 400, 2, 1, 2 }, new[] { s.camViewDistance, s.preferedCamPos, s.physicsLevel, s.screenRatio });
 		// The sliders show the stored values as they were set.
-		Assert.Equal("CameraDistance 300", Host.TextOf("CameraDistance/Value"));
-		Assert.Equal("LeverSize 1.8", Host.TextOf("LeverSize/Value"));
+		Assert.Equal("CameraDistance 400", Host.TextOf("CameraDistance/Value"));
+		Assert.Equal("LeverSize 0.8", Host.TextOf("LeverSize/Value"));
 		Assert.Equal(0.8f, Host.Find("MineCart/CartRadio").GetComponent<AudioSource>().volume, 4);
 	}
 
@@ -183,7 +183,7 @@ public class MenuTests : GameTest, IDisposable
 		Slide("PreferredCamera", 1);
 		Slide("MusicVolume", 0.3f);
 		Camera[] cams = { Part<Camera>("CartCam1"), Part<Camera>("CartCam2"), Part<Camera>("CartCam3") };
-		Assert.Equal(new[] { 300f, 300f, 300f }, new[] { cams[0].farClipPlane, cams[1].farClipPlane, cams[2].farClipPlane });
+		Assert.Equal(new[] { 400f, 400f, 400f }, new[] { cams[0].farClipPlane, cams[1].farClipPlane, cams[2].farClipPlane });
 		Assert.Equal(new[] { false, false, true }, new[] { cams[0].enabled, cams[1].enabled, cams[2].enabled });
 		Assert.Equal(0.3f, Player.currentPlayer.playerSystemSettings.musicVolume, 5);
 		Assert.Equal(0.3f, Host.Find("MineCart/CartRadio").GetComponent<AudioSource>().volume, 5);

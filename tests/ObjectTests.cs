@@ -264,7 +264,9 @@ public class ObjectTests : GameTest
 
 		GameObject rocks = new GameObject("Rocks");
 		rocks.AddComponent<MeshCombinerTooly>().allowDetail = 0;
-		rocks.transform.position = new Vector3(5, 0, 5);
+		rocks.transform.parent = new GameObject("Ledge").transform;
+		rocks.transform.parent.position = new Vector3(10, 0, 0);
+		rocks.transform.position = new Vector3(15, 0, 5);
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject part = new GameObject("Part" + i);
@@ -276,7 +278,9 @@ public class ObjectTests : GameTest
 		Mesh combined = rocks.GetComponent<MeshFilter>().mesh;
 		Assert.Equal(4, combined.parts.Count);
 		Assert.Equal(0, rocks.transform.childCount);
-		Assert.True(rocks.activeSelf && rocks.transform.position == Vector3.zero && rocks.renderer.material.name == "Stone");
+		Assert.True(rocks.activeSelf && rocks.transform.localPosition == Vector3.zero && rocks.renderer.material.name == "Stone");
+		// The parts stay where they were in the world (the origin).
+		Assert.Equal(Vector3.zero, (rocks.transform.localToWorldMatrix * combined.parts[1].transform).MultiplyPoint3x4(Vector3.zero));
 		Assert.Null(rocks.GetComponent<MeshCombinerTooly>());
 
 		GameObject miner = new GameObject("MinerHead");
@@ -311,6 +315,17 @@ public class ObjectTests : GameTest
 		}
 		Assert.Equal("0,0.5 0.5,0.5 0,0 0.5,0 ", frames);
 		Assert.False(anim.running || sheet.renderer.enabled);
+		// Out of view it stops; seen again while stopped, SetRun plays it.
+		Vector3 seen = new Vector3(1, Host.Find("Main Camera").transform.position.y, 0);
+		sheet.renderer.enabled = true;
+		foreach (Vector3 at in new[] { seen, new Vector3(0, -500, 0), seen })
+		{
+			sheet.transform.position = at;
+			Frames(0.1f);
+		}
+		anim.StartCoroutine(anim.SetRun(true, 0, false, true));
+		Frames(0.15f);
+		Assert.NotEqual(new Vector2(0.5f, 0), sheet.renderer.material.mainTextureOffset);
 
 		GameObject back = new GameObject("Backdrop");
 		back.transform.position = new Vector3(1, Host.Find("Main Camera").transform.position.y, 0);
@@ -347,6 +362,8 @@ public class ObjectTests : GameTest
 		Assert.InRange(biggest, 1.2f, 1.22f);
 
 		FunkyText first = Funky("First"), second = Funky("Second");
+		// The second comes in from the right.
+		second.startPos = new Vector3(1.05f, 0, 0);
 		Frames(0.5f);
 		Assert.Equal(new Vector3(0.5f, 0.85f, 0), first.transform.position);
 		Assert.Equal(new Vector3(0.5f, 0.76f, 0), second.transform.position);

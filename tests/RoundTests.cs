@@ -181,15 +181,17 @@ public class RoundTests : CartRunTest
 	}
 
 	// Clearing the player's highest level makes the next one unlockable (bought in the level
-	// select); clearing a theme's last level opens the next theme; all saved, and the menu opens at
-	// the level select, or the theme select after a new theme.
+	// select); clearing a theme's last level opens the next theme, unless it is open already; all
+	// saved, and the menu opens at the level select, or the theme select after a new theme.
 	[Theory]
-	[InlineData("M1", "locked", 0, "LevelSelect0(Clone)")]
-	[InlineData("M2", "unlockable", 0, "LevelSelect0(Clone)")]
-	[InlineData("M5", "locked", 1, "ThemeSelect(Clone)")]
-	public void ClearingALevelUnlocksWhatComesNext(string scene, string levelState, int theme, string select)
+	[InlineData("M1", "locked", 0, 0, "LevelSelect0(Clone)")]
+	[InlineData("M2", "unlockable", 0, 0, "LevelSelect0(Clone)")]
+	[InlineData("M5", "locked", 0, 1, "ThemeSelect(Clone)")]
+	[InlineData("M5", "locked", 1, 1, "LevelSelect0(Clone)")]
+	public void ClearingALevelUnlocksWhatComesNext(string scene, string levelState, int startTheme, int theme, string select)
 	{
 		StartRound(scene);
+		Player.currentPlayer.theme = startTheme;
 		bool congratulated = false;
 		DriveToFinish();
 		Host.Wait(0.8f);
@@ -199,7 +201,7 @@ public class RoundTests : CartRunTest
 			congratulated |= Host.TextOf("TimeText") == "Contratulations!\nYou have unlocked Industrial Area";
 			return Application.loadedLevelName == "MainMenu";
 		}, 18));
-		Assert.Equal(theme == 1, congratulated);
+		Assert.Equal(theme > startTheme, congratulated);
 		Host.Wait(2);
 		Assert.NotNull(GameObject.Find(select));
 
@@ -207,6 +209,6 @@ public class RoundTests : CartRunTest
 		Host.Wait(0.1f);
 		Assert.Equal(levelState, Player.currentPlayer.levelstate);
 		Assert.Equal(theme, Player.currentPlayer.theme);
-		Assert.Equal(theme == 1 ? 0 : 2, Player.currentPlayer.level);
+		Assert.Equal(theme > startTheme ? 0 : 2, Player.currentPlayer.level);
 	}
 }

@@ -150,4 +150,20 @@ public class SavedGameTests : GameTest, IDisposable
 		Assert.DoesNotContain("Could not find", output.ToString());
 		Assert.Equal(321, Player.currentPlayer.gold);
 	}
+
+	// A file stamped by another device has its level times wiped, once; then the profile is read.
+	[Fact]
+	public void AnotherDevicesFileHasItsRecordsWipedOnce()
+	{
+		StartMenu();
+		Player.currentPlayer.gold = 321;
+		Player.WritePlayerStats();
+		Settings.WriteString("playerCode", "another device");
+		Settings.Save();
+		StartMenu();
+		Host.Wait(2);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output.ToString(), "Records Deleted"));
+		Assert.Equal(321, Player.currentPlayer.gold);
+		Assert.Equal(99999, Player.minesPlayerLevelTimes[1].levelTime);
+	}
 }

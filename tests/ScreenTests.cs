@@ -106,6 +106,21 @@ public class ScreenTests : GameTest
 		Assert.Equal(x == 0 && y == 0, GameObject.Find("Background") == null);
 	}
 
+	// A camera given in the inspector is the one letterboxed, not the main camera.
+	[Fact]
+	public void LetterboxesTheCameraItIsGiven()
+	{
+		Start("M1");
+		Screen.width = 1280;
+		Screen.height = 720;
+		SetAspectRatio setter = new GameObject("Letterbox").AddComponent<SetAspectRatio>();
+		Camera given = new GameObject("Given").AddComponent<Camera>();
+		setter.cam = given;
+		setter.SetCamera(4 / 3f);
+		Assert.Equal(0.75f, given.rect.width, 4);
+		Assert.Equal(1, Camera.main.rect.width);
+	}
+
 	class Close : System.Collections.Generic.IEqualityComparer<float>
 	{
 		public bool Equals(float a, float b) { return Mathf.Abs(a - b) < 1e-4f; }

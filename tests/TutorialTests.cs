@@ -60,12 +60,13 @@ public class TutorialTests : GameTest
 		Assert.Equal("Tutorial2", Application.loadedLevelName);
 	}
 
-	// The player's own air control (4 here) is kept aside for the run and given back by a crash or
-	// escape, before the main menu comes back with time running normally.
+	// The player's own air control (4 here) is kept aside for the run and given back by a crash,
+	// escape or the finish, before the main menu comes back with time running normally.
 	[Theory]
 	[InlineData("escape", "End of this tutorial.")]
 	[InlineData("crash", "OoPs!!, Sorry about that")]
-	public void CrashAndEscapeGiveBackTheAirControl(string how, string message)
+	[InlineData("finish", null)]
+	public void CrashEscapeAndFinishGiveBackTheAirControl(string how, string message)
 	{
 		Start();
 		Host.Wait(0.1f);
@@ -78,15 +79,24 @@ public class TutorialTests : GameTest
 			Host.Key("escape");
 		else
 		{
+			// The finish is reached while a step slows time.
+			for (int i = 0; i < 600 && how == "finish" && Time.timeScale == 1; i++)
+				Engine.Frame(Host.FrameTime);
 			GameObject rock = new GameObject("Rock");
 			rock.AddComponent<BoxCollider>().size = new Vector3(4, 4, 1);
-			rock.transform.position = Host.Find("MineCart").transform.position + new Vector3(0, 0, 2);
+			rock.collider.isTrigger = how == "finish";
+			if (rock.collider.isTrigger)
+				rock.tag = "Finish";
+			rock.transform.position = Host.Find("MineCart").transform.position + new Vector3(0, 0, rock.collider.isTrigger ? 0 : 2);
 			for (int i = 0; i < 50 && !GameMain.playerDead; i++)
 				Engine.Frame(Host.FrameTime);
 			Host.Wait(0.1f);
 		}
-		Assert.Equal(message, Host.TextOf("TutorialMessage"));
-		Assert.Equal(4, Player.currentPlayer.playerSystemSettings.airControl);
+		if (message != null)
+		{
+			Assert.Equal(message, Host.TextOf("TutorialMessage"));
+			Assert.Equal(4, Player.currentPlayer.playerSystemSettings.airControl);
+		}
 		UntilMainMenu(3);
 		Host.Wait(0.1f);
 		Assert.Equal(4, Player.currentPlayer.playerSystemSettings.airControl);

@@ -143,6 +143,11 @@ public class AnimateTextureXY2 : MonoBehaviour
 		myTransform.renderer.enabled = true;
 		triggerOnce = setTriggerOnce;
 		running = enableRun;
+		// OnBecameVisible turns Update back on only for a running sheet, so a start here does.
+		if (running)
+		{
+			enabled = true;
+		}
 	}
 
 	public void Reset()

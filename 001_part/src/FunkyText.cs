@@ -17,7 +17,7 @@ public class FunkyText : MonoBehaviour {
     private int moveType = -1;
     private int step = 0;
 
-    private Rect rect = new Rect(-0.1f, -0.1f, 1.1f, 1.1f);
+    private Rect rect = new Rect(-0.1f, -0.1f, 1.2f, 1.2f);
     private int myPos = 0;
 
     IEnumerator Start() {

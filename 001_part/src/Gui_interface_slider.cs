@@ -35,30 +35,30 @@ public class Gui_interface_slider : MonoBehaviour {
         // Waits so PlayerMain on SYSTEM has loaded the current player first.
         yield return new WaitForSeconds(0.3f);
 
-        // Volumes load directly; the other options divide by exportProd + exportAd, which must not
-        // be zero.
+        // Volumes load directly; the other options undo exportValue's mapping, so exportProd must
+        // not be zero.
         if (optionType == 0) //soundfx
             inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.soundfxVolume;
         else if (optionType == 1) //music
             inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.musicVolume;
         else if (optionType == 2) //camera distance
-            inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.camViewDistance / (exportProd + exportAd);
+            inputValue = (((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.camViewDistance - exportAd) / exportProd;
         else if (optionType == 3) //camera position
-            inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.preferedCamPos / (exportProd + exportAd);
+            inputValue = (((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.preferedCamPos - exportAd) / exportProd;
         else if (optionType == 4) //quality
-            inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.qualityDetails / (exportProd + exportAd);
+            inputValue = (((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.qualityDetails - exportAd) / exportProd;
         else if (optionType == 5) //air control
-            inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.airControl / (exportProd + exportAd);
+            inputValue = (((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.airControl - exportAd) / exportProd;
         else if (optionType == 6) //buttonsSize control
-            inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.buttonsSize / (exportProd + exportAd);
+            inputValue = (((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.buttonsSize - exportAd) / exportProd;
         else if (optionType == 7) //leverSize control
-            inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.leverSize / (exportProd + exportAd);
+            inputValue = (((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.leverSize - exportAd) / exportProd;
         else if (optionType == 8) //screenRatio control
-            inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.screenRatio / (exportProd + exportAd);
+            inputValue = (((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.screenRatio - exportAd) / exportProd;
         else if (optionType == 9) //physicsLevel control
-            inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.physicsLevel / (exportProd + exportAd);
+            inputValue = (((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.physicsLevel - exportAd) / exportProd;
         else if (optionType == 10) //detailSetting control
-            inputValue = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.detailSetting / (exportProd + exportAd);
+            inputValue = (((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.detailSetting - exportAd) / exportProd;
 
 
         // playSound only turns on after this delay, so loading the value makes no sound.

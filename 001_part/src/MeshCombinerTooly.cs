@@ -43,7 +43,8 @@ public class MeshCombinerTooly : MonoBehaviour
         {
             // Index 0 is this object, so its current mesh is merged in too.
             combine[M].mesh = ((MeshFilter)filters[M].GetComponent(typeof(MeshFilter))).sharedMesh;
-            combine[M].transform = filters[M].transform.localToWorldMatrix;
+            // Baked in the parent's space, where the reset below puts this object's origin.
+            combine[M].transform = (transform.parent ? transform.parent.worldToLocalMatrix : Matrix4x4.identity) * filters[M].transform.localToWorldMatrix;
             if (deleteMergedMeshes)
             {
                 // Index 0 is only deactivated, not destroyed, since destroying it would also

@@ -21,8 +21,8 @@ public class PlayerMain : UnityEngine.MonoBehaviour
     {
         this.currentPlayer.playerSystemSettings.playerCode = Settings.ReadString("playerCode");
         // The stored playerCode must equal this device's id before any profile data is read. On a
-        // mismatch, none of the fields below are loaded. DeleteRecords overwrites the level times
-        // and then calls ReadPlayerStats again itself.
+        // mismatch, none of the fields below are loaded. DeleteRecords overwrites the level times,
+        // stamps this device's id and then calls ReadPlayerStats again itself.
         if (this.currentPlayer.playerSystemSettings.playerCode != UnityEngine.SystemInfo.deviceUniqueIdentifier)
         {
             this.StartCoroutine_Auto(this.DeleteRecords());
@@ -269,6 +269,8 @@ public class PlayerMain : UnityEngine.MonoBehaviour
                 Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelTime", i), GameMain.currentProfile), 99999);
             }
         }
+        // The stamp lets the ReadPlayerStats below pass its playerCode check.
+        Settings.WriteString("playerCode", UnityEngine.SystemInfo.deviceUniqueIdentifier);
         Settings.Save();
         UnityEngine.MonoBehaviour.print("Records Deleted");
         // The half-second wait lets the Save land before the confirmation object appears and the

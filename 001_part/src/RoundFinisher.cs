@@ -645,10 +645,11 @@ public class RoundFinisher : MonoBehaviour
                     bonusTimeText[0].transform.renderer.enabled = true;
                     playerMain.SaveRecords();
                 }
-                // Clearing the last entry of this theme's table unlocks the next theme. The
-                // player's theme goes up by one and level resets to 0. The last-played level is
-                // stored as 1, so that field counts from 1 while thisLevel counts from 0.
-                if (GameMain.thisLevel == playerMain.minesPlayerLevelTimes.Length - 1)
+                // Clearing the last entry of this theme's table unlocks the next theme, once: only
+                // while it is the player's highest theme. The player's theme goes up by one and
+                // level resets to 0. The last-played level is stored as 1, so that field counts
+                // from 1 while thisLevel counts from 0.
+                if (GameMain.thisLevel == playerMain.minesPlayerLevelTimes.Length - 1 && playerMain.currentPlayer.theme == currentTheme)
                 {
                     // Unlocking writes the theme, the level and the last-played values into the
                     // player data here. WritePlayerStats at the end then saves them along with the
@@ -706,7 +707,7 @@ public class RoundFinisher : MonoBehaviour
                         bonusTimeText[0].transform.renderer.enabled = true;
                         playerMain.SaveRecords();
                     }
-                    if (GameMain.thisLevel == playerMain.indusPlayerLevelTimes.Length - 1)
+                    if (GameMain.thisLevel == playerMain.indusPlayerLevelTimes.Length - 1 && playerMain.currentPlayer.theme == currentTheme)
                     {
                         playerMain.currentPlayer.theme = playerMain.currentPlayer.theme + 1;
                         playerMain.currentPlayer.level = 0;
@@ -759,7 +760,7 @@ public class RoundFinisher : MonoBehaviour
                             bonusTimeText[0].transform.renderer.enabled = true;
                             playerMain.SaveRecords();
                         }
-                        if (GameMain.thisLevel == playerMain.templePlayerLevelTimes.Length - 1)
+                        if (GameMain.thisLevel == playerMain.templePlayerLevelTimes.Length - 1 && playerMain.currentPlayer.theme == currentTheme)
                         {
                             playerMain.currentPlayer.theme = playerMain.currentPlayer.theme + 1;
                             playerMain.currentPlayer.level = 0;
@@ -813,7 +814,7 @@ public class RoundFinisher : MonoBehaviour
                                 bonusTimeText[0].transform.renderer.enabled = true;
                                 playerMain.SaveRecords();
                             }
-                            if (GameMain.thisLevel == playerMain.bonusPlayerLevelTimes.Length - 1)
+                            if (GameMain.thisLevel == playerMain.bonusPlayerLevelTimes.Length - 1 && playerMain.currentPlayer.theme == currentTheme)
                             {
                                 playerMain.currentPlayer.theme = playerMain.currentPlayer.theme + 1;
                                 playerMain.currentPlayer.level = 0;
@@ -925,7 +926,7 @@ public class RoundFinisher : MonoBehaviour
                     bonusTimeText[0].transform.renderer.enabled = true;
                     playerMain.SaveRecords();
                 }
-                if (GameMain.thisLevel == playerMain.minesPlayerLevelTimes.Length - 1)
+                if (GameMain.thisLevel == playerMain.minesPlayerLevelTimes.Length - 1 && playerMain.currentPlayer.theme == currentTheme)
                 {
                     playerMain.currentPlayer.theme = playerMain.currentPlayer.theme + 1;
                     playerMain.currentPlayer.level = 0;
@@ -977,7 +978,7 @@ public class RoundFinisher : MonoBehaviour
                         bonusTimeText[0].transform.renderer.enabled = true;
                         playerMain.SaveRecords();
                     }
-                    if (GameMain.thisLevel == playerMain.indusPlayerLevelTimes.Length - 1)
+                    if (GameMain.thisLevel == playerMain.indusPlayerLevelTimes.Length - 1 && playerMain.currentPlayer.theme == currentTheme)
                     {
                         playerMain.currentPlayer.theme = playerMain.currentPlayer.theme + 1;
                         playerMain.currentPlayer.level = 0;
@@ -1029,7 +1030,7 @@ public class RoundFinisher : MonoBehaviour
                             bonusTimeText[0].transform.renderer.enabled = true;
                             playerMain.SaveRecords();
                         }
-                        if (GameMain.thisLevel == playerMain.templePlayerLevelTimes.Length - 1)
+                        if (GameMain.thisLevel == playerMain.templePlayerLevelTimes.Length - 1 && playerMain.currentPlayer.theme == currentTheme)
                         {
                             playerMain.currentPlayer.theme = playerMain.currentPlayer.theme + 1;
                             playerMain.currentPlayer.level = 0;
@@ -1081,7 +1082,7 @@ public class RoundFinisher : MonoBehaviour
                                 bonusTimeText[0].transform.renderer.enabled = true;
                                 playerMain.SaveRecords();
                             }
-                            if (GameMain.thisLevel == playerMain.bonusPlayerLevelTimes.Length - 1)
+                            if (GameMain.thisLevel == playerMain.bonusPlayerLevelTimes.Length - 1 && playerMain.currentPlayer.theme == currentTheme)
                             {
                                 playerMain.currentPlayer.theme = playerMain.currentPlayer.theme + 1;
                                 playerMain.currentPlayer.level = 0;
@@ -1141,6 +1142,8 @@ public class RoundFinisher : MonoBehaviour
     }
     public string SecondsToDisplayTime(float timeInSeconds)
     {
+        // Rounded to hundredths first, so a fraction of .995 or more carries into the seconds.
+        timeInSeconds = Mathf.Round(timeInSeconds * 100) / 100;
         // minutes and seconds are whole numbers stored in floats, so the "00" formats print them
         // without decimals.
         float minutes = Mathf.FloorToInt(timeInSeconds / 60);

@@ -17,7 +17,6 @@ public class SetAspectRatio : MonoBehaviour
 	public virtual void SetCamera (float wantedAspectRatio)
 	{
 		if (GetComponent(typeof(Camera))) cam = (Camera)GetComponent(typeof(Camera));
-		cam = camera;
 		if (!cam) cam = Camera.main;
 		if (!cam) Debug.LogError("No camera available");
 		else

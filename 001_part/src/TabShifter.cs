@@ -50,9 +50,9 @@ public class TabShifter : MonoBehaviour
 		if (playerMain.currentPlayer.inventory.goldmagnet > 0 || playerMain.currentLevel.inventory.goldmagnet > 0) magnet.renderer.enabled = true;
 		if (playerMain.currentPlayer.inventory.booster > 0 || playerMain.currentLevel.inventory.booster > 0) booster.renderer.enabled = true;
 		if (playerMain.currentPlayer.inventory.timeStretch > 0 || playerMain.currentLevel.inventory.timeStretch > 0) timeStretch.renderer.enabled = true;
-		// waitTimer is only reset when autohide is set, so otherwise a timer already at or below
-		// zero sends the tab back as soon as it arrives.
+		// With autohide the tab goes back after 4 s; without it, it stays until an icon is used.
 		if (playerMain.currentPlayer.playerSystemSettings.autohideCenterMenu == autoHide) waitTimer = 4;
+		else waitTimer = Mathf.Infinity;
 	}
 
 

@@ -110,7 +110,7 @@ public class ThemeSelect : MonoBehaviour
 						// Price is taken from the last theme tapped, so the unlock dialog must
 						// follow a theme tap.
 						playerMain.currentPlayer.gold -= price; //subtract gold from balance !
-						playerMain.currentPlayer.level = selectedTheme; //raise player level one step !						
+						playerMain.currentPlayer.theme = selectedTheme; //raise player theme one step !						
 						SoundFX.ic(10, 1);
 						// Setting levelstate to "locked" stops another purchase until something
 						// resets it.

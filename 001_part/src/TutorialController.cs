@@ -42,9 +42,8 @@ public class TutorialController : MonoBehaviour {
 		controller = (Controller)GameObject.Find("SYSTEM").GetComponent(typeof(Controller));
 		playerMain = (PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain));
 		
-		// The player's airControl is saved here and zeroed for the run, and only CrashTutorial and
-		// EndTutorial put the saved value back; the Finish trigger loads the menu without
-		// restoring it.
+		// The player's airControl is saved here and zeroed for the run; CrashTutorial, EndTutorial
+		// and the Finish trigger put the saved value back.
 		tAirControl = playerMain.currentPlayer.playerSystemSettings.airControl;
 		playerMain.currentPlayer.playerSystemSettings.airControl = 0;
 		
@@ -82,6 +81,11 @@ public class TutorialController : MonoBehaviour {
 		}
 		if(hit.tag == "Finish") {
 			Destroy(hit.gameObject);
+			// Update stops, so it does not change the time set here before the menu loads.
+			enabled = false;
+			playerMain.currentPlayer.playerSystemSettings.airControl = tAirControl;
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = .02f;
 			GameMain.returnfromplaying = "Tutorial";
 			Application.LoadLevel("MainMenu");
 		}
@@ -255,7 +259,7 @@ public class TutorialController : MonoBehaviour {
 	//their airControl
 	public IEnumerator CrashTutorial() {
 		//show a useful message
-		StartCoroutine(Tutorial(0,"OoPs!!, Sorry about that",new Vector3(0.3f,32.5f,0),Vector3.zero,Vector3.zero,.1919f,0,string.Empty,0,0));
+		StartCoroutine(Tutorial(0,"OoPs!!, Sorry about that",new Vector3(0.3f,32.5f,0),Vector3.zero,Vector3.zero,.1919f,0,string.Empty,-1,0));
 		playerMain.currentPlayer.playerSystemSettings.airControl = tAirControl;
 		
 		// Time and the fixed step are reset before loading, since Update no longer keeps them in
@@ -268,7 +272,7 @@ public class TutorialController : MonoBehaviour {
 	
 	//same as above except has a different message
 	public IEnumerator EndTutorial() {
-		StartCoroutine(Tutorial(0,"End of this tutorial.",new Vector3(0.3f,32.5f,0),Vector3.zero,Vector3.zero,.1919f,0,string.Empty,0,0));
+		StartCoroutine(Tutorial(0,"End of this tutorial.",new Vector3(0.3f,32.5f,0),Vector3.zero,Vector3.zero,.1919f,0,string.Empty,-1,0));
 		playerMain.currentPlayer.playerSystemSettings.airControl = tAirControl;
 		
 		yield return new WaitForSeconds(0.5f);
