@@ -132,8 +132,7 @@ public class BonusSpawn: MonoBehaviour
 		
 		while( i < spawnList.Length )
 		{
-			// An entry whose name matches no prefix reuses the previous prefab, or emptyItem for
-			// the first.
+			// An entry whose name matches no prefix spawns emptyItem.
 			if( spawnList[i].item.name.StartsWith( "GoldPile" ) )
 			{
 				instance = goldPile;
@@ -146,6 +145,10 @@ public class BonusSpawn: MonoBehaviour
 			{
 				instance = goldNugget;
 			}
+			else
+			{
+				instance = emptyItem;
+			}
 
 			Instantiate(instance, new Vector3(spawnList[i].position.x, spawnList[i].position.y, spawnList[i].position.z), Quaternion.Euler(new Vector3(spawnList[i].rot.x, spawnList[i].rot.y, spawnList[i].rot.z)));
 			i++;
@@ -155,8 +158,8 @@ public class BonusSpawn: MonoBehaviour
 		{
 			Transform guiItem = null;
 			// Message, GUI prefab and animation share one index only when the animation list
-			// matches the message list in length.
-			if( linkMessAni && animationsList.Length == message.Length )
+			// matches the message list in length and there is a GUI prefab for each message.
+			if( linkMessAni && animationsList.Length == message.Length && guiSpawn.Length >= message.Length )
 			{
 				guiItem = (Transform)Instantiate(guiSpawn[selectedMessage], pos, Quaternion.Euler(rot));
 				guiItem.animation.clip = animationsList[selectedMessage];

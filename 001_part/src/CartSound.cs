@@ -107,11 +107,13 @@ public class CartSound : MonoBehaviour
             }
 
             lastSpeed = checkSpeed;
-            // On landing after wind, restore a rail clip even if the speed band did not change.
+            // On landing after wind, restore a rail clip even if the speed band did not change; the
+            // next frame then picks the band's clip.
             if (myTransform.audio.clip == (wind as AudioClip))
             {
                 myTransform.audio.clip = railsSpeed2;
                 myTransform.audio.Play();
+                lastSpeed = -1;
             }
         }
         else

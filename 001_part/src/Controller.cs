@@ -412,11 +412,10 @@ public class Controller : MonoBehaviour
 			}
 			
 			//ESCAPE QUIT
-			if (Input.GetKey("escape") || Input.GetButtonUp("Game_StartButton")) 
+			if (Input.GetKeyDown("escape") || Input.GetButtonUp("Game_StartButton")) 
 			{
 				
-				// GetKey is true on every frame escape is held, so this repeats while held. Each
-				// repeat is still gated by quickMenuReady.
+				// Once per press of escape, however long it is held.
 				if(GameObject.Find("ConfirmExit(Clone)"))
 				{
 					Destroy(GameObject.Find("ConfirmExit(Clone)"));

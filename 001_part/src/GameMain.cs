@@ -326,6 +326,8 @@ public class GameMain : MonoBehaviour
 	/// </summary>
 	public string SecondsToDisplayTime(float timeInSeconds)
 	{
+		// Rounded to hundredths first, so a fraction of .995 or more carries into the seconds.
+		timeInSeconds = Mathf.Round(timeInSeconds * 100) / 100;
 		int minutes = Mathf.FloorToInt(timeInSeconds/60f);
 		int seconds = Mathf.FloorToInt(timeInSeconds - minutes * 60f);
 		float tens = timeInSeconds - minutes * 60 - seconds;

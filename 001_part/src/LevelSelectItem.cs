@@ -61,9 +61,9 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
             }
         }
 
-        // This is the background travel per level step. For example, 5 items give 0.25. With a
-        // single item the divisor is 0 and the float result is infinity.
-        this.bgShiftPart = 1.0F / (((UnityEngine.Object[]) ( this.levelItems)).Length - 1);
+        // This is the background travel per level step. For example, 5 items give 0.25. A single
+        // item has no step, and its divisor is kept at 1.
+        this.bgShiftPart = 1.0F / UnityEngine.Mathf.Max(1, ((UnityEngine.Object[]) ( this.levelItems)).Length - 1);
         return ;
     }
 

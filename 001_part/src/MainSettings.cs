@@ -246,9 +246,8 @@ public class MainSettings : MonoBehaviour{
 				}
 			}
 			
-			// GetKey is true on every frame the key is held, unlike the GetButtonDown half of this
-			// test.
-			if(Input.GetKey(KeyCode.Escape) || Input.GetButtonDown("Cart_GoldMagnet"))
+			// Once per press, like the GetButtonDown half of this test.
+			if(Input.GetKeyDown(KeyCode.Escape) || Input.GetButtonDown("Cart_GoldMagnet"))
 				GameMain.GuiPosition("back", true);
 
 			// Holding the key calls ShowKeyboard every frame; consoleBusy keeps it to one keyboard
@@ -546,9 +545,11 @@ public class MainSettings : MonoBehaviour{
 					StartCoroutine(UserInfo(screensAv, 5));
 
 				}else if(consoleAction.StartsWith("screen")){
-					int num = int.Parse(consoleAction.Replace("screen", ""));
+					int num;
 					Resolution[] resolutions = Screen.resolutions;
-					Screen.SetResolution(resolutions[num].width, resolutions[num].height, true);
+					// An entry without a listed resolution's number changes nothing.
+					if(int.TryParse(consoleAction.Replace("screen", ""), out num) && num >= 0 && num < resolutions.Length)
+						Screen.SetResolution(resolutions[num].width, resolutions[num].height, true);
 				}else if(consoleAction == "exit"){
 					SoundFX.ic(2,1);
 					GameMain.enableConsole = false;
@@ -656,12 +657,12 @@ public class MainSettings : MonoBehaviour{
 	public Vector2 HitDetect(){
 		Vector2 hit = new Vector2();
 		// Touch wins over mouse, and mouse over the controller pointer. The pointer branch fires
-		// only on the frame the button goes down.
+		// only on the frame the button goes down, once axis input has placed the pointer.
 		if(Input.touchCount > 0){
 			hit = Input.GetTouch (0).position;
 		}else if(Input.GetMouseButton(0)){
 			hit = Input.mousePosition;
-		}else if(Input.GetButtonDown("Cart_Camera")){
+		}else if(Input.GetButtonDown("Cart_Camera") && guiPointer){
 			hit = new Vector2 (Camera.main.WorldToScreenPoint(guiPointer.position).x, Camera.main.WorldToScreenPoint(guiPointer.position).y);
 		}
 		return hit;

@@ -44,13 +44,16 @@ public class Radio : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays the next song, wrapping after the last (its one caller passes 0).
+	/// Plays the next song (0), or the one before (-1, the remote's back button), wrapping at
+	/// either end.
 	/// </summary>
 	public virtual void NewSong(int number)
 	{
-		songNumber++;
+		songNumber += number < 0 ? -1 : 1;
 		if(songNumber >= songs.Length)
 			songNumber = 0;
+		if(songNumber < 0)
+			songNumber = songs.Length - 1;
 
 		clip = songs[songNumber];
 		audio.clip = clip;

@@ -122,11 +122,12 @@ public class RadioRemote : UnityEngine.MonoBehaviour
         }
 
         // These labels are rebuilt every frame. The track name comes from the clip's string form
-        // with the type suffix stripped. Volume is shown as 0 to 10.
+        // with the type suffix stripped; with no clip the label keeps its text (Radio OFF). Volume
+        // is shown as 0 to 10.
         this.trackTime.text = this.gameMain.SecondsToDisplayTime(this.radio.songTime);
         string value;
         value = string.Empty + this.radio.clip;
-        this.trackText.text = value.Replace("(UnityEngine.AudioClip)", string.Empty);
+        if (this.radio.clip) this.trackText.text = value.Replace("(UnityEngine.AudioClip)", string.Empty);
         this.volValue.text = string.Empty + UnityEngine.Mathf.Round(((UnityEngine.Component) this.radio).audio.volume * 10);
     }
 
@@ -142,7 +143,7 @@ public class RadioRemote : UnityEngine.MonoBehaviour
         {
             if ((inputName == "BackOption"))
             {
-                this.radio.NewSong(0);
+                this.radio.NewSong(-1);
             }
             else
             {
@@ -178,7 +179,7 @@ public class RadioRemote : UnityEngine.MonoBehaviour
         if ((this.radio.audio.volume < 0.1F)) this.radio.StopRadio(); else if (!this.radio.enabled) this.radio.StartRadio();
         string value;
         value = string.Empty + this.radio.clip;
-        value.Replace("RadioStatic", string.Empty);
+        value = value.Replace("RadioStatic", string.Empty);
         this.trackText.text = value.Replace("(UnityEngine.AudioClip)", string.Empty);
         return ;
     }

@@ -41,8 +41,6 @@ public class StartScreen : MonoBehaviour
 		// filled in.
 		yield return new WaitForSeconds(0.5f);
 		
-		locked = false;
-		
 		int currentTheme = ((LevelSettings)GameObject.Find("SCENE/00LevelSettings").GetComponent(typeof(LevelSettings))).thisTheme;
 		
 		// Theme values of -10 or below mark the tutorial. It clears the time lines and starts the
@@ -226,6 +224,8 @@ public class StartScreen : MonoBehaviour
 	/// </summary>
 	public string SecondsToDisplayTime(float timeInSeconds)
 	{
+		// Rounded to hundredths first, so a fraction of .995 or more carries into the seconds.
+		timeInSeconds = Mathf.Round(timeInSeconds * 100) / 100;
 		int minutes = Mathf.FloorToInt(timeInSeconds/60f);
 		int seconds = Mathf.FloorToInt(timeInSeconds - minutes * 60f);
 		float tens = timeInSeconds - minutes * 60 - seconds;

@@ -17,7 +17,7 @@ public class TrackBuilderScript : MonoBehaviour {
 	IEnumerator Start () {
 
 		yield return new WaitForSeconds(0.2f);
-		if(typeof(ExecuteInEditMode) != null)
+		if(!Application.isPlaying)
 			print("EditMode");
 		else
 			print("RunTime");

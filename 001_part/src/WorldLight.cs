@@ -37,10 +37,9 @@ public class WorldLight : MonoBehaviour
             // speed is used directly as the fraction for each frame's lerp, so the easing depends
             // on frame rate.
             myTransform.rotation = Quaternion.Lerp(myTransform.rotation, targetAngle, speed);
-            Vector3 tempAngleDiff = myTransform.rotation.eulerAngles - targetAngle.eulerAngles;
-            // Stops once the squared Euler difference is under 100, for example 10 degrees off on
-            // one axis.
-            if (tempAngleDiff.sqrMagnitude < 100)
+            // Stops once under 10 degrees from the target, measured between the rotations so an
+            // Euler angle wrapping past 360 does not count.
+            if (Quaternion.Angle(myTransform.rotation, targetAngle) < 10)
             {
                 runAngle = false;
             }

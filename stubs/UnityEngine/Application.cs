@@ -30,6 +30,9 @@ namespace UnityEngine
 		public static int loadedLevel;
 		public static string loadedLevelName = "";
 
+		/// <summary>The game is playing: the stand-in has no editor.</summary>
+		public static bool isPlaying { get { return true; } }
+
 		/// <summary>The folder the settings file is kept in; stand-in only: the host and tests set it.</summary>
 		public static string persistentDataPath = System.IO.Path.GetTempPath();
 

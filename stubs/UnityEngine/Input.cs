@@ -88,6 +88,7 @@ namespace UnityEngine
 		public static bool GetKey(string name) { return held.Contains(Name(name)); }
 		public static bool GetKey(KeyCode key) { return GetKey(key.ToString()); }
 		public static bool GetKeyDown(string name) { return down.Contains(Name(name)); }
+		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
 		public static bool GetKeyUp(string name) { return up.Contains(Name(name)); }
 		public static bool GetButton(string name) { return GetKey(name); }
 		public static bool GetButtonDown(string name) { return GetKeyDown(name); }
