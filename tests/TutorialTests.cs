@@ -79,15 +79,16 @@ public class TutorialTests : GameTest
 			Host.Key("escape");
 		else
 		{
-			// The finish is reached while a step slows time.
-			for (int i = 0; i < 600 && how == "finish" && Time.timeScale == 1; i++)
+			// The finish is reached while a step slows time; the rock is hit ahead of the cart.
+			bool finish = how == "finish";
+			for (int i = 0; i < 600 && finish && Time.timeScale == 1; i++)
 				Engine.Frame(Host.FrameTime);
 			GameObject rock = new GameObject("Rock");
 			rock.AddComponent<BoxCollider>().size = new Vector3(4, 4, 1);
-			rock.collider.isTrigger = how == "finish";
-			if (rock.collider.isTrigger)
+			rock.collider.isTrigger = finish;
+			if (finish)
 				rock.tag = "Finish";
-			rock.transform.position = Host.Find("MineCart").transform.position + new Vector3(0, 0, rock.collider.isTrigger ? 0 : 2);
+			rock.transform.position = Host.Find("MineCart").transform.position + new Vector3(0, 0, finish ? 0 : 2);
 			for (int i = 0; i < 50 && !GameMain.playerDead; i++)
 				Engine.Frame(Host.FrameTime);
 			Host.Wait(0.1f);

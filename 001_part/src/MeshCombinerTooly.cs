@@ -38,13 +38,14 @@ public class MeshCombinerTooly : MonoBehaviour
 
         CombineInstance[] combine = new CombineInstance[filters.Length];
 
+        // Parts are baked in the parent's space, where the reset below puts this object's origin.
+        Matrix4x4 toParent = transform.parent ? transform.parent.worldToLocalMatrix : Matrix4x4.identity;
         int M = 0;
         while (M < filters.Length)
         {
             // Index 0 is this object, so its current mesh is merged in too.
             combine[M].mesh = ((MeshFilter)filters[M].GetComponent(typeof(MeshFilter))).sharedMesh;
-            // Baked in the parent's space, where the reset below puts this object's origin.
-            combine[M].transform = (transform.parent ? transform.parent.worldToLocalMatrix : Matrix4x4.identity) * filters[M].transform.localToWorldMatrix;
+            combine[M].transform = toParent * filters[M].transform.localToWorldMatrix;
             if (deleteMergedMeshes)
             {
                 // Index 0 is only deactivated, not destroyed, since destroying it would also
