@@ -33,71 +33,71 @@ public class PlayerMain : UnityEngine.MonoBehaviour
             // GameMain.currentProfile must already name the profile to load.
             this.currentPlayer.profileName = Settings.ReadString(RuntimeServices.op_Addition("profileName", GameMain.currentProfile));
             this.currentPlayer.name = Settings.ReadString(RuntimeServices.op_Addition("playerName", GameMain.currentProfile));
-            this.currentPlayer.lifes = Settings.ReadNumber(RuntimeServices.op_Addition("lifes", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.gold = Settings.ReadNumber(RuntimeServices.op_Addition("gold", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.level = Settings.ReadNumber(RuntimeServices.op_Addition("level", GameMain.currentProfile), ((int)(1)));
-            this.currentPlayer.theme = Settings.ReadNumber(RuntimeServices.op_Addition("theme", GameMain.currentProfile), ((int)(0)));
+            this.currentPlayer.lifes = Settings.ReadNumber(RuntimeServices.op_Addition("lifes", GameMain.currentProfile), 0);
+            this.currentPlayer.gold = Settings.ReadNumber(RuntimeServices.op_Addition("gold", GameMain.currentProfile), 0);
+            this.currentPlayer.level = Settings.ReadNumber(RuntimeServices.op_Addition("level", GameMain.currentProfile), 1);
+            this.currentPlayer.theme = Settings.ReadNumber(RuntimeServices.op_Addition("theme", GameMain.currentProfile), 0);
             this.currentPlayer.levelstate = Settings.ReadString(RuntimeServices.op_Addition("levelstate", GameMain.currentProfile));
-            this.currentPlayer.inventory.dynamite = Settings.ReadNumber(RuntimeServices.op_Addition("dynamite", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.inventory.pickaxe = Settings.ReadNumber(RuntimeServices.op_Addition("pickAxe", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.inventory.booster = Settings.ReadNumber(RuntimeServices.op_Addition("booster", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.inventory.goldmagnet = Settings.ReadNumber(RuntimeServices.op_Addition("goldmagnet", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.inventory.radio = Settings.ReadNumber(RuntimeServices.op_Addition("radio", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.inventory.timeStretch = Settings.ReadNumber(RuntimeServices.op_Addition("timeStretch", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.inventory.levelhint = Settings.ReadNumber(RuntimeServices.op_Addition("levelhint", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.playerSystemSettings.soundfxVolume = Settings.ReadFloat(RuntimeServices.op_Addition("soundfxvolume", GameMain.currentProfile), ((float)(-8)));
-            this.currentPlayer.playerSystemSettings.musicVolume = Settings.ReadFloat(RuntimeServices.op_Addition("musicvolume", GameMain.currentProfile), ((float)(-14)));
-            this.currentPlayer.playerSystemSettings.preferedCamPos = Settings.ReadNumber(RuntimeServices.op_Addition("preferedcampos", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.playerSystemSettings.qualityDetails = Settings.ReadNumber(RuntimeServices.op_Addition("qualitydetails", GameMain.currentProfile), ((int)(1)));
-            this.currentPlayer.playerSystemSettings.detailSetting = Settings.ReadNumber(RuntimeServices.op_Addition("detailsetting", GameMain.currentProfile), ((int)(1)));
-            this.currentPlayer.playerSystemSettings.camViewDistance = Settings.ReadNumber(RuntimeServices.op_Addition("camviewdistance", GameMain.currentProfile), ((int)(1)));
-            this.currentPlayer.playerSystemSettings.airControl = Settings.ReadNumber(RuntimeServices.op_Addition("aircontrol", GameMain.currentProfile), ((int)(2)));
-            this.currentPlayer.playerSystemSettings.buttonsSize = Settings.ReadFloat(RuntimeServices.op_Addition("buttonsSize", GameMain.currentProfile), ((float)(2f)));
-            this.currentPlayer.playerSystemSettings.leverSize = Settings.ReadFloat(RuntimeServices.op_Addition("leverSize", GameMain.currentProfile), ((float)(1f)));
-            this.currentPlayer.playerSystemSettings.screenRatio = Settings.ReadNumber(RuntimeServices.op_Addition("screenRatio", GameMain.currentProfile), ((int)(0)));
-            this.currentPlayer.playerSystemSettings.physicsLevel = Settings.ReadNumber(RuntimeServices.op_Addition("physicsLevel", GameMain.currentProfile), ((int)(5)));
+            this.currentPlayer.inventory.dynamite = Settings.ReadNumber(RuntimeServices.op_Addition("dynamite", GameMain.currentProfile), 0);
+            this.currentPlayer.inventory.pickaxe = Settings.ReadNumber(RuntimeServices.op_Addition("pickAxe", GameMain.currentProfile), 0);
+            this.currentPlayer.inventory.booster = Settings.ReadNumber(RuntimeServices.op_Addition("booster", GameMain.currentProfile), 0);
+            this.currentPlayer.inventory.goldmagnet = Settings.ReadNumber(RuntimeServices.op_Addition("goldmagnet", GameMain.currentProfile), 0);
+            this.currentPlayer.inventory.radio = Settings.ReadNumber(RuntimeServices.op_Addition("radio", GameMain.currentProfile), 0);
+            this.currentPlayer.inventory.timeStretch = Settings.ReadNumber(RuntimeServices.op_Addition("timeStretch", GameMain.currentProfile), 0);
+            this.currentPlayer.inventory.levelhint = Settings.ReadNumber(RuntimeServices.op_Addition("levelhint", GameMain.currentProfile), 0);
+            this.currentPlayer.playerSystemSettings.soundfxVolume = Settings.ReadFloat(RuntimeServices.op_Addition("soundfxvolume", GameMain.currentProfile), -8f);
+            this.currentPlayer.playerSystemSettings.musicVolume = Settings.ReadFloat(RuntimeServices.op_Addition("musicvolume", GameMain.currentProfile), -14f);
+            this.currentPlayer.playerSystemSettings.preferedCamPos = Settings.ReadNumber(RuntimeServices.op_Addition("preferedcampos", GameMain.currentProfile), 0);
+            this.currentPlayer.playerSystemSettings.qualityDetails = Settings.ReadNumber(RuntimeServices.op_Addition("qualitydetails", GameMain.currentProfile), 1);
+            this.currentPlayer.playerSystemSettings.detailSetting = Settings.ReadNumber(RuntimeServices.op_Addition("detailsetting", GameMain.currentProfile), 1);
+            this.currentPlayer.playerSystemSettings.camViewDistance = Settings.ReadNumber(RuntimeServices.op_Addition("camviewdistance", GameMain.currentProfile), 1);
+            this.currentPlayer.playerSystemSettings.airControl = Settings.ReadNumber(RuntimeServices.op_Addition("aircontrol", GameMain.currentProfile), 2);
+            this.currentPlayer.playerSystemSettings.buttonsSize = Settings.ReadFloat(RuntimeServices.op_Addition("buttonsSize", GameMain.currentProfile), 2f);
+            this.currentPlayer.playerSystemSettings.leverSize = Settings.ReadFloat(RuntimeServices.op_Addition("leverSize", GameMain.currentProfile), 1f);
+            this.currentPlayer.playerSystemSettings.screenRatio = Settings.ReadNumber(RuntimeServices.op_Addition("screenRatio", GameMain.currentProfile), 0);
+            this.currentPlayer.playerSystemSettings.physicsLevel = Settings.ReadNumber(RuntimeServices.op_Addition("physicsLevel", GameMain.currentProfile), 5);
             this.currentPlayer.playerSystemSettings.autohideCenterMenu = Settings.ReadBoolean(RuntimeServices.op_Addition("autohidecentermenu", GameMain.currentProfile));
             this.currentPlayer.playerSystemSettings.lastPlayedLevel = Settings.ReadNumber(RuntimeServices.op_Addition("lastplayedlevel", GameMain.currentProfile));
             this.currentPlayer.playerSystemSettings.lastPlayedTheme = Settings.ReadNumber(RuntimeServices.op_Addition("lastplayedtheme", GameMain.currentProfile));
             // GameMain must sit on the same GameObject. Inside a game scene, only the name of the
             // level being played is read. Its time keeps the value already held in memory.
-            if (((GameMain)(((UnityEngine.Component)this).GetComponent(typeof(GameMain)))).activeGameScene)
+            if (((GameMain)(this.GetComponent(typeof(GameMain)))).activeGameScene)
             {
                 // lastPlayedTheme 0 to 3 selects the mines, indus, temple or bonus table. Any
                 // other value reads nothing. GameMain.thisLevel must be a valid index into the
                 // chosen table.
                 if ((this.currentPlayer.playerSystemSettings.lastPlayedTheme == 0))
                 {
-                    this.minesPlayerLevelTimes[((int)(GameMain.thisLevel))].levelName = Settings.ReadString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minesLevelName", GameMain.thisLevel), GameMain.currentProfile));
+                    this.minesPlayerLevelTimes[GameMain.thisLevel].levelName = Settings.ReadString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minesLevelName", GameMain.thisLevel), GameMain.currentProfile));
                     // A time below 1, such as a never-set 0, becomes 999999, so any real run
                     // compares as faster.
-                    if (!(this.minesPlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime >= ((int)(1))))
+                    if (!(this.minesPlayerLevelTimes[GameMain.thisLevel].levelTime >= 1))
                     {
-                        this.minesPlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime = 999999;
+                        this.minesPlayerLevelTimes[GameMain.thisLevel].levelTime = 999999;
                     }
                 }
                 else if ((this.currentPlayer.playerSystemSettings.lastPlayedTheme == 1))
                 {
-                    this.indusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelName = Settings.ReadString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("indusLevelName", GameMain.thisLevel), GameMain.currentProfile));
-                    if (!(this.indusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime >= ((int)(1))))
+                    this.indusPlayerLevelTimes[GameMain.thisLevel].levelName = Settings.ReadString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("indusLevelName", GameMain.thisLevel), GameMain.currentProfile));
+                    if (!(this.indusPlayerLevelTimes[GameMain.thisLevel].levelTime >= 1))
                     {
-                        this.indusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime = 999999;
+                        this.indusPlayerLevelTimes[GameMain.thisLevel].levelTime = 999999;
                     }
                 }
                 else if ((this.currentPlayer.playerSystemSettings.lastPlayedTheme == 2))
                 {
-                    this.templePlayerLevelTimes[((int)(GameMain.thisLevel))].levelName = Settings.ReadString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("templeLevelName", GameMain.thisLevel), GameMain.currentProfile));
-                    if (!(this.templePlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime >= ((int)(1))))
+                    this.templePlayerLevelTimes[GameMain.thisLevel].levelName = Settings.ReadString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("templeLevelName", GameMain.thisLevel), GameMain.currentProfile));
+                    if (!(this.templePlayerLevelTimes[GameMain.thisLevel].levelTime >= 1))
                     {
-                        this.templePlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime = 999999;
+                        this.templePlayerLevelTimes[GameMain.thisLevel].levelTime = 999999;
                     }
                 }
                 else if ((this.currentPlayer.playerSystemSettings.lastPlayedTheme == 3))
                 {
-                    this.bonusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelName = Settings.ReadString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelName", GameMain.thisLevel), GameMain.currentProfile));
-                    if (!(this.bonusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime >= ((int)(1))))
+                    this.bonusPlayerLevelTimes[GameMain.thisLevel].levelName = Settings.ReadString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelName", GameMain.thisLevel), GameMain.currentProfile));
+                    if (!(this.bonusPlayerLevelTimes[GameMain.thisLevel].levelTime >= 1))
                     {
-                        this.bonusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime = 999999;
+                        this.bonusPlayerLevelTimes[GameMain.thisLevel].levelTime = 999999;
                     }
                 }
             }
@@ -108,45 +108,45 @@ public class PlayerMain : UnityEngine.MonoBehaviour
                     // many slots are read is set by the length of each in-memory array, not by
                     // what is stored.
                     int i = 0;
-                    for (; (i < UnityScript.Lang.Extensions.get_length(((System.Array)(this.minesPlayerLevelTimes)))); ++i)
+                    for (; (i < UnityScript.Lang.Extensions.get_length(this.minesPlayerLevelTimes)); ++i)
                     {
-                        this.minesPlayerLevelTimes[((int)(i))].levelTime = Settings.ReadFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minesLevelTime", i), GameMain.currentProfile));
-                        if (!(this.minesPlayerLevelTimes[((int)(i))].levelTime >= ((int)(1))))
+                        this.minesPlayerLevelTimes[i].levelTime = Settings.ReadFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minesLevelTime", i), GameMain.currentProfile));
+                        if (!(this.minesPlayerLevelTimes[i].levelTime >= 1))
                         {
-                            this.minesPlayerLevelTimes[((int)(i))].levelTime = 999999;
+                            this.minesPlayerLevelTimes[i].levelTime = 999999;
                         }
                     }
                 }
                 {
                     int i = 0;
-                    for (; (i < UnityScript.Lang.Extensions.get_length(((System.Array)(this.indusPlayerLevelTimes)))); ++i)
+                    for (; (i < UnityScript.Lang.Extensions.get_length(this.indusPlayerLevelTimes)); ++i)
                     {
-                        this.indusPlayerLevelTimes[((int)(i))].levelTime = Settings.ReadFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("indusLevelTime", i), GameMain.currentProfile));
-                        if (!(this.indusPlayerLevelTimes[((int)(i))].levelTime >= ((int)(1))))
+                        this.indusPlayerLevelTimes[i].levelTime = Settings.ReadFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("indusLevelTime", i), GameMain.currentProfile));
+                        if (!(this.indusPlayerLevelTimes[i].levelTime >= 1))
                         {
-                            this.indusPlayerLevelTimes[((int)(i))].levelTime = 999999;
+                            this.indusPlayerLevelTimes[i].levelTime = 999999;
                         }
                     }
                 }
                 {
                     int i = 0;
-                    for (; (i < UnityScript.Lang.Extensions.get_length(((System.Array)(this.templePlayerLevelTimes)))); ++i)
+                    for (; (i < UnityScript.Lang.Extensions.get_length(this.templePlayerLevelTimes)); ++i)
                     {
-                        this.templePlayerLevelTimes[((int)(i))].levelTime = Settings.ReadFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("templeLevelTime", i), GameMain.currentProfile));
-                        if (!(this.templePlayerLevelTimes[((int)(i))].levelTime >= ((int)(1))))
+                        this.templePlayerLevelTimes[i].levelTime = Settings.ReadFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("templeLevelTime", i), GameMain.currentProfile));
+                        if (!(this.templePlayerLevelTimes[i].levelTime >= 1))
                         {
-                            this.templePlayerLevelTimes[((int)(i))].levelTime = 999999;
+                            this.templePlayerLevelTimes[i].levelTime = 999999;
                         }
                     }
                 }
                 {
                     int i = 0;
-                    for (; (i < UnityScript.Lang.Extensions.get_length(((System.Array)(this.bonusPlayerLevelTimes)))); ++i)
+                    for (; (i < UnityScript.Lang.Extensions.get_length(this.bonusPlayerLevelTimes)); ++i)
                     {
-                        this.bonusPlayerLevelTimes[((int)(i))].levelTime = Settings.ReadFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelTime", i), GameMain.currentProfile));
-                        if (!(this.bonusPlayerLevelTimes[((int)(i))].levelTime >= ((int)(1))))
+                        this.bonusPlayerLevelTimes[i].levelTime = Settings.ReadFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelTime", i), GameMain.currentProfile));
+                        if (!(this.bonusPlayerLevelTimes[i].levelTime >= 1))
                         {
-                            this.bonusPlayerLevelTimes[((int)(i))].levelTime = 999999;
+                            this.bonusPlayerLevelTimes[i].levelTime = 999999;
                         }
                     }
                 }
@@ -214,23 +214,23 @@ public class PlayerMain : UnityEngine.MonoBehaviour
     {
         if ((this.currentPlayer.playerSystemSettings.lastPlayedTheme == 0))
         {
-            Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minesLevelTime", GameMain.thisLevel), GameMain.currentProfile), this.minesPlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime);
-            Settings.WriteString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minesLevelName", GameMain.thisLevel), GameMain.currentProfile), this.minesPlayerLevelTimes[((int)(GameMain.thisLevel))].levelName);
+            Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minesLevelTime", GameMain.thisLevel), GameMain.currentProfile), this.minesPlayerLevelTimes[GameMain.thisLevel].levelTime);
+            Settings.WriteString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minesLevelName", GameMain.thisLevel), GameMain.currentProfile), this.minesPlayerLevelTimes[GameMain.thisLevel].levelName);
         }
         else if ((this.currentPlayer.playerSystemSettings.lastPlayedTheme == 1))
         {
-            Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("indusLevelTime", GameMain.thisLevel), GameMain.currentProfile), this.indusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime);
-            Settings.WriteString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("indusLevelName", GameMain.thisLevel), GameMain.currentProfile), this.indusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelName);
+            Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("indusLevelTime", GameMain.thisLevel), GameMain.currentProfile), this.indusPlayerLevelTimes[GameMain.thisLevel].levelTime);
+            Settings.WriteString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("indusLevelName", GameMain.thisLevel), GameMain.currentProfile), this.indusPlayerLevelTimes[GameMain.thisLevel].levelName);
         }
         else if ((this.currentPlayer.playerSystemSettings.lastPlayedTheme == 2))
         {
-            Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("templeLevelTime", GameMain.thisLevel), GameMain.currentProfile), this.templePlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime);
-            Settings.WriteString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("templeLevelName", GameMain.thisLevel), GameMain.currentProfile), this.templePlayerLevelTimes[((int)(GameMain.thisLevel))].levelName);
+            Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("templeLevelTime", GameMain.thisLevel), GameMain.currentProfile), this.templePlayerLevelTimes[GameMain.thisLevel].levelTime);
+            Settings.WriteString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("templeLevelName", GameMain.thisLevel), GameMain.currentProfile), this.templePlayerLevelTimes[GameMain.thisLevel].levelName);
         }
         else if ((this.currentPlayer.playerSystemSettings.lastPlayedTheme == 3))
         {
-            Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelTime", GameMain.thisLevel), GameMain.currentProfile), this.bonusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelTime);
-            Settings.WriteString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelName", GameMain.thisLevel), GameMain.currentProfile), this.bonusPlayerLevelTimes[((int)(GameMain.thisLevel))].levelName);
+            Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelTime", GameMain.thisLevel), GameMain.currentProfile), this.bonusPlayerLevelTimes[GameMain.thisLevel].levelTime);
+            Settings.WriteString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelName", GameMain.thisLevel), GameMain.currentProfile), this.bonusPlayerLevelTimes[GameMain.thisLevel].levelName);
         }
         Settings.Save();
     }
@@ -243,28 +243,28 @@ public class PlayerMain : UnityEngine.MonoBehaviour
     {
         {
             int i = 0;
-            for (; (i < UnityScript.Lang.Extensions.get_length(((System.Array)(this.minesPlayerLevelTimes)))); ++i)
+            for (; (i < UnityScript.Lang.Extensions.get_length(this.minesPlayerLevelTimes)); ++i)
             {
                 Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minesLevelTime", i), GameMain.currentProfile), 99999);
             }
         }
         {
             int i = 0;
-            for (; (i < UnityScript.Lang.Extensions.get_length(((System.Array)(this.indusPlayerLevelTimes)))); ++i)
+            for (; (i < UnityScript.Lang.Extensions.get_length(this.indusPlayerLevelTimes)); ++i)
             {
                 Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("indusLevelTime", i), GameMain.currentProfile), 99999);
             }
         }
         {
             int i = 0;
-            for (; (i < UnityScript.Lang.Extensions.get_length(((System.Array)(this.templePlayerLevelTimes)))); ++i)
+            for (; (i < UnityScript.Lang.Extensions.get_length(this.templePlayerLevelTimes)); ++i)
             {
                 Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("templeLevelTime", i), GameMain.currentProfile), 99999);
             }
         }
         {
             int i = 0;
-            for (; (i < UnityScript.Lang.Extensions.get_length(((System.Array)(this.bonusPlayerLevelTimes)))); ++i)
+            for (; (i < UnityScript.Lang.Extensions.get_length(this.bonusPlayerLevelTimes)); ++i)
             {
                 Settings.WriteFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("bonusLevelTime", i), GameMain.currentProfile), 99999);
             }
@@ -277,7 +277,7 @@ public class PlayerMain : UnityEngine.MonoBehaviour
         // stats are reloaded.
         yield return new UnityEngine.WaitForSeconds(0.5f);
         // Spawns confirmDifficulty at a fixed world position, using this component's rotation.
-        UnityEngine.Object.Instantiate(this.confirmDifficulty, new UnityEngine.Vector3(-0.1f, ((float)(-1)), ((float)(2))), ((UnityEngine.Component)(this)).transform.rotation);
+        UnityEngine.Object.Instantiate(this.confirmDifficulty, new UnityEngine.Vector3(-0.1f, -1f, 2f), this.transform.rotation);
         this.ReadPlayerStats();
     }
     /// <summary>
@@ -292,7 +292,7 @@ public class PlayerMain : UnityEngine.MonoBehaviour
             // The outgoing profile is saved before currentProfile changes. Doing it later would
             // write its data under the new profile's keys.
             this.WritePlayerStats();
-            yield return new UnityEngine.WaitForSeconds(((float)(1)));
+            yield return new UnityEngine.WaitForSeconds(1f);
             // Every later read and write in this coroutine targets the new profile.
             GameMain.currentProfile = RuntimeServices.op_Addition("Player", profile);
             string newProfile = Settings.ReadString(RuntimeServices.op_Addition("profileName", GameMain.currentProfile));
@@ -317,7 +317,7 @@ public class PlayerMain : UnityEngine.MonoBehaviour
                 this.currentPlayer.profileName = RuntimeServices.op_Addition("Player", profile);
                 this.ReadPlayerStats();
             }
-            ((ProfilesInventory)(((UnityEngine.Component)(UnityEngine.GameObject.Find("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory").GetComponent(typeof(ProfilesInventory)))))).ShowInv();
+            ((ProfilesInventory)(UnityEngine.GameObject.Find("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory").GetComponent(typeof(ProfilesInventory)))).ShowInv();
             yield return new UnityEngine.WaitForSeconds(0.3f);
             // This second write stores a newly created profile for the first time. It also records
             // the new currentProfile key.
@@ -337,18 +337,17 @@ public class PlayerMain : UnityEngine.MonoBehaviour
     public virtual string GetCurrentProfile()
     {
         string currentProfile = Settings.ReadString("currentProfile");
-        string profName = currentProfile;
-        profName = profName.Replace("Player", string.Empty);
+        string profileNumber = currentProfile.Replace("Player", string.Empty);
         // Only in scene index 1 are the active-profile markers updated. All four are hidden, then
         // one is shown. For "Player3" the path is "ProfilesMenu/ProfileButton3/ActiveProfile3", so
         // the stored value must be one of Player1 to Player4.
         if ((UnityEngine.Application.loadedLevel == 1))
         {
-            ((UnityEngine.Renderer)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton1/ActiveProfile1").renderer)).enabled = false;
-            ((UnityEngine.Renderer)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton2/ActiveProfile2").renderer)).enabled = false;
-            ((UnityEngine.Renderer)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton3/ActiveProfile3").renderer)).enabled = false;
-            ((UnityEngine.Renderer)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton4/ActiveProfile4").renderer)).enabled = false;
-            ((UnityEngine.Renderer)(UnityEngine.GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ProfilesMenu/ProfileButton", profName), "/ActiveProfile"), profName)).renderer)).enabled = true;
+            UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton1/ActiveProfile1").renderer.enabled = false;
+            UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton2/ActiveProfile2").renderer.enabled = false;
+            UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton3/ActiveProfile3").renderer.enabled = false;
+            UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton4/ActiveProfile4").renderer.enabled = false;
+            UnityEngine.GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ProfilesMenu/ProfileButton", profileNumber), "/ActiveProfile"), profileNumber)).renderer.enabled = true;
         }
         return currentProfile;
     }
@@ -366,39 +365,39 @@ public class PlayerMain : UnityEngine.MonoBehaviour
         {
             // Names are upper-cased and cut to 8 characters. "Player 1" is exactly 8 and shows as
             // "PLAYER 1". "Explorer Joe" shows as "EXPLORER".
-            namep1 = ((string)(namep1.ToUpper()));
+            namep1 = namep1.ToUpper();
             if (namep1.Length > 8)
             {
-                namep1 = ((string)(namep1.Substring(0, 8)));
+                namep1 = namep1.Substring(0, 8);
             }
-            ((UnityEngine.TextMesh)(((UnityEngine.Component)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton1/Player1").GetComponent(typeof(UnityEngine.TextMesh)))))).text = namep1;
+            ((UnityEngine.TextMesh)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton1/Player1").GetComponent(typeof(UnityEngine.TextMesh)))).text = namep1;
         }
         if (!string.IsNullOrEmpty(namep2))
         {
-            namep2 = ((string)(namep2.ToUpper()));
+            namep2 = namep2.ToUpper();
             if (namep2.Length > 8)
             {
-                namep2 = ((string)(namep2.Substring(0, 8)));
+                namep2 = namep2.Substring(0, 8);
             }
-            ((UnityEngine.TextMesh)(((UnityEngine.Component)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton2/Player2").GetComponent(typeof(UnityEngine.TextMesh)))))).text = namep2;
+            ((UnityEngine.TextMesh)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton2/Player2").GetComponent(typeof(UnityEngine.TextMesh)))).text = namep2;
         }
         if (!string.IsNullOrEmpty(namep3))
         {
-            namep3 = ((string)(namep3.ToUpper()));
+            namep3 = namep3.ToUpper();
             if (namep3.Length > 8)
             {
-                namep3 = ((string)(namep3.Substring(0, 8)));
+                namep3 = namep3.Substring(0, 8);
             }
-            ((UnityEngine.TextMesh)(((UnityEngine.Component)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton3/Player3").GetComponent(typeof(UnityEngine.TextMesh)))))).text = namep3;
+            ((UnityEngine.TextMesh)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton3/Player3").GetComponent(typeof(UnityEngine.TextMesh)))).text = namep3;
         }
         if (!string.IsNullOrEmpty(namep4))
         {
-            namep4 = ((string)(namep4.ToUpper()));
+            namep4 = namep4.ToUpper();
             if (namep4.Length > 8)
             {
-                namep4 = ((string)(namep4.Substring(0, 8)));
+                namep4 = namep4.Substring(0, 8);
             }
-            ((UnityEngine.TextMesh)(((UnityEngine.Component)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton4/Player4").GetComponent(typeof(UnityEngine.TextMesh)))))).text = namep4;
+            ((UnityEngine.TextMesh)(UnityEngine.GameObject.Find("ProfilesMenu/ProfileButton4/Player4").GetComponent(typeof(UnityEngine.TextMesh)))).text = namep4;
         }
     }
     /// <summary>
@@ -407,7 +406,7 @@ public class PlayerMain : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void DeleteProfile()
     {
-        string profileName = GameMain.currentProfile.Replace("Player", string.Empty);
+        string profileNumber = GameMain.currentProfile.Replace("Player", string.Empty);
         this.currentPlayer = new playerStats();
         this.currentPlayer.inventory = new inventory();
         this.currentPlayer.playerSystemSettings = new playerSystemSettings();
@@ -417,9 +416,9 @@ public class PlayerMain : UnityEngine.MonoBehaviour
         UnityEngine.MonoBehaviour.print("Profile Deleted");
         // These names exist only in memory. DeleteRecords finishes with ReadPlayerStats, which
         // reloads profileName and name from storage.
-        this.currentPlayer.profileName = RuntimeServices.op_Addition("Player", profileName);
-        this.currentPlayer.name = RuntimeServices.op_Addition("Player ", profileName);
-        ((ProfilesInventory)(((UnityEngine.Component)(UnityEngine.GameObject.Find("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory").GetComponent(typeof(ProfilesInventory)))))).ShowInv();
+        this.currentPlayer.profileName = RuntimeServices.op_Addition("Player", profileNumber);
+        this.currentPlayer.name = RuntimeServices.op_Addition("Player ", profileNumber);
+        ((ProfilesInventory)(UnityEngine.GameObject.Find("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory").GetComponent(typeof(ProfilesInventory)))).ShowInv();
         // Level times are kept outside WritePlayerStats, so they must be wiped separately.
         this.StartCoroutine_Auto(this.DeleteRecords());
     }

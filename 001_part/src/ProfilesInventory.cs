@@ -11,25 +11,25 @@ public class ProfilesInventory : UnityEngine.MonoBehaviour {
 	{
 		// Looks up PlayerMain on every call; if no object named "SYSTEM" exists, GetComponent is
 		// called on null and this throws.
-		playerMain =  (PlayerMain) UnityEngine.GameObject.Find((string) "SYSTEM").GetComponent(typeof(PlayerMain));
-		string name =  (string) GameMain.currentProfile;
+		playerMain =  (PlayerMain) UnityEngine.GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain));
+		string profileNumber = GameMain.currentProfile;
 		// Removes "Player" from the profile key, so "Player2" shows as "PLAYER 2 PROFILE".
-		name = name.Replace((string) "Player", (string) string.Empty);
+		profileNumber = profileNumber.Replace("Player", string.Empty);
 		// Counts add the saved value to the current level's value, for example 3 + 1 shows "X 4".
 		// Gold uses only the saved value.
-		invText[0].text = System.String.Concat("X ", (object) (playerMain.currentPlayer.lifes + playerMain.currentLevel.lifes));
-		invText[1].text = System.String.Concat("X ", (object) playerMain.currentPlayer.gold);
-		invText[2].text = System.String.Concat("X ", (object) (playerMain.currentPlayer.inventory.pickaxe + playerMain.currentLevel.inventory.pickaxe));
-		invText[3].text = System.String.Concat("X ", (object) (playerMain.currentPlayer.inventory.dynamite + playerMain.currentLevel.inventory.dynamite));
-		invText[4].text = System.String.Concat("X ", (object) (playerMain.currentPlayer.inventory.booster + playerMain.currentLevel.inventory.booster));
-		invText[5].text = System.String.Concat("X ", (object) (playerMain.currentPlayer.inventory.goldmagnet + playerMain.currentLevel.inventory.goldmagnet));
-		invText[6].text = System.String.Concat("X ", (object) (playerMain.currentPlayer.inventory.timeStretch + playerMain.currentLevel.inventory.timeStretch));
-		invText[7].text = System.String.Concat("X ", (object) (playerMain.currentPlayer.inventory.levelhint + playerMain.currentLevel.inventory.levelhint));
-		invText[8].text = System.String.Concat("X ", (object) (playerMain.currentPlayer.inventory.radio + playerMain.currentLevel.inventory.radio));
-		invText[9].text = System.String.Concat(System.String.Concat("PLAYER ", name), " PROFILE");
+		invText[0].text = System.String.Concat("X ", playerMain.currentPlayer.lifes + playerMain.currentLevel.lifes);
+		invText[1].text = System.String.Concat("X ", playerMain.currentPlayer.gold);
+		invText[2].text = System.String.Concat("X ", playerMain.currentPlayer.inventory.pickaxe + playerMain.currentLevel.inventory.pickaxe);
+		invText[3].text = System.String.Concat("X ", playerMain.currentPlayer.inventory.dynamite + playerMain.currentLevel.inventory.dynamite);
+		invText[4].text = System.String.Concat("X ", playerMain.currentPlayer.inventory.booster + playerMain.currentLevel.inventory.booster);
+		invText[5].text = System.String.Concat("X ", playerMain.currentPlayer.inventory.goldmagnet + playerMain.currentLevel.inventory.goldmagnet);
+		invText[6].text = System.String.Concat("X ", playerMain.currentPlayer.inventory.timeStretch + playerMain.currentLevel.inventory.timeStretch);
+		invText[7].text = System.String.Concat("X ", playerMain.currentPlayer.inventory.levelhint + playerMain.currentLevel.inventory.levelhint);
+		invText[8].text = System.String.Concat("X ", playerMain.currentPlayer.inventory.radio + playerMain.currentLevel.inventory.radio);
+		invText[9].text = System.String.Concat(System.String.Concat("PLAYER ", profileNumber), " PROFILE");
 		invText[10].text = System.String.Concat("Name: ", playerMain.currentPlayer.name);
 		// Theme values outside 0 to 3 keep this default.
-		string levelName =  (string) "Temple Level ";
+		string levelName = "Temple Level ";
 		if(playerMain.currentPlayer.theme == 0)
 		{
 			levelName = "Mines Level ";
@@ -56,10 +56,10 @@ public class ProfilesInventory : UnityEngine.MonoBehaviour {
 			}
 		}
 		
-		levelName = System.String.Concat(levelName, (object) playerMain.currentPlayer.level);
+		levelName = System.String.Concat(levelName, playerMain.currentPlayer.level);
 		invText[11].text = System.String.Concat("Level: ", levelName);
 		// Any physicsLevel other than 0 shows as Pro.
-		string difficultyText =  (string) "Pro !";
+		string difficultyText = "Pro !";
 		if(playerMain.currentPlayer.playerSystemSettings.physicsLevel == 0)
 		{
 			difficultyText = "Easy";

@@ -129,10 +129,10 @@ public class Settings : MonoBehaviour
 		}	
 	 
 		if(!updated){
-			IniData data1 = new IniData();
-			data1.key = key;
-			data1.val = val;
-			dataList.Push(data1);
+			IniData data = new IniData();
+			data.key = key;
+			data.val = val;
+			dataList.Push(data);
 		}
 	}
 	
@@ -167,7 +167,7 @@ public class Settings : MonoBehaviour
 				// memory untouched.
 				if(str.Length != 0){
 					// The trailing newline yields an empty last row, which is skipped.
-					rows = str.Split("\n"[0]);
+					rows = str.Split('\n');
 					dataList.Clear();
 					for(int i = 0; i < rows.Length; i++){	
 						if(rows[i] != String.Empty){
@@ -187,8 +187,8 @@ public class Settings : MonoBehaviour
 		}
 		catch(Exception){
 			print("Something has gone wrong for example password change");
-			PlayerMain player1 = (PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain));
-			player1.WritePlayerStats();
+			PlayerMain player = (PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain));
+			player.WritePlayerStats();
 		}
 	}
 	
