@@ -195,9 +195,9 @@ public class Controller : MonoBehaviour
 						{
 							// Power-up buttons sit under either a CenterMenu or a TabShifter. The
 							// owning menu is closed before the power-up starts.
-							if(obj.transform.parent.GetComponent(typeof(CenterMenu)) as CenterMenu)
+							if(obj.transform.parent.GetComponent(typeof(CenterMenu)))
 							(obj.transform.parent.GetComponent(typeof(CenterMenu)) as CenterMenu).UnSpawn();
-							else if(obj.transform.parent.GetComponent(typeof(TabShifter)) as TabShifter)
+							else if(obj.transform.parent.GetComponent(typeof(TabShifter)))
 							(obj.transform.parent.GetComponent(typeof(TabShifter)) as TabShifter).UnSpawn();
 							
 							gameMain.Booster();
@@ -205,9 +205,9 @@ public class Controller : MonoBehaviour
 						//PRESSING ON GoldMagnet
 						else if(obj.name == "GoldMagnet")
 						{
-							if(obj.transform.parent.GetComponent(typeof(CenterMenu)) as CenterMenu)
+							if(obj.transform.parent.GetComponent(typeof(CenterMenu)))
 							(obj.transform.parent.GetComponent(typeof(CenterMenu)) as CenterMenu).UnSpawn();
-							else if(obj.transform.parent.GetComponent(typeof(TabShifter)) as TabShifter)
+							else if(obj.transform.parent.GetComponent(typeof(TabShifter)))
 							(obj.transform.parent.GetComponent(typeof(TabShifter)) as TabShifter).UnSpawn();
 							
 							gameMain.StartGoldMagnet();
@@ -216,9 +216,9 @@ public class Controller : MonoBehaviour
 						//PRESSING ON TimeStretcher
 						else if(obj.name == "TimeStretcher")
 						{
-							if(obj.transform.parent.GetComponent(typeof(CenterMenu)) as CenterMenu)
+							if(obj.transform.parent.GetComponent(typeof(CenterMenu)))
 							(obj.transform.parent.GetComponent(typeof(CenterMenu)) as CenterMenu).UnSpawn();
-							else if(obj.transform.parent.GetComponent(typeof(TabShifter)) as TabShifter)
+							else if(obj.transform.parent.GetComponent(typeof(TabShifter)))
 							(obj.transform.parent.GetComponent(typeof(TabShifter)) as TabShifter).UnSpawn();
 							
 							gameMain.TimeStretch();
@@ -257,7 +257,7 @@ public class Controller : MonoBehaviour
 							{
 								// Closing the dialog clears the half-dim fade and reopens the
 								// quick menu.
-								Destroy(GameObject.Find("ConfirmExit(Clone)").gameObject);
+								Destroy(GameObject.Find("ConfirmExit(Clone)"));
 								
 								(GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader")
 									.GetComponent(typeof(FadeInOut)) as FadeInOut).Half(false);
@@ -271,9 +271,9 @@ public class Controller : MonoBehaviour
 						{
 							// The view cycles to the next camera (number 0).
 							SwitchCam(0, false);
-							if(obj.transform.parent.GetComponent(typeof(CenterMenu)) as CenterMenu)
+							if(obj.transform.parent.GetComponent(typeof(CenterMenu)))
 							(obj.transform.parent.GetComponent(typeof(CenterMenu)) as CenterMenu).UnSpawn();
-							else if(obj.transform.parent.GetComponent(typeof(TabShifter)) as TabShifter)
+							else if(obj.transform.parent.GetComponent(typeof(TabShifter)))
 							(obj.transform.parent.GetComponent(typeof(TabShifter)) as TabShifter).UnSpawn();
 						}
 						
@@ -340,12 +340,12 @@ public class Controller : MonoBehaviour
 	            {
 	                // forwardPitch offsets x, e.g. a reading of -0.2 with the default 0.5 rolls
 	                // with 0.3. On the ground the y tilt is scaled by 1.3.
-	                Vector3 ang = Input.acceleration;
+	                Vector3 tilt = Input.acceleration;
 	                if(MineCartEngine.grounded == false)
-	                mineCartEngine.Roll(new Vector3(ang.x + forwardPitch, 0, ang.y));
+	                mineCartEngine.Roll(new Vector3(tilt.x + forwardPitch, 0, tilt.y));
 	                
 	                else
-	                mineCartEngine.Roll(new Vector3(ang.x + forwardPitch, 0, 1.3f * ang.y));
+	                mineCartEngine.Roll(new Vector3(tilt.x + forwardPitch, 0, 1.3f * tilt.y));
 	            }
 				
 	            else
@@ -465,7 +465,7 @@ public class Controller : MonoBehaviour
 				{
 					if(GameObject.Find("ConfirmExit(Clone)"))
 					{
-						Destroy(GameObject.Find("ConfirmExit(Clone)").gameObject);
+						Destroy(GameObject.Find("ConfirmExit(Clone)"));
 						
 						(GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader")
 							.GetComponent(typeof(FadeInOut)) as FadeInOut).Half(false);
@@ -608,7 +608,7 @@ public class Controller : MonoBehaviour
 		// The ray is cast from the main camera and takes the nearest collider. Result stays null
 		// when nothing is hit.
 		if(Physics.Raycast(ray, out hit))
-		//return gameobject name
+		//return the hit gameobject
 		result = hit.collider.gameObject;
 		
 		return result;	

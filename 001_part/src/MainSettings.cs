@@ -70,8 +70,7 @@ public class MainSettings : MonoBehaviour{
 			if(GameMain.returnfromplaying == "LevelSelect"){
 				// Cleared before the first yield, so the return target is used only once.
 				GameMain.returnfromplaying = null;
-				var a = 1.1F;
-				var x = cam.transform.localPosition; x.y = a; cam.transform.localPosition = x;
+				var camPos = cam.transform.localPosition; camPos.y = 1.1F; cam.transform.localPosition = camPos;
 				GameObject.Find("MainMenuBackground").transform.renderer.enabled = false;
 				GameObject.Find("MainMenuBackgroundGradient").transform.renderer.enabled = false;
 				if (!GameMain.fullVersion)
@@ -84,8 +83,7 @@ public class MainSettings : MonoBehaviour{
 				GameMain.GuiPosition("LoadSelectLevel", false);
 			}else if(GameMain.returnfromplaying == "LoadThemeSelect"){
 				GameMain.returnfromplaying = null;
-				var b = 1.1F;
-				var y = cam.transform.localPosition; y.y = b; cam.transform.localPosition = y;
+				var camPos = cam.transform.localPosition; camPos.y = 1.1F; cam.transform.localPosition = camPos;
 					
 				GameObject.Find("MainMenuBackground").transform.renderer.enabled = false;
 				GameObject.Find("MainMenuBackgroundGradient").transform.renderer.enabled = false;
@@ -203,7 +201,7 @@ public class MainSettings : MonoBehaviour{
 						((ButtonTouchAnimation)obj.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)obj.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
 						// Buttons are named "ProfileButton1" to "ProfileButton4"; the suffix picks
 						// both the marker path and the profile, so it must be 1 to 4.
-						string prolevel = obj.name.Replace("ProfileButton", "");
+						string profileNumber = obj.name.Replace("ProfileButton", "");
 
 						// All four markers are hidden before the chosen one is shown, so exactly
 						// one stays visible.
@@ -212,9 +210,9 @@ public class MainSettings : MonoBehaviour{
 						GameObject.Find("ProfilesMenu/ProfileButton3/ActiveProfile3").renderer.enabled = false;
 						GameObject.Find("ProfilesMenu/ProfileButton4/ActiveProfile4").renderer.enabled = false;
 					
-						GameObject.Find("ProfilesMenu/ProfileButton" + prolevel + "/ActiveProfile" + prolevel).renderer.enabled = true;
+						GameObject.Find("ProfilesMenu/ProfileButton" + profileNumber + "/ActiveProfile" + profileNumber).renderer.enabled = true;
 
-						playerMain.StartCoroutine(playerMain.SetProfile(prolevel));
+						playerMain.StartCoroutine(playerMain.SetProfile(profileNumber));
 						menuState = "ProfileSettings";
 						GameMain.GuiPosition("ProfileSettings", true);
 
@@ -236,8 +234,8 @@ public class MainSettings : MonoBehaviour{
 					
 					}else if(obj.name.StartsWith("Tutorial") == true){
 						((ButtonTouchAnimation)obj.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)obj.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
-						string prolevel = obj.name.Replace("TutorialButton", "");
-						Application.LoadLevel("Tutorial" + prolevel);
+						string tutorialNumber = obj.name.Replace("TutorialButton", "");
+						Application.LoadLevel("Tutorial" + tutorialNumber);
 
 					}else if(obj.name == "Buy Game"){
 						((ButtonTouchAnimation)obj.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)obj.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
