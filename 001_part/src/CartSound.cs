@@ -35,8 +35,8 @@ public class CartSound : MonoBehaviour
 
     public CartSound()
     {
-        // Starting at -1 means the first grounded frame always differs from lastSpeed and picks a
-        // clip.
+        // Starting at -1 means the first grounded frame at 10 or more always differs from
+        // lastSpeed and picks a clip.
         lastSpeed = -1;
     }
 
@@ -97,7 +97,7 @@ public class CartSound : MonoBehaviour
                             }
                             else
                             {
-                                // Stopped or reversing carts store -1, so the next nonzero band
+                                // Speeds under 10 store -1, so the next nonzero band
                                 // always triggers a clip change.
                                 checkSpeed = -1;
                             }
@@ -109,7 +109,7 @@ public class CartSound : MonoBehaviour
             lastSpeed = checkSpeed;
             // On landing after wind, restore a rail clip even if the speed band did not change; the
             // next frame then picks the band's clip.
-            if (myTransform.audio.clip == (wind as AudioClip))
+            if (myTransform.audio.clip == wind)
             {
                 myTransform.audio.clip = railsSpeed2;
                 myTransform.audio.Play();
@@ -122,7 +122,7 @@ public class CartSound : MonoBehaviour
             // jumps.
             if (MineCartEngine.airTime > 0.6f)
             {
-                if (myTransform.audio.clip != (wind as AudioClip))
+                if (myTransform.audio.clip != wind)
                 {
                     myTransform.audio.clip = wind;
                     myTransform.audio.Play();

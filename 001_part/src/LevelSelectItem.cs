@@ -43,14 +43,14 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
         linePosition = 0;
         i = 0;
         int itemIndex = 0;
-        for (; itemIndex < ((UnityEngine.Object[]) ( this.levelItems)).Length; itemIndex ++)
+        for (; itemIndex < this.levelItems.Length; itemIndex ++)
         {
             UnityEngine.Transform instance;
-            instance = (UnityEngine.Transform) UnityEngine.Object.Instantiate(this.levelItems[System.Convert.ToInt32(i)]
-                , this.transform.localPosition + new UnityEngine.Vector3(0.5F, (float) 0, (-4 + linePosition))
-                , UnityEngine.Quaternion.Euler((float) 0, (float) 0, (float) 0));
+            instance = (UnityEngine.Transform) UnityEngine.Object.Instantiate(this.levelItems[i]
+                , this.transform.localPosition + new UnityEngine.Vector3(0.5F, 0, (-4 + linePosition))
+                , UnityEngine.Quaternion.Euler(0, 0, 0));
             instance.parent = this.transform;
-            instance.name = this.levelItems[System.Convert.ToInt32(i)].name;
+            instance.name = this.levelItems[i].name;
             i ++;
             linePosition -= this.spacing;
             // In demo mode only the first two items are built. Returning here also skips the
@@ -63,14 +63,14 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
 
         // This is the background travel per level step. For example, 5 items give 0.25. A single
         // item has no step, and its divisor is kept at 1.
-        this.bgShiftPart = 1.0F / UnityEngine.Mathf.Max(1, ((UnityEngine.Object[]) ( this.levelItems)).Length - 1);
+        this.bgShiftPart = 1.0F / UnityEngine.Mathf.Max(1, this.levelItems.Length - 1);
         return ;
     }
 
     public virtual void Update()
     {
         // Taps count only while the camera sits at z -4, the level select view.
-        if (this.cam.transform.localPosition.z == -4)
+        if (this.cam.localPosition.z == -4)
         {
             if (UnityEngine.Input.touchCount > 0 || UnityEngine.Input.GetMouseButton(0) || UnityEngine.Input.GetButtonDown("Cart_Camera"))
             {
@@ -80,13 +80,13 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
                 if (this.enableInput && this.obj)
                 {
                     this.enableInput = false;
-                    if ((ButtonTouchAnimation) this.obj.GetComponent(typeof(ButtonTouchAnimation)))
+                    if (this.obj.GetComponent(typeof(ButtonTouchAnimation)))
                     {
                         ((ButtonTouchAnimation) this.obj.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine_Auto(((ButtonTouchAnimation) 
                             this.obj.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
                     }
 
-                    if ((LevelItem) this.obj.GetComponent(typeof(LevelItem)))
+                    if (this.obj.GetComponent(typeof(LevelItem)))
                     {
                         this.selectedLevel = ((LevelItem) this.obj.GetComponent(typeof(LevelItem))).myLevel;
                         // Tapping the next level (level + 1) of the current theme opens the unlock
@@ -171,13 +171,13 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
                                 ((UnityEngine.TextMesh) this.instance.GetComponentInChildren(typeof(UnityEngine.TextMesh))).text = "Sorry!" + 
                                     "\n" + "You only have" + "\n" + this.playerMain.currentPlayer.gold + " " + "gold";
                                 SoundFX.ic(21, 1);
-                                UnityEngine.Object.Destroy(this.obj.gameObject);
+                                UnityEngine.Object.Destroy(this.obj);
                             }
 
                             // Whatever the outcome, the confirm and cancel buttons go away and the
                             // OK button is revealed. OK then closes the dialog. GameObject.Find
                             // needs exactly these names in the scene.
-                            UnityEngine.Object.Destroy(this.obj.gameObject);
+                            UnityEngine.Object.Destroy(this.obj);
                             UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("cancelunlock"));
                             UnityEngine.GameObject okButton;
                             okButton = UnityEngine.GameObject.Find("unlockOKbutton");
@@ -221,16 +221,16 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
             }
         }
 
-        // The row moves at 1 unit per second along local z until it passes stepPos by the 0.05
-        // margin, then snaps onto stepPos and stops.
+        // The row moves at 1 unit per second along local z until it comes within 0.05 of
+        // stepPos, then snaps onto stepPos and stops.
         if (this.moveLevelsDir != UnityEngine.Vector3.zero)
         {
-            this.transform.Translate((UnityEngine.Vector3) (this.moveLevelsDir * UnityEngine.Time.deltaTime));
+            this.transform.Translate(this.moveLevelsDir * UnityEngine.Time.deltaTime);
             if ((this.moveLevelsDir == new UnityEngine.Vector3( 0 , 0 , 1 )))
             {
                 if ((this.transform.localPosition.z > (-0.05F + this.stepPos)))
                 {
-                    this.transform.localPosition = new UnityEngine.Vector3(this.transform.localPosition.x, this.transform.localPosition.y, ((float) (((float) 0) + this.stepPos)));
+                    this.transform.localPosition = new UnityEngine.Vector3(this.transform.localPosition.x, this.transform.localPosition.y, this.stepPos);
                     this.moveLevelsDir = UnityEngine.Vector3.zero;
                 }
             }
@@ -239,7 +239,7 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
             {
                 if ((this.transform.localPosition.z < (0.05F + this.stepPos)))
                 {
-                    this.transform.localPosition = new UnityEngine.Vector3(this.transform.localPosition.x, this.transform.localPosition.y, ((float) (((float) 0) + this.stepPos)));
+                    this.transform.localPosition = new UnityEngine.Vector3(this.transform.localPosition.x, this.transform.localPosition.y, this.stepPos);
                     this.moveLevelsDir = UnityEngine.Vector3.zero;
                 }
             }
@@ -266,7 +266,7 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
         mainsettings = (MainSettings) UnityEngine.GameObject.Find("SettingsPannel").GetComponent(typeof(MainSettings));
         mainsettings.menuState = "LoadScene";
         UnityEngine.Object.Instantiate(this.loadingscreen, new UnityEngine.Vector3(0, 1.153364F, -3.884775F), UnityEngine.Quaternion.Euler
-        ((float) 0, (float) 0, (float) 0));
+        (0, 0, 0));
         yield return new UnityEngine.WaitForSeconds(3);
         UnityEngine.MonoBehaviour.print("Loading Level: " + name);
         UnityEngine.Application.LoadLevel(name);
@@ -279,7 +279,7 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
         {
             // Shifting left is allowed while stepPos < spacing × (count - 2). For example, spacing
             // 0.3 with 5 items gives a limit of 0.9. Shifting right stops at 0.
-            if ((this.stepPos < (this.spacing * ((UnityEngine.Object[]) ( this.levelItems)).Length - 2 * this.spacing)))
+            if ((this.stepPos < (this.spacing * this.levelItems.Length - 2 * this.spacing)))
             {
                 this.moveLevelsDir = new UnityEngine.Vector3(0, 0, 1);
                 this.stepPos += 0.3F;

@@ -219,7 +219,7 @@ public class MineCartEngine : MonoBehaviour
             int strength;
             // Hop strength is speed + 40 clamped to 60..120: speed 10 gives 60, speed 50 gives 90,
             // speed 90 gives 120.
-            strength = (int)(speed+40);
+            strength = speed+40;
             if (strength > 120) strength = 120; else if (strength < 60) strength = 60;
             rigidbody.angularDrag = 2;
             shiftLocked = true;
@@ -250,7 +250,7 @@ public class MineCartEngine : MonoBehaviour
         if (!shiftLocked && shiftCount > 0) {
             shiftCount -= 1;
             int strength;
-            strength = (int)(speed + 40);
+            strength = speed + 40;
             if (strength > 120) strength = 120; else if (strength < 60) strength = 60;
             rigidbody.angularDrag = 2;
             shiftLocked = true;

@@ -52,15 +52,15 @@ public class MineShop2 : MonoBehaviour
 		// Needs a scene object named SYSTEM with a PlayerMain component; every price and inventory
 		// check reads its currentPlayer.
 		playerMain = (PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain));
-		float num = 0f;
+		float zOffset = 0f;
 		for (int i = 0; i < products.Length; i++)
 		{
 			// Items are placed itemSpacing apart along negative z from the cabinet. transportarray
 			// must be at least as long as products, and index i of both refers to the same item.
-			Transform transform = (Transform)Instantiate(products[i].productItem, itemsCabinet.transform.position + new Vector3(0, 0, num), this.transform.rotation);
-			transform.parent = itemsCabinet.transform;
-			transportarray[i] = transform.transform;
-			num -= itemSpacing;
+			Transform item = (Transform)Instantiate(products[i].productItem, itemsCabinet.position + new Vector3(0, 0, zOffset), transform.rotation);
+			item.parent = itemsCabinet;
+			transportarray[i] = item;
+			zOffset -= itemSpacing;
 		}
 		// The shop stays inactive after setup until StartShop enables it.
 		enabled = false;
@@ -73,20 +73,20 @@ public class MineShop2 : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		GameObject gameObject = Interface.ObjectFromHit();
+		GameObject hitObject = Interface.ObjectFromHit();
 		if (browsingproducts)
 		{
 			cnt = 0;
 			while (cnt < transportarray.Length)
 			{
-				float num = 0f;
+				float scale = 0f;
 				if (Input.GetButton("Cart_Camera"))
 				{
 					transportarray[cnt].localPosition = transportarray[cnt].localPosition + new Vector3(0, 0, Input.GetAxis("Vertical") * Time.deltaTime);
 				}
-				if ((bool)gameObject)
+				if (hitObject)
 				{
-					if (gameObject.name == "Desk")
+					if (hitObject.name == "Desk")
 					{
 						transportarray[cnt].localPosition = transportarray[cnt].localPosition + new Vector3(0f, 0f, (0f - Interface.CheckForSwipe().x) * Time.deltaTime);
 						// Blocks button presses while the finger is swiping the desk; input is
@@ -96,14 +96,13 @@ public class MineShop2 : MonoBehaviour
 				}
 				else
 				{
-					Vector3 eulerAngles = transportarray[cnt].localRotation.eulerAngles + new Vector3(0, 20 * Time.deltaTime, 0);
 					Quaternion localRotation = transportarray[cnt].localRotation;
-					localRotation.eulerAngles = eulerAngles;
+					localRotation.eulerAngles = localRotation.eulerAngles + new Vector3(0, 20 * Time.deltaTime, 0);
 					transportarray[cnt].localRotation = localRotation;
 					// With no swipe on the desk, the shelf drifts so the tracked item moves back
 					// towards z = 0. The 0.005 dead band stops jitter once it is centred; items
 					// move at a speed proportional to how far the tracked item is off centre.
-					if ((bool)trackTransform)
+					if (trackTransform)
 					{
 						if (!(trackTransform.localPosition.z <= 0.005f))
 						{
@@ -117,66 +116,66 @@ public class MineShop2 : MonoBehaviour
 				}
 				// Scale falls off linearly from 1 at z = 0, so z = 0.25 gives 1 - 0.25 * 1.8 =
 				// 0.55 and z = -0.1 gives 0.82. Both branches together give 1 - |z| * 1.8.
-				if (!(transportarray[cnt].transform.localPosition.z < 0f))
+				if (!(transportarray[cnt].localPosition.z < 0f))
 				{
-					num = 1f - transportarray[cnt].transform.localPosition.z * 1.8f;
+					scale = 1f - transportarray[cnt].localPosition.z * 1.8f;
 				}
-				else if (!(transportarray[cnt].transform.localPosition.z >= 0f))
+				else if (!(transportarray[cnt].localPosition.z >= 0f))
 				{
-					num = 1f + transportarray[cnt].transform.localPosition.z * 1.8f;
+					scale = 1f + transportarray[cnt].localPosition.z * 1.8f;
 				}
 				// Past |z| = 0.553 the linear formula would drop to about 0.005 or below zero, so
 				// items beyond that range are clamped to scale 0.
-				if (!(transportarray[cnt].transform.localPosition.z > 0.553f))
+				if (!(transportarray[cnt].localPosition.z > 0.553f))
 				{
-					if (!(transportarray[cnt].transform.localPosition.z >= -0.553f))
+					if (!(transportarray[cnt].localPosition.z >= -0.553f))
 					{
-						num = 0f;
+						scale = 0f;
 					}
 				}
 				else
 				{
-					num = 0f;
+					scale = 0f;
 				}
-				transportarray[cnt].transform.localScale = new Vector3(num, num, num);
+				transportarray[cnt].localScale = new Vector3(scale, scale, scale);
 				// Scale above 0.75 means |z| under about 0.139, so only an item near the centre
 				// counts as selected.
-				if (!(transportarray[cnt].transform.localScale.z <= 0.75f))
+				if (!(transportarray[cnt].localScale.z <= 0.75f))
 				{
-					selectedItem = transportarray[cnt].transform.name;
-					trackTransform = transportarray[cnt].transform;
+					selectedItem = transportarray[cnt].name;
+					trackTransform = transportarray[cnt];
 					infoText[0].text = products[cnt].productTitle;
 					infoText[1].text = products[cnt].productDescription;
 					// Selling returns half the price, rounded down by integer division: a price of
 					// 25 sells for 12.
 					infoText[2].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buy: ", products[cnt].productPrice), " - Sell: "), products[cnt].productPrice / 2), "\nInventory "), GetInvItemCount());
 					infoText[3].text = RuntimeServices.op_Addition("Gold : ", playerMain.currentPlayer.gold);
-					if ((bool)gameObject && inputEnabled)
+					if (hitObject && inputEnabled)
 					{
-						if (gameObject.name == "Button_buyItem")
+						if (hitObject.name == "Button_buyItem")
 						{
 							inputEnabled = false;
 							browsingproducts = false;
 							StartCoroutine(BuyItem(selectedItem, products[cnt].productPrice));
-							((ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
+							((ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
 							GameMain.GuiPosition("BuySellConfirm", true);
 							// Returning here keeps cnt on the chosen product; the confirm step,
 							// slider text and BuyItem all index products[cnt] afterwards, so this
 							// early return must stay.
 							return;
 						}
-						if (gameObject.name == "Button_sellItem")
+						if (hitObject.name == "Button_sellItem")
 						{
 							inputEnabled = false;
 							browsingproducts = false;
 							StartCoroutine(SellItem(selectedItem, products[cnt].productPrice));
-							((ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
+							((ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
 							GameMain.GuiPosition("BuySellConfirm", true);
 							// Same early return as for buying: cnt has to keep pointing at the
 							// product being sold.
 							return;
 						}
-						if (gameObject.name == "ShowInventory")
+						if (hitObject.name == "ShowInventory")
 						{
 							inputEnabled = false;
 							if (!GameObject.Find("ShowInventory(Clone)"))
@@ -186,20 +185,20 @@ public class MineShop2 : MonoBehaviour
 							}
 							return;
 						}
-						if (gameObject.name == "CallInventory")
+						if (hitObject.name == "CallInventory")
 						{
 							inputEnabled = false;
-							ShowInventory showInventory = (ShowInventory)GameObject.Find("ShowInventory(Clone)").GetComponent(typeof(ShowInventory));
+							ShowInventory inventoryPanel = (ShowInventory)GameObject.Find("ShowInventory(Clone)").GetComponent(typeof(ShowInventory));
 							SoundFX.ic(18, 1);
-							showInventory.state = "PoppingDown";
-							showInventory.moveSpeed = new Vector3(0, 1.5f, 0);
+							inventoryPanel.state = "PoppingDown";
+							inventoryPanel.moveSpeed = new Vector3(0, 1.5f, 0);
 							GameMain.GuiPosition("back", false);
 						}
-						else if (gameObject.name == "ExitShop")
+						else if (hitObject.name == "ExitShop")
 						{
 							inputEnabled = false;
 							browsingproducts = false;
-							((ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
+							((ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
 							StartCoroutine(ExitShop());
 						}
 					}
@@ -209,25 +208,25 @@ public class MineShop2 : MonoBehaviour
 				cnt++;
 			}
 		}
-		else if ((bool)gameObject && inputEnabled)
+		else if (hitObject && inputEnabled)
 		{
-			if (gameObject.name == "Gui_sliderTouchArea")
+			if (hitObject.name == "Gui_sliderTouchArea")
 			{
 				// The slider value is truncated to an int and becomes the amount used by both the
 				// prompt and the confirm step.
-				amount = (int)((Gui_interface_slider)((Component)gameObject.transform.parent).GetComponent(typeof(Gui_interface_slider))).exportValue;
+				amount = (int)((Gui_interface_slider)hitObject.transform.parent.GetComponent(typeof(Gui_interface_slider))).exportValue;
 				if (buy)
 				{
-					((TextMesh)((Component)instance.transform).GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buy ", amount), " "), products[cnt].productTitle), "\nfor "), products[cnt].productPrice * amount), " gold?");
+					((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buy ", amount), " "), products[cnt].productTitle), "\nfor "), products[cnt].productPrice * amount), " gold?");
 				}
 				else
 				{
-					((TextMesh)((Component)instance.transform).GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell ", amount), " "), products[cnt].productTitle), "\nfor "), products[cnt].productPrice * amount / 2), " gold?");
+					((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell ", amount), " "), products[cnt].productTitle), "\nfor "), products[cnt].productPrice * amount / 2), " gold?");
 				}
 			}
-			if (gameObject.name == "ConfirmBuy")
+			if (hitObject.name == "ConfirmBuy")
 			{
-				((ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
+				((ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation))).StartCoroutine(((ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation))).Wobble());
 				// buy was set by BuyItem or SellItem and decides which confirm runs on the same
 				// button.
 				if (buy)
@@ -240,9 +239,9 @@ public class MineShop2 : MonoBehaviour
 				}
 				inputEnabled = false;
 			}
-			else if (gameObject.name == "CancelBuy")
+			else if (hitObject.name == "CancelBuy")
 			{
-				Destroy(((Component)instance).gameObject);
+				Destroy(instance.gameObject);
 				GameMain.GuiPosition("back", false);
 				inputEnabled = false;
 				// ResetShop clears instance after the prompt is destroyed, returning to browsing
@@ -269,7 +268,7 @@ public class MineShop2 : MonoBehaviour
 		// The prompt always opens at a fixed world position with no rotation, not relative to the
 		// shop.
 		instance = (Transform)Instantiate(confirmBuySell, new Vector3(-0.1f, 0f, -6f), Quaternion.Euler(0f, 0f, 0f));
-		((TextMesh)((Component)instance.transform).GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buy ", amount), " "), products[cnt].productTitle), "\nfor "), price * amount), " gold?");
+		((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buy ", amount), " "), products[cnt].productTitle), "\nfor "), price * amount), " gold?");
 		Color color = instance.FindChild("Background2").renderer.material.color;
 		color.a = 0.6f;
 		instance.FindChild("Background2").renderer.material.color = color;
@@ -280,7 +279,7 @@ public class MineShop2 : MonoBehaviour
 		buy = false;
 		yield return new WaitForSeconds(0.5f);
 		instance = (Transform)Instantiate(confirmBuySell, new Vector3(-0.1f, 0f, -6f), Quaternion.Euler(0f, 0f, 0f));
-		((TextMesh)((Component)instance.transform).GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell ", amount), " "), products[cnt].productTitle), "\nfor "), price * amount / 2), " gold?");
+		((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell ", amount), " "), products[cnt].productTitle), "\nfor "), price * amount / 2), " gold?");
 		Color color = instance.FindChild("Background2").renderer.material.color;
 		color.a = 0.6f;
 		instance.FindChild("Background2").renderer.material.color = color;
@@ -338,7 +337,7 @@ public class MineShop2 : MonoBehaviour
 			SoundFX.ic(11, 1f);
 			GameMain.GuiPosition("back", false);
 			yield return new WaitForSeconds(0.5f);
-			Destroy(((Component)instance).gameObject);
+			Destroy(instance.gameObject);
 			infoText[1].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("You just sold\n", amount), " "), products[cnt].productTitle), "\nfor: "), products[cnt].productPrice * amount / 2), " gold");
 			infoText[3].text = RuntimeServices.op_Addition("Gold : ", playerMain.currentPlayer.gold);
 			yield return new WaitForSeconds(1.5f);
@@ -346,14 +345,14 @@ public class MineShop2 : MonoBehaviour
 		}
 		else
 		{
-			((TextMesh)((Component)instance.transform).GetComponentInChildren(typeof(TextMesh))).text = "You don't have\nthat amount";
+			((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = "You don't have\nthat amount";
 			SoundFX.ic(21, 1);
 			yield return new WaitForSeconds(2f);
 			// The prompt may have been cancelled and destroyed during the two second wait, so it
 			// is checked before the text is restored.
-			if ((bool)instance)
+			if (instance)
 			{
-				((TextMesh)((Component)instance.transform).GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell ", amount), " "), products[cnt].productTitle), "\nfor "), products[cnt].productPrice * amount / 2), " gold?");
+				((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell ", amount), " "), products[cnt].productTitle), "\nfor "), products[cnt].productPrice * amount / 2), " gold?");
 			}
 		}
 	}
@@ -404,7 +403,7 @@ public class MineShop2 : MonoBehaviour
 			SoundFX.ic(9, 1f);
 			GameMain.GuiPosition("back", false);
 			yield return new WaitForSeconds(0.5f);
-			Destroy(((Component)instance).gameObject);
+			Destroy(instance.gameObject);
 			infoText[1].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("You just bought\n", amount), " "), products[cnt].productTitle), "\nfor: "), products[cnt].productPrice * amount), " gold");
 			infoText[3].text = RuntimeServices.op_Addition("Gold : ", playerMain.currentPlayer.gold);
 			yield return new WaitForSeconds(0.5f);
@@ -412,14 +411,14 @@ public class MineShop2 : MonoBehaviour
 		}
 		else
 		{
-			((TextMesh)((Component)instance.transform).GetComponentInChildren(typeof(TextMesh))).text = "Sorry!\nYou need more gold!";
+			((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = "Sorry!\nYou need more gold!";
 			SoundFX.ic(21, 1);
 			yield return new WaitForSeconds(1f);
 			// The prompt may have been cancelled during the wait, so it is checked before its text
 			// is restored.
-			if ((bool)instance)
+			if (instance)
 			{
-				((TextMesh)((Component)instance.transform).GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buy ", amount), " "), products[cnt].productTitle), "\nfor "), products[cnt].productPrice * amount), " gold?");
+				((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Buy ", amount), " "), products[cnt].productTitle), "\nfor "), products[cnt].productPrice * amount), " gold?");
 			}
 		}
 	}
