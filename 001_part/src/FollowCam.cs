@@ -101,16 +101,14 @@ public class FollowCam : MonoBehaviour
 				// States 1 and 2 parent the camera to the target and disable FixedUpdate, so the
 				// view is rigidly fixed to the cart.
 				enabled = false;
-				myTransform.parent = target.transform;
+				myTransform.parent = target;
 				
 				myTransform.localPosition = new Vector3(0,1,0);
-				Vector3 newRot;
 				Quaternion myNewRot;
 				
-				newRot = Vector3.zero;
 				myNewRot = myTransform.localRotation;
 				
-				myNewRot.eulerAngles = newRot;
+				myNewRot.eulerAngles = Vector3.zero;
 				myTransform.localRotation = myNewRot;
 				
 				GameMain.chaseMode = false;
@@ -120,16 +118,14 @@ public class FollowCam : MonoBehaviour
 			{
 				enabled = false;
 				
-				myTransform.parent = target.transform;
+				myTransform.parent = target;
 				myTransform.localPosition = camposition;
 				
-				Vector3 newRot;
 				Quaternion myNewRot;
 				
-				newRot = eulerRot;
 				myNewRot = myTransform.localRotation;
 				
-				myNewRot.eulerAngles = newRot;
+				myNewRot.eulerAngles = eulerRot;
 				myTransform.localRotation = myNewRot;
 				
 				GameMain.chaseMode = false;
@@ -150,8 +146,8 @@ public class FollowCam : MonoBehaviour
 			}
 			else if(camstate == 4) //ChaseMode
 			{
-				// Chase and custom modes leave camState and enabled unchanged, so follow behaviour
-				// continues from the previous state.
+				// Chase and custom modes leave enabled unchanged, so follow behaviour continues
+				// from the previous state.
 				StartCoroutine(ChaseMode());
 			}
 			else if(camstate == 5) //Custom Mode
@@ -184,10 +180,10 @@ public class FollowCam : MonoBehaviour
 		Camera cam2 = GameObject.Find("CartCam2").GetComponent(typeof(Camera)) as Camera;
 		Camera cam3 = GameObject.Find("CartCam3").GetComponent(typeof(Camera)) as Camera;
 		
-		PlayerMain sm = GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain)) as PlayerMain;
+		PlayerMain playerMain = GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain)) as PlayerMain;
 		
 		// Values other than 0, 1 or 2 leave the three cart cameras as they are.
-		int curPos = sm.currentPlayer.playerSystemSettings.preferedCamPos;
+		int curPos = playerMain.currentPlayer.playerSystemSettings.preferedCamPos;
 		if(curPos == 0)
 		{
 			cam1.enabled = true;

@@ -330,9 +330,8 @@ public class GameMain : MonoBehaviour
 		timeInSeconds = Mathf.Round(timeInSeconds * 100) / 100;
 		int minutes = Mathf.FloorToInt(timeInSeconds/60f);
 		int seconds = Mathf.FloorToInt(timeInSeconds - minutes * 60f);
-		float tens = timeInSeconds - minutes * 60 - seconds;
+		float fraction = timeInSeconds - minutes * 60 - seconds;
 
-		string timetext = string.Format("{0:00}:{1:00}{2:.00}", minutes, seconds, tens);
-		return timetext;
+		return string.Format("{0:00}:{1:00}{2:.00}", minutes, seconds, fraction);
 	}
 }

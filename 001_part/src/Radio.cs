@@ -47,9 +47,9 @@ public class Radio : MonoBehaviour
 	/// Plays the next song (0), or the one before (-1, the remote's back button), wrapping at
 	/// either end.
 	/// </summary>
-	public virtual void NewSong(int number)
+	public virtual void NewSong(int direction)
 	{
-		songNumber += number < 0 ? -1 : 1;
+		songNumber += direction < 0 ? -1 : 1;
 		if(songNumber >= songs.Length)
 			songNumber = 0;
 		if(songNumber < 0)

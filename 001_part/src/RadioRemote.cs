@@ -12,7 +12,7 @@ public class RadioRemote : UnityEngine.MonoBehaviour
     int myOpacity;
     UnityEngine.Camera cam;
     UnityEngine.GameObject obj;
-    UnityEngine.Vector2 hit;
+    UnityEngine.Vector2 pressPosition;
     float capTimer;
     float capTime;
     public bool enableMouse;
@@ -105,12 +105,12 @@ public class RadioRemote : UnityEngine.MonoBehaviour
                     {
                         this.capTimer = 0;
                         this.capTime = 0.1F;
-                        this.hit = this.HitDetect();
+                        this.pressPosition = this.HitDetect();
                         // A zero vector means nothing is pressed, so a press at the bottom-left
                         // pixel is ignored too.
-                        if ((this.hit != UnityEngine.Vector2.zero))
+                        if ((this.pressPosition != UnityEngine.Vector2.zero))
                         {
-                            this.obj = this.ObjectFromPosition(this.hit);
+                            this.obj = this.ObjectFromPosition(this.pressPosition);
                             if (this.obj)
                             {
                                 this.UpdatePannel(this.obj.name);
@@ -128,7 +128,7 @@ public class RadioRemote : UnityEngine.MonoBehaviour
         string value;
         value = string.Empty + this.radio.clip;
         if (this.radio.clip) this.trackText.text = value.Replace("(UnityEngine.AudioClip)", string.Empty);
-        this.volValue.text = string.Empty + UnityEngine.Mathf.Round(((UnityEngine.Component) this.radio).audio.volume * 10);
+        this.volValue.text = string.Empty + UnityEngine.Mathf.Round(this.radio.audio.volume * 10);
     }
 
     public virtual void UpdatePannel(string inputName)
@@ -175,7 +175,7 @@ public class RadioRemote : UnityEngine.MonoBehaviour
 
         // Every button press saves the volume. Below 0.1 the radio stops; otherwise it is
         // restarted if disabled.
-        this.playerMain.currentPlayer.playerSystemSettings.musicVolume = ((UnityEngine.Component) this.radio).audio.volume;
+        this.playerMain.currentPlayer.playerSystemSettings.musicVolume = this.radio.audio.volume;
         if ((this.radio.audio.volume < 0.1F)) this.radio.StopRadio(); else if (!this.radio.enabled) this.radio.StartRadio();
         string value;
         value = string.Empty + this.radio.clip;

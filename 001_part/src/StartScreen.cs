@@ -228,12 +228,11 @@ public class StartScreen : MonoBehaviour
 		timeInSeconds = Mathf.Round(timeInSeconds * 100) / 100;
 		int minutes = Mathf.FloorToInt(timeInSeconds/60f);
 		int seconds = Mathf.FloorToInt(timeInSeconds - minutes * 60f);
-		float tens = timeInSeconds - minutes * 60 - seconds;
+		float fraction = timeInSeconds - minutes * 60 - seconds;
 		
 		// The ".00" format shows the fraction with its point and no leading zero. This lets it
 		// follow the seconds directly.
-		string timetext = string.Format("{0:00}:{1:00}{2:.00}", minutes, seconds, tens);
-		return timetext;
+		return string.Format("{0:00}:{1:00}{2:.00}", minutes, seconds, fraction);
 	}
 	
 	public GameObject ObjectFromPosition(Vector2 position)

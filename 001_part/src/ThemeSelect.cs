@@ -29,8 +29,8 @@ public class ThemeSelect : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		float yOffset=0;
-		int curheight=0;
+		float zOffset=0;
+		int itemIndex=0;
 
 		playerMain = (PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain));			
 		cam = GameObject.Find("Main Camera").transform;
@@ -38,11 +38,11 @@ public class ThemeSelect : MonoBehaviour
 		// Items are laid out one per theme along z, each spacing further back from -4.
 		for (int i=0 ; i < themeItems.Length ; i++)
 		{
-			Transform t = (Transform)Instantiate(themeItems[curheight], transform.localPosition + new Vector3(0.5f, 0, -4+yOffset), Quaternion.Euler(0, 0, 0));
+			Transform t = (Transform)Instantiate(themeItems[itemIndex], transform.localPosition + new Vector3(0.5f, 0, -4+zOffset), Quaternion.Euler(0, 0, 0));
 			t.parent = transform;
-			t.name = themeItems[curheight].name;
-			curheight++;
-			yOffset-=spacing;
+			t.name = themeItems[itemIndex].name;
+			itemIndex++;
+			zOffset-=spacing;
 		}
 
 		var p = transform.localPosition;
@@ -58,7 +58,7 @@ public class ThemeSelect : MonoBehaviour
 	public virtual void Update ()
 	{
 		// Input only counts while the main camera is at z -4, i.e. on this menu.
-		if (cam.transform.localPosition.z == -4)
+		if (cam.localPosition.z == -4)
 		{
 			if (Input.touchCount > 0 || Input.GetMouseButton(0) || Input.GetButtonDown("Cart_Camera")) 
 			{							
@@ -94,10 +94,10 @@ public class ThemeSelect : MonoBehaviour
 						// Item names are expected as "T" plus a number; that number minus one is
 						// stored as lastPlayedTheme.
 						sName = sName.Replace("T", string.Empty);
-						int myint = (int)UnityScript.Lang.UnityBuiltins.parseFloat(sName);
+						int themeNumber = (int)UnityScript.Lang.UnityBuiltins.parseFloat(sName);
 							
 						enabled = false;
-						StartCoroutine(LoadLevelSelect(myint));
+						StartCoroutine(LoadLevelSelect(themeNumber));
 						}
 					}
 															
@@ -121,16 +121,16 @@ public class ThemeSelect : MonoBehaviour
 						{
 						(instance.GetComponentInChildren(typeof(TextMesh)) as TextMesh).text = "Sorry!\nYou only have\n"+playerMain.currentPlayer.gold+" gold";
 						SoundFX.ic(21, 1);
-						Destroy(obj.gameObject);
+						Destroy(obj);
 						}
 					
 						// The unlock button is destroyed and the cancel button removed; only the
 						// OK button then remains to close the dialog.
-						Destroy(obj.gameObject);
+						Destroy(obj);
 						Destroy(GameObject.Find("cancelunlock"));		
-						var uo = GameObject.Find("unlockOKbutton");	
-						uo.transform.collider.enabled = true;
-						uo.transform.renderer.enabled = true;						
+						var okButton = GameObject.Find("unlockOKbutton");	
+						okButton.transform.collider.enabled = true;
+						okButton.transform.renderer.enabled = true;						
 					}
 
 					else if (obj.name == "cancelunlock") Destroy(instance.gameObject);
@@ -152,9 +152,8 @@ public class ThemeSelect : MonoBehaviour
 			{
 				if (transform.localPosition.z > (-0.05f + stepPos ))
 				{
-					var newPos = 0f + stepPos;
 					var p = transform.localPosition; 
-					p.z = newPos;
+					p.z = stepPos;
 					transform.localPosition = p;
 					moveThemeDir = Vector3.zero;
 				}
@@ -164,9 +163,8 @@ public class ThemeSelect : MonoBehaviour
 			{
 				if (transform.localPosition.z < (0.05f + stepPos))
 				{
-					var newPos2 = 0f + stepPos;
 					var p2 = transform.localPosition; 
-					p2.z = newPos2;
+					p2.z = stepPos;
 					transform.localPosition = p2;
 					moveThemeDir = Vector3.zero;
 				}

@@ -14,7 +14,7 @@ public class TutorialController : MonoBehaviour {
 	private Transform lever;
 	private bool pause = false;
 	private bool grow = false;
-	private bool ungrow = false;
+	private bool shrink = false;
 	private float size = 0;
 	private string switchDir;
 	private bool crashed = false;
@@ -22,7 +22,7 @@ public class TutorialController : MonoBehaviour {
 	public bool unPause = false;
 	public bool wait = false;
 	public bool pro = false;
-	private int tAirControl;
+	private int savedAirControl;
 	
 	public Transform messageText;
 	public Transform pointer;
@@ -44,11 +44,11 @@ public class TutorialController : MonoBehaviour {
 		
 		// The player's airControl is saved here and zeroed for the run; CrashTutorial, EndTutorial
 		// and the Finish trigger put the saved value back.
-		tAirControl = playerMain.currentPlayer.playerSystemSettings.airControl;
+		savedAirControl = playerMain.currentPlayer.playerSystemSettings.airControl;
 		playerMain.currentPlayer.playerSystemSettings.airControl = 0;
 		
-		// SetPhysicsLevel waits a second after Start, so pro has to be set before then to take
-		// effect.
+		// A second in, after MineCartEngine's Start has set its own physics level, the tutorial's
+		// pro setting is applied.
 		yield return new WaitForSeconds(1);
 		
 		//set the physics level for pro or normal play
@@ -69,12 +69,11 @@ public class TutorialController : MonoBehaviour {
 	public void OnTriggerEnter (Collider hit) {
 		//if it hits a tutorial trigger
 		if(hit.tag == "TutorialInfoItem") {
-			TutorialTrigger tt = (TutorialTrigger)hit.transform.GetComponent(typeof(TutorialTrigger));
-			tutorialInfo ti = tt.info;
+			tutorialInfo info = ((TutorialTrigger)hit.transform.GetComponent(typeof(TutorialTrigger))).info;
 			
-			StartCoroutine(Tutorial(ti.pauseLength,ti.message,ti.messagePos,
-				ti.pointerPos,ti.pointerRot,ti.leverPos,ti.power,ti.switchDir,
-				ti.centerMenu,ti.sideMenu));
+			StartCoroutine(Tutorial(info.pauseLength,info.message,info.messagePos,
+				info.pointerPos,info.pointerRot,info.leverPos,info.power,info.switchDir,
+				info.centerMenu,info.sideMenu));
 			
 			// The trigger is destroyed after use so the same step cannot fire twice.
 			Destroy(hit.gameObject);
@@ -83,7 +82,7 @@ public class TutorialController : MonoBehaviour {
 			Destroy(hit.gameObject);
 			// Update stops, so it does not change the time set here before the menu loads.
 			enabled = false;
-			playerMain.currentPlayer.playerSystemSettings.airControl = tAirControl;
+			playerMain.currentPlayer.playerSystemSettings.airControl = savedAirControl;
 			Time.timeScale = 1;
 			Time.fixedDeltaTime = .02f;
 			GameMain.returnfromplaying = "Tutorial";
@@ -129,9 +128,8 @@ public class TutorialController : MonoBehaviour {
 			messageText.localPosition = messagePos;
 			
 			// The text is always turned to 90 degrees about Y whatever its position.
-			Vector3 forward = new Vector3(0,90,0);
 			Quaternion quatMessageRot = messageText.localRotation;
-			quatMessageRot.eulerAngles = forward;
+			quatMessageRot.eulerAngles = new Vector3(0,90,0);
 			messageText.localRotation = quatMessageRot;
 		}
 		
@@ -139,9 +137,8 @@ public class TutorialController : MonoBehaviour {
 		if(pointerPos != Vector3.zero) {
 			//set the pointers position, rotation
 			pointer.localPosition = pointerPos;
-			Vector3 forward = pointerRot;
 			Quaternion quatPointerRot = pointer.localRotation;
-			quatPointerRot.eulerAngles = forward;
+			quatPointerRot.eulerAngles = pointerRot;
 			pointer.localRotation = quatPointerRot;
 			
 			//flash the pointer
@@ -176,8 +173,7 @@ public class TutorialController : MonoBehaviour {
 		
 		// Fixed steps follow the time scale so physics keeps 50 steps per game second, for example
 		// 0.002 s at timeScale 0.1.
-		float fixedTime = Time.timeScale / 50;
-		Time.fixedDeltaTime = fixedTime;
+		Time.fixedDeltaTime = Time.timeScale / 50;
 		
 		//if pause is enabled then slow time to a stop then signal to wait
 		if(pause) {
@@ -208,9 +204,9 @@ public class TutorialController : MonoBehaviour {
 		else if(unPause) {
 			Time.timeScale+=2*Time.deltaTime;
 			pointer.renderer.enabled = false;
-			// Setting ungrow on every frame here has no effect while grow is still running,
+			// Setting shrink on every frame here has no effect while grow is still running,
 			// because grow is checked first.
-			ungrow = true;
+			shrink = true;
 			//when the game is unpaused change the direction of the tracks and prepare player for
 			//return to control
 			if(Time.timeScale >= 1) {
@@ -231,11 +227,11 @@ public class TutorialController : MonoBehaviour {
 			}
 		}
 		//shrink the message onscreen
-		else if (ungrow) {
+		else if (shrink) {
 			size -= 4*Time.deltaTime;
 			messageText.localScale = new Vector3(size,size,size);
 			if(size <= .1f) {
-				ungrow = false;
+				shrink = false;
 				messageText.localScale = new Vector3(0,0,0);	
 			}
 		}
@@ -260,7 +256,7 @@ public class TutorialController : MonoBehaviour {
 	public IEnumerator CrashTutorial() {
 		//show a useful message
 		StartCoroutine(Tutorial(0,"OoPs!!, Sorry about that",new Vector3(0.3f,32.5f,0),Vector3.zero,Vector3.zero,.1919f,0,string.Empty,-1,0));
-		playerMain.currentPlayer.playerSystemSettings.airControl = tAirControl;
+		playerMain.currentPlayer.playerSystemSettings.airControl = savedAirControl;
 		
 		// Time and the fixed step are reset before loading, since Update no longer keeps them in
 		// step after the scene changes.
@@ -270,10 +266,10 @@ public class TutorialController : MonoBehaviour {
 		Application.LoadLevel("MainMenu");
 	}
 	
-	//same as above except has a different message
+	//same as above except for the message and a shorter wait
 	public IEnumerator EndTutorial() {
 		StartCoroutine(Tutorial(0,"End of this tutorial.",new Vector3(0.3f,32.5f,0),Vector3.zero,Vector3.zero,.1919f,0,string.Empty,-1,0));
-		playerMain.currentPlayer.playerSystemSettings.airControl = tAirControl;
+		playerMain.currentPlayer.playerSystemSettings.airControl = savedAirControl;
 		
 		yield return new WaitForSeconds(0.5f);
 		Time.timeScale = 1;
