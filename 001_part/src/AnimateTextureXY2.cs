@@ -30,9 +30,9 @@ public class AnimateTextureXY2 : MonoBehaviour
 
 	private float stepTime;
 
-	private float stepTimeX;
+	private float column;
 
-	private float stepTimeY;
+	private float row;
 
 	private bool bounceDirection;
 
@@ -68,12 +68,12 @@ public class AnimateTextureXY2 : MonoBehaviour
 
 		if (!bounceDirection)
 		{
-			stepTimeX += 1;
-			if (!(stepTimeX < framesX))
+			column += 1;
+			if (!(column < framesX))
 			{
-				stepTimeX = 0;
-				stepTimeY += 1;
-				if (!(stepTimeY < framesY))
+				column = 0;
+				row += 1;
+				if (!(row < framesY))
 				{
 					if (!pingPong)
 					{
@@ -84,15 +84,15 @@ public class AnimateTextureXY2 : MonoBehaviour
 						}
 						else
 						{
-							stepTimeY = 0;
+							row = 0;
 						}
 					}
 					else
 					{
 						// Reversing starts one column before the last, so the last frame is not
 						// shown twice.
-						stepTimeX = framesX - 2;
-						stepTimeY = framesY - 1;
+						column = framesX - 2;
+						row = framesY - 1;
 						bounceDirection = true;
 					}
 				}
@@ -100,12 +100,12 @@ public class AnimateTextureXY2 : MonoBehaviour
 		}
 		else
 		{
-			stepTimeX -= 1;
-			if (!(stepTimeX >= 0))
+			column -= 1;
+			if (!(column >= 0))
 			{
-				stepTimeX = framesX - 1;
-				stepTimeY -= 1;
-				if (!(stepTimeY >= 0))
+				column = framesX - 1;
+				row -= 1;
+				if (!(row >= 0))
 				{
 					if (triggerOnce)
 					{
@@ -116,8 +116,8 @@ public class AnimateTextureXY2 : MonoBehaviour
 					{
 						// Forward play restarts at column 1, so the first frame is not repeated at
 						// the turn.
-						stepTimeX = 1;
-						stepTimeY = 0;
+						column = 1;
+						row = 0;
 						bounceDirection = false;
 					}
 				}
@@ -126,7 +126,7 @@ public class AnimateTextureXY2 : MonoBehaviour
 
 		if (running)
 		{
-			ImagePos(stepTimeX, stepTimeY);
+			ImagePos(column, row);
 			// Subtracting keeps the leftover time rather than dropping it.
 			stepTime -= freq;
 		}
@@ -154,8 +154,8 @@ public class AnimateTextureXY2 : MonoBehaviour
 	{
 		bounceDirection = false;
 		running = false;
-		stepTimeX = 0;
-		stepTimeY = 0;
+		column = 0;
+		row = 0;
 	}
 
 	public void ImagePos(float x, float y)

@@ -101,8 +101,6 @@ public class BonusSpawn: MonoBehaviour
 
 		count = 1;
 		
-		count = 1;
-		
 		// Index 0 is this object itself, so destruction starts at 1 and keeps the spawner alive.
 		while( count < bonusItems.Length )
 		{
@@ -124,33 +122,31 @@ public class BonusSpawn: MonoBehaviour
 		{
 			PopText.Text( message[selectedMessage], textColor, msgDuration, 0 );
 		}
-		var instance = emptyItem;
-		var i = 0;
-		
+		var prefab = emptyItem;
 		// Slot 0 holds this object's own entry and is skipped.
-		i = 1;
+		var i = 1;
 		
 		while( i < spawnList.Length )
 		{
 			// An entry whose name matches no prefix spawns emptyItem.
 			if( spawnList[i].item.name.StartsWith( "GoldPile" ) )
 			{
-				instance = goldPile;
+				prefab = goldPile;
 			}
 			else if( spawnList[i].item.name.StartsWith( "PickUpCrate" ) )
 			{
-				instance = crate;
+				prefab = crate;
 			}
 			else if( spawnList[i].item.name.StartsWith( "GoldNugget" ) )
 			{
-				instance = goldNugget;
+				prefab = goldNugget;
 			}
 			else
 			{
-				instance = emptyItem;
+				prefab = emptyItem;
 			}
 
-			Instantiate(instance, new Vector3(spawnList[i].position.x, spawnList[i].position.y, spawnList[i].position.z), Quaternion.Euler(new Vector3(spawnList[i].rot.x, spawnList[i].rot.y, spawnList[i].rot.z)));
+			Instantiate(prefab, spawnList[i].position, Quaternion.Euler(spawnList[i].rot));
 			i++;
 		}
 	

@@ -55,7 +55,7 @@ public class ButtonTouchAnimation : MonoBehaviour
 			enabled = true;
 			SoundFX.ic(soundNr, 1);
 			// Copy current scale to sizeScale
-			sizeScale = new Vector3(transform.localScale.x, transform.localScale.y, transform.localScale.z);
+			sizeScale = transform.localScale;
 			sizeScaleCash = sizeScale;
 			// Hold wobbling for the wait time
 			yield return new WaitForSeconds(wait);

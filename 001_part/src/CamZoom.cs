@@ -51,7 +51,6 @@ public class CamZoom : MonoBehaviour
 				cams[0].fieldOfView = 60;
 				
 				followCam.adjustDistance = 0;
-				followCam.adjustDistance = 0;
 				followCam.adjustHeight = 0;
 				
 				// Offsets are zeroed before disabling so FollowCam returns to its base framing.

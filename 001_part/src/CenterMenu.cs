@@ -21,7 +21,6 @@ public class CenterMenu : MonoBehaviour
 
 	public virtual IEnumerator  Start()
 	{
-		bool autohide = true;
 		myTransform = transform;
 		// scale starts at 0, so the menu begins invisible and grows in through Update.
 		transform.localScale = new Vector3(scale, scale, scale);
@@ -36,7 +35,7 @@ public class CenterMenu : MonoBehaviour
 			timeStretch.renderer.enabled = true;
 
 		// Auto Hide Center Menu Button
-		if ( playerMain.currentPlayer.playerSystemSettings.autohideCenterMenu == autohide )
+		if ( playerMain.currentPlayer.playerSystemSettings.autohideCenterMenu )
 		{
 			// Wait four seconds
 			yield return new WaitForSeconds(4);

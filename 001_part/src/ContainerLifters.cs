@@ -53,9 +53,8 @@ public class ContainerLifters: MonoBehaviour
 				if( hookDown )
 				{
 					// hookHeigt y is the lowered height and x the raised height.
-					var newH = Mathf.Lerp( hook.localPosition.y, hookHeigt[selectedTarget].y, 2 * Time.deltaTime );
 					var newPos = hook.localPosition;
-					newPos.y = newH;
+					newPos.y = Mathf.Lerp( hook.localPosition.y, hookHeigt[selectedTarget].y, 2 * Time.deltaTime );
 					hook.localPosition = newPos;
 					if( Mathf.Abs( hook.localPosition.y - hookHeigt[selectedTarget].y ) < 0.1f )
 					{
@@ -64,9 +63,8 @@ public class ContainerLifters: MonoBehaviour
 				}
 				else
 				{
-					var newH2 = Mathf.Lerp( hook.localPosition.y, hookHeigt[selectedTarget].x, 2 * Time.deltaTime );
 					var newPos2 = hook.localPosition;
-					newPos2.y = newH2;
+					newPos2.y = Mathf.Lerp( hook.localPosition.y, hookHeigt[selectedTarget].x, 2 * Time.deltaTime );
 					hook.localPosition = newPos2;
 					if( Mathf.Abs( hook.localPosition.y - hookHeigt[selectedTarget].x ) < 0.1f )
 					{

@@ -13,13 +13,13 @@ public class DirectionCheck: MonoBehaviour
 	{
 		if( hit.name != transform.name )
 		{
-			renderer.material.color= new Vector4( 1, 0, 0, 1 );
+			renderer.material.color= Color.red;
 		}
 		else
 		{
-			renderer.material.color= new Vector4( 0, 1, 0, 1 );
+			renderer.material.color= Color.green;
 		}
 		yield return new WaitForSeconds( 1 );
-		renderer.material.color= new Vector4( 1, 1, 1, 1 );
+		renderer.material.color= Color.white;
 	}
 }

@@ -37,8 +37,8 @@ public class ElectricFence: MonoBehaviour
 		// Volume is read from the SYSTEM player's settings on every switch, so it follows setting
 		// changes.
 		var fxVolume = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.soundfxVolume;
-		((AudioSource)GetComponent(typeof(AudioSource))).audio.volume = fxVolume;
-		((AudioSource)GetComponent(typeof(AudioSource))).audio.Play();
+		audio.volume = fxVolume;
+		audio.Play();
 	
 		var i = 0;
 		
@@ -55,8 +55,8 @@ public class ElectricFence: MonoBehaviour
 		transform.collider.enabled = false;
 		
 		var fxVolume = ((PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.soundfxVolume;
-		((AudioSource)GetComponent(typeof(AudioSource))).audio.volume = fxVolume;
-		((AudioSource)GetComponent(typeof(AudioSource))).audio.Stop();
+		audio.volume = fxVolume;
+		audio.Stop();
 	
 		var i = 0;
 		

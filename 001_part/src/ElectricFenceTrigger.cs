@@ -15,11 +15,8 @@ public class ElectricFenceTrigger: MonoBehaviour
 	public virtual IEnumerator ExecuteSwitch()
 	{
 		int i = 0;
-		
-		i = 0;
 		if( toOn )
 		{
-			i = 0;
 			for( ; i < fences.Length; i++ )
 			{
 				fences[i].FenceOn();
@@ -32,7 +29,6 @@ public class ElectricFenceTrigger: MonoBehaviour
 		}
 		else
 		{
-			i = 0;
 			for( ; i < fences.Length; i++ )
 			{
 				fences[i].FenceOff();

@@ -26,7 +26,7 @@ public class EnemyPoppingUpTrap: MonoBehaviour
 	{
 		enabled = false;
 		
-		if( (BallTrowerTrap)GetComponent(typeof(BallTrowerTrap)) )
+		if( GetComponent(typeof(BallTrowerTrap)) )
 		{
 			ballTrower = (BallTrowerTrap)GetComponent(typeof(BallTrowerTrap));
 			ballTrower.shootEnabled = false;
@@ -39,15 +39,13 @@ public class EnemyPoppingUpTrap: MonoBehaviour
 		{
 			if( move )
 			{
-				var newY = Mathf.Lerp( transform.localPosition.y, pattern[step], speed * Time.deltaTime );
 				var newPos= transform.localPosition; 
-				newPos.y = newY;
+				newPos.y = Mathf.Lerp( transform.localPosition.y, pattern[step], speed * Time.deltaTime );
 				transform.localPosition = newPos;
 				if( Mathf.Abs( transform.localPosition.y - pattern[step] ) < 0.1f )
 				{
-					var newY2 = pattern[step];
 					var newPos2= transform.localPosition;
-					newPos2.y = newY2;
+					newPos2.y = pattern[step];
 					transform.localPosition = newPos2;
 
 					// Shooting is enabled only for this one call so the thrower's own timer never

@@ -79,7 +79,6 @@ public class FadeInOut : MonoBehaviour
 
 	public virtual void FadeOut (float duration) 
 	{
-		transform.renderer.enabled = true;
 		renderer.enabled = true;
 		speed = 1 / duration;
 		alpha = 0;

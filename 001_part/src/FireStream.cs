@@ -33,12 +33,12 @@ public class FireStream: MonoBehaviour
 				{
 					step = 0;
 				}
-				StartCoroutine(SetStuff());
+				StartCoroutine(ApplyStep());
 			}
 		}
 	}
 
-	public virtual IEnumerator SetStuff()
+	public virtual IEnumerator ApplyStep()
 	{
 		timer = Mathf.Abs(pattern[0]);
 		

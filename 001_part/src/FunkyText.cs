@@ -18,7 +18,7 @@ public class FunkyText : MonoBehaviour {
     private int step = 0;
 
     private Rect rect = new Rect(-0.1f, -0.1f, 1.2f, 1.2f);
-    private int myPos = 0;
+    private int slot = 0;
 
     IEnumerator Start() {
         myTransform = transform;
@@ -27,11 +27,11 @@ public class FunkyText : MonoBehaviour {
         // 0.85, slot 1 at y 0.76.
         if ( GameMain.poptextCount[0] == 0 ) {
             startPos.y = 0.85f;
-            myPos = 0;
+            slot = 0;
             GameMain.poptextCount[0] += 1;
         } else if ( GameMain.poptextCount[1] == 0 ) {
             startPos.y = 0.76f;
-            myPos = 1;
+            slot = 1;
             GameMain.poptextCount[1] += 1;
         } else {
             // Both slots busy: this one still counts against slot 0, so the current slot 0 pop-up
@@ -60,7 +60,7 @@ public class FunkyText : MonoBehaviour {
         myTransform.Translate(moveDirection * Time.deltaTime);
 
         // A newer pop-up has claimed slot 0, so zero the hold time to send this one out early.
-        if ( GameMain.poptextCount[0] > 1 && myPos == 0 )
+        if ( GameMain.poptextCount[0] > 1 && slot == 0 )
             showDuration = -1;
 
         if ( moveType == 0 ) { //down
@@ -94,25 +94,25 @@ public class FunkyText : MonoBehaviour {
                 }
             }
         } else if ( moveType == 1 ) { //fade up rand
-            // blah is declared inside Update, so it is 0 on every frame.
-            int blah = 0;
+            // side is declared inside Update, so it is 0 on every frame.
+            int side = 0;
             if ( step == 0 ) {
                 if ( myTransform.position.x < 0.5f ) { //left
                     moveDirection = new Vector3(1, 0, 0);
-                    blah = -1;
+                    side = -1;
                     step = 1;
                 } else if ( myTransform.position.x > 0.5f ) { //right
                     moveDirection = new Vector3(-1, 0, 0);
-                    blah = 1;
+                    side = 1;
                     step = 1;
                 }
             } else if ( step == 1 ) {
-                if ( blah == -1 ) {
+                if ( side == -1 ) {
                     if ( myTransform.position.x <= 0.5f ) {
                         moveDirection = Vector3.zero;
                         step = 2;
                     }
-                } else if ( blah == 1 ) {
+                } else if ( side == 1 ) {
                     if ( myTransform.position.x >= 0.5f ) {
                         moveDirection = Vector3.zero;
                         step = 2;
@@ -137,7 +137,7 @@ public class FunkyText : MonoBehaviour {
     /// A time of zero or less keeps the current showDuration.
     /// </summary>
     public void SetMessage(String message, float time) {
-        ((GUIText)GetComponent(typeof(GUIText))).guiText.text = message;
+        guiText.text = message;
 
         if ( time > 0 )
             showDuration = time;
@@ -148,7 +148,7 @@ public class FunkyText : MonoBehaviour {
     /// wrongly.
     /// </summary>
     public void EndFunkyText() {
-        if ( myPos == 0 )
+        if ( slot == 0 )
             GameMain.poptextCount[0] -= 1;
         else
             GameMain.poptextCount[1] -= 1;

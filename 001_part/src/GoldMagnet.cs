@@ -16,7 +16,7 @@ public class GoldMagnet : MonoBehaviour
 
     private ParticleSystem emmiter;
 
-    private MineCartTrigger guiEmmiter;
+    private MineCartTrigger cartTrigger;
 
     private PlayerMain playerMain;
 
@@ -25,7 +25,7 @@ public class GoldMagnet : MonoBehaviour
         myTransform = transform;
         mineCart = GameObject.FindGameObjectWithTag("MineCart").transform;
         emmiter = GetComponentInChildren(typeof(ParticleSystem)) as ParticleSystem;
-        guiEmmiter =
+        cartTrigger =
             (GameObject.Find("MineCart").GetComponent(typeof(MineCartTrigger))) as MineCartTrigger;
         playerMain =
             (GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))) as PlayerMain;
@@ -45,7 +45,7 @@ public class GoldMagnet : MonoBehaviour
         {
             myTransform.LookAt(hit.transform);
             emmiter.enableEmission = true;
-            guiEmmiter.StartCoroutine_Auto(guiEmmiter.BurstGold(false));
+            cartTrigger.StartCoroutine_Auto(cartTrigger.BurstGold(false));
             playerMain.currentLevel.gold = playerMain.currentLevel.gold + 1;
             SoundFX.ic(0, 1);
             Destroy(hit.gameObject);
@@ -63,7 +63,7 @@ public class GoldMagnet : MonoBehaviour
                 playerMain.currentLevel.gold = playerMain.currentLevel.gold + amount;
                 SoundFX.ic(1, 1);
                 emmiter.enableEmission = true;
-                guiEmmiter.StartCoroutine_Auto(guiEmmiter.BurstGold(true));
+                cartTrigger.StartCoroutine_Auto(cartTrigger.BurstGold(true));
                 Destroy(hit.gameObject);
                 PopText.Text(RuntimeServices.op_Addition(amount, " Gold"), Color.white, 0.7f, 1);
                 yield return new WaitForSeconds(0.3f);

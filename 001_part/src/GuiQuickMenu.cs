@@ -57,7 +57,7 @@ public class GuiQuickMenu : MonoBehaviour {
 
                     if (guiPointer) {
                         // Raises the pointer by 10 when the menu closes.
-                        SetLocalY(guiPointer.transform, guiPointer.transform.localPosition.y + 10);
+                        SetLocalY(guiPointer, guiPointer.localPosition.y + 10);
                         guiPointer = null;
                     }
 

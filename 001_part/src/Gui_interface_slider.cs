@@ -80,7 +80,7 @@ public class Gui_interface_slider : MonoBehaviour {
 
         Vector3 pointerPos = myPointer.transform.localPosition;
         // Maps 0 to +length/2 and 1 to -length/2; with length 0.3, value 0.4 gives z 0.03.
-        pointerPos.z = (sliderlength / 2) - (1 * (sliderlength * (this.resultValue)));
+        pointerPos.z = (sliderlength / 2) - (sliderlength * this.resultValue);
         myPointer.transform.localPosition = pointerPos;
 
         exportValue = (this.resultValue * exportProd + exportAd);

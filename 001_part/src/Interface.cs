@@ -71,7 +71,7 @@ public class Interface : MonoBehaviour
 		Vector2 position = Interface.CheckForHit();
 		// A zero vector means no hit, so a real touch exactly at the screen corner (0,0) is
 		// treated as no touch and yields null.
-		if (position != (Vector2)default(Vector2))
+		if (position != default(Vector2))
 			gameObject = Interface.ObjectFromPosition(position, cam, layer);
 		return gameObject;
 	}
@@ -96,7 +96,7 @@ public class Interface : MonoBehaviour
 		GameObject gameObject = null;
 		RaycastHit hit;
 		hit = default(RaycastHit);
-		Ray ray = cam.ScreenPointToRay((Vector3)position);
+		Ray ray = cam.ScreenPointToRay(position);
 		// A layer of -1 sets every bit of the mask, so the ray tests all layers; the ray length is
 		// unbounded.
 		if (Physics.Raycast(ray, out hit, float.PositiveInfinity, layer))
@@ -115,7 +115,7 @@ public class Interface : MonoBehaviour
 		else
 		{
 			if (Input.GetMouseButton(0))
-				position = (Vector2)Input.mousePosition;
+				position = Input.mousePosition;
 		}
 		
 		// Guipointer here
@@ -141,7 +141,7 @@ public class Interface : MonoBehaviour
 		Vector2 loc = Interface.CheckForHit();
 		// The z of 1 places the point one unit in front of the camera, so with no hit this still
 		// returns a world point for screen (0,0).
-		return cam.ScreenToWorldPoint(new Vector3(loc.x, loc.y, (float)1));
+		return cam.ScreenToWorldPoint(new Vector3(loc.x, loc.y, 1f));
 	}
 	
 	// Checks for Touch or Drag request and return a factor of the position delta

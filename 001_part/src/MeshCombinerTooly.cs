@@ -49,7 +49,7 @@ public class MeshCombinerTooly : MonoBehaviour
             if (deleteMergedMeshes)
             {
                 // Index 0 is only deactivated, not destroyed, since destroying it would also
-                // destroy this object; line 57 reactivates it.
+                // destroy this object; it is activated again after the loop.
                 if(M == 0)
                     filters[M].gameObject.active = false;
                 else
@@ -59,16 +59,15 @@ public class MeshCombinerTooly : MonoBehaviour
                 filters[M].gameObject.active = false;
             M++;
         }
-        ((MeshFilter)transform.GetComponent(typeof(MeshFilter))).mesh = new Mesh();
-        ((MeshFilter)transform.GetComponent(typeof(MeshFilter))).mesh.CombineMeshes(combine);
-        transform.gameObject.active = true;
+        ((MeshFilter)GetComponent(typeof(MeshFilter))).mesh = new Mesh();
+        ((MeshFilter)GetComponent(typeof(MeshFilter))).mesh.CombineMeshes(combine);
+        gameObject.active = true;
 
         //reset
-        transform.localScale = new Vector3(1, 1, 1);
+        transform.localScale = Vector3.one;
         transform.localPosition = Vector3.zero;
         Quaternion quat = transform.localRotation;
-        Vector3 org = Vector3.zero;
-        quat.eulerAngles = org;
+        quat.eulerAngles = Vector3.zero;
         transform.localRotation = quat;
 
         transform.renderer.material = oldMat;

@@ -88,11 +88,11 @@ public class PopText : UnityEngine.MonoBehaviour
 
     public static void Text(string msg, UnityEngine.Color color, float duration, int priority)
     {
-        PopText._ThisPopText._Text(msg, color, duration, priority);
+        PopText._ThisPopText.AddText(msg, color, duration, priority);
         return;
     }
 
-    public virtual void _Text(string msg, UnityEngine.Color color, float duration, int priority)
+    public virtual void AddText(string msg, UnityEngine.Color color, float duration, int priority)
     {
         // Priority 0 puts the message at index 1 so it shows next. The old index 1 entry moves to
         // the end, so [A,B,C] plus P becomes [A,P,C,B]. With one or no entries it is simply

@@ -17,21 +17,21 @@ public class ScreenGuiPos : UnityEngine.MonoBehaviour
     {
         float zLeftSide;
         float zRightSide;
-        UnityEngine.Vector3 tmp;
-        UnityEngine.Vector3 tmp0;
+        UnityEngine.Vector3 leftPos;
+        UnityEngine.Vector3 rightPos;
         zLeftSide = UnityEngine.Camera.main.ViewportToWorldPoint(new UnityEngine.Vector3(0, 0, 0)).z;
         zRightSide = UnityEngine.Camera.main.ViewportToWorldPoint(new UnityEngine.Vector3(1, 0, 0)).z;
         if ((this.leftSide))
         {
-            tmp = this.transform.position;
-            tmp.z = this.offset + zLeftSide;
-            this.transform.position = tmp;
+            leftPos = this.transform.position;
+            leftPos.z = this.offset + zLeftSide;
+            this.transform.position = leftPos;
         }
         else
         {
-            tmp0 = this.transform.position;
-            tmp0.z = this.offset + zRightSide;
-            this.transform.position = tmp0;
+            rightPos = this.transform.position;
+            rightPos.z = this.offset + zRightSide;
+            this.transform.position = rightPos;
         }
 
         return ;

@@ -42,7 +42,7 @@ public class ScreenRatioItem : UnityEngine.MonoBehaviour
             if ((aspectNumber == 0))
             {
                 float camRatio;
-                camRatio = ((float) 1.5);
+                camRatio = 1.5F;
                 if ((cam.aspect > 1.7F))
                 {
                     aspectNumber = 5;
@@ -60,7 +60,7 @@ public class ScreenRatioItem : UnityEngine.MonoBehaviour
                         if ((cam.aspect > 1.4F))
                         {
                             aspectNumber = 3;
-                            camRatio = ((float) 1.5);
+                            camRatio = 1.5F;
                         }
                         else
                         {
@@ -89,11 +89,11 @@ public class ScreenRatioItem : UnityEngine.MonoBehaviour
             {
                 if (!this.setSize)
                 {
-                    this.transform.localPosition = new UnityEngine.Vector3(this.transform.localPosition.x, this.transform.localPosition.y, ((float) this.zPos[aspectNumber - 1]));
+                    this.transform.localPosition = new UnityEngine.Vector3(this.transform.localPosition.x, this.transform.localPosition.y, this.zPos[aspectNumber - 1]);
                 }
                 else
                 {
-                    this.transform.localScale = new UnityEngine.Vector3(this.transform.localScale.x, this.transform.localScale.y, ((float) this.zPos[aspectNumber - 1]));
+                    this.transform.localScale = new UnityEngine.Vector3(this.transform.localScale.x, this.transform.localScale.y, this.zPos[aspectNumber - 1]);
                 }
             }
         }
@@ -101,9 +101,9 @@ public class ScreenRatioItem : UnityEngine.MonoBehaviour
         {
             float zLeftSide;
             float zRightSide;
-            UnityEngine.Vector3 tmp;
-            UnityEngine.Vector3 tmp0;
-            UnityEngine.Vector3 tmp1;
+            UnityEngine.Vector3 scale;
+            UnityEngine.Vector3 leftPos;
+            UnityEngine.Vector3 rightPos;
             zLeftSide = cam.ViewportToWorldPoint(new UnityEngine.Vector3(0, 0, 0)).z;
             zRightSide = cam.ViewportToWorldPoint(new UnityEngine.Vector3(1, 0, 0)).z;
             // In auto mode setSize stretches x scale to the z span between the viewport edges.
@@ -111,23 +111,23 @@ public class ScreenRatioItem : UnityEngine.MonoBehaviour
             // once.
             if ((this.setSize))
             {
-                tmp = this.transform.localScale;
-                tmp.x = zLeftSide - zRightSide;
-                this.transform.localScale = tmp;
+                scale = this.transform.localScale;
+                scale.x = zLeftSide - zRightSide;
+                this.transform.localScale = scale;
             }
             else
             {
                 if ((this.leftSide))
                 {
-                    tmp0 = this.transform.position;
-                    tmp0.z = this.offset + zLeftSide;
-                    this.transform.position = tmp0;
+                    leftPos = this.transform.position;
+                    leftPos.z = this.offset + zLeftSide;
+                    this.transform.position = leftPos;
                 }
                 else
                 {
-                    tmp1 = this.transform.position;
-                    tmp1.z = this.offset + zRightSide;
-                    this.transform.position = tmp1;
+                    rightPos = this.transform.position;
+                    rightPos.z = this.offset + zRightSide;
+                    this.transform.position = rightPos;
                 }
             }
         }

@@ -40,8 +40,6 @@ public class TabShifter : MonoBehaviour
 	/// </summary>
 	public virtual void Spawn ()
 	{
-		bool autoHide = true;
-
 		enabled = true;
 		// The tab's own collider stays off while it is out, so it cannot be tapped again
 		// mid-animation.
@@ -51,7 +49,7 @@ public class TabShifter : MonoBehaviour
 		if (playerMain.currentPlayer.inventory.booster > 0 || playerMain.currentLevel.inventory.booster > 0) booster.renderer.enabled = true;
 		if (playerMain.currentPlayer.inventory.timeStretch > 0 || playerMain.currentLevel.inventory.timeStretch > 0) timeStretch.renderer.enabled = true;
 		// With autohide the tab goes back after 4 s; without it, it stays until an icon is used.
-		if (playerMain.currentPlayer.playerSystemSettings.autohideCenterMenu == autoHide) waitTimer = 4;
+		if (playerMain.currentPlayer.playerSystemSettings.autohideCenterMenu) waitTimer = 4;
 		else waitTimer = Mathf.Infinity;
 	}
 
@@ -69,7 +67,7 @@ public class TabShifter : MonoBehaviour
 			{
 				shiftIn = false;
 				var p2 = myTransform.localPosition;
-				p2.z = 0f - 0.1f;
+				p2.z = -0.1f;
 				myTransform.localPosition = p2;
 				// Icons become tappable only after the tab has fully arrived.
 				SetColliders();

@@ -26,9 +26,9 @@ public class TrackBuilderScript : MonoBehaviour {
 	public void Update()
 	{
 		// Any value other than choose builds one piece this frame; BuildNext resets it to choose.
-		if(forwards.ToString() != "choose")
+		if(forwards != trackType.choose)
 			BuildNext(forwards);
-		if(backwards != 0)
+		if(backwards != trackType.choose)
 			BuildLast(backwards);
 		
 	}
@@ -44,19 +44,15 @@ public class TrackBuilderScript : MonoBehaviour {
 		
 		// The new piece is briefly parented under its own Bdir end, so moving Bdir onto this
 		// piece's Adir carries the whole piece with it. The hierarchy is then put back.
-		Transform EndPos = trackobj.transform.Find("Bdir");
+		Transform EndPos = trackobj.Find("Bdir");
 		EndPos.parent = null;
-		trackobj.transform.parent = EndPos;
+		trackobj.parent = EndPos;
 		
-		EndPos.position = transform.Find("Adir").transform.position;
-		EndPos.rotation = transform.Find("Adir").transform.rotation;	
+		EndPos.position = transform.Find("Adir").position;
+		EndPos.rotation = transform.Find("Adir").rotation;	
 		trackobj.parent = null;
 		EndPos.parent = trackobj;
 		
-		
-		//Nulling
-		EndPos = null;
-		trackobj = null;
 		
 		// Turns this builder off after one placement.
 		enabled = false;

@@ -20,8 +20,7 @@ public class TransformScroller : MonoBehaviour
 
 	public virtual void Start () 
 	{
-		BoxCollider coll = null;
-		coll = (BoxCollider)gameObject.AddComponent(typeof(BoxCollider));
+		BoxCollider coll = (BoxCollider)gameObject.AddComponent(typeof(BoxCollider));
 		// Collider has zero x size; scrollSize.y is its y and scrollSize.x its z.
 		coll.size = new Vector3(0, scrollSize.y, scrollSize.x);
 
@@ -85,27 +84,27 @@ public class TransformScroller : MonoBehaviour
 	/// </summary>
 	public virtual void ScrollToCenter () 
 	{
-		float getScrollPos;
+		float scrollPos;
 		if (direction == ScrollDirection.Horizontal)
 		{
-			getScrollPos = scrollTransform.localPosition.x;
-			if (getScrollPos < 0)
+			scrollPos = scrollTransform.localPosition.x;
+			if (scrollPos < 0)
 			{
-				if (getScrollPos < -scrollLockSpeed) Scroll(new Vector2(scrollLockSpeed, 0));
+				if (scrollPos < -scrollLockSpeed) Scroll(new Vector2(scrollLockSpeed, 0));
 				else
 				{
-					Scroll(new Vector2(-getScrollPos, 0));
+					Scroll(new Vector2(-scrollPos, 0));
 					scrollToCenter = false;
 				}
 			}
 			else
 			{
-				if (getScrollPos > 0)
+				if (scrollPos > 0)
 				{
-					if (getScrollPos > scrollLockSpeed) Scroll(new Vector2(-scrollLockSpeed, 0));
+					if (scrollPos > scrollLockSpeed) Scroll(new Vector2(-scrollLockSpeed, 0));
 					else
 					{
-						Scroll(new Vector2(-getScrollPos, 0));
+						Scroll(new Vector2(-scrollPos, 0));
 						scrollToCenter = false;
 					}
 				}
@@ -113,24 +112,24 @@ public class TransformScroller : MonoBehaviour
 		}			
 		else
 		{
-			getScrollPos = scrollTransform.localPosition.z;
-			if (getScrollPos < 0)
+			scrollPos = scrollTransform.localPosition.z;
+			if (scrollPos < 0)
 			{
-				if (getScrollPos < -scrollLockSpeed) Scroll(new Vector2(0, scrollLockSpeed));
+				if (scrollPos < -scrollLockSpeed) Scroll(new Vector2(0, scrollLockSpeed));
 				else
 				{
-					Scroll(new Vector2(0, -getScrollPos));
+					Scroll(new Vector2(0, -scrollPos));
 					scrollToCenter = false;
 				}
 			}
 			else
 			{
-				if (getScrollPos > 0)
+				if (scrollPos > 0)
 				{
-					if (getScrollPos > scrollLockSpeed) Scroll(new Vector2(0, -scrollLockSpeed));
+					if (scrollPos > scrollLockSpeed) Scroll(new Vector2(0, -scrollLockSpeed));
 					else
 					{
-						Scroll(new Vector2(0, -getScrollPos));
+						Scroll(new Vector2(0, -scrollPos));
 						scrollToCenter = false;
 					}
 				}
@@ -169,19 +168,19 @@ public class TransformScroller : MonoBehaviour
 	/// </summary>
 	public virtual bool ScrollAllowed (Vector2 swipe) 
 	{
-		bool gotPos = false;
+		bool allowed = false;
 		
 		if (direction == ScrollDirection.Horizontal)
 		{
 			if (!(instList[0].position.x + swipe.x > transform.position.x))
-				if (!(instList[instList.Length-1].position.x + swipe.x < transform.position.x)) gotPos = true;
+				if (!(instList[instList.Length-1].position.x + swipe.x < transform.position.x)) allowed = true;
 		}
 		else
 		{
 			if (!(instList[0].position.z + swipe.y < transform.position.z))
-				if (!(instList[instList.Length-1].position.z + swipe.y > transform.position.z)) gotPos = true;
+				if (!(instList[instList.Length-1].position.z + swipe.y > transform.position.z)) allowed = true;
 		}
-		return gotPos;
+		return allowed;
 	}
 
 	
@@ -211,13 +210,12 @@ public class TransformScroller : MonoBehaviour
 
 	public virtual Transform InstanceCurrent () 
 	{
-		Transform trans = null;
 		int i;
 		
 		// Start value only needs to exceed any real distance; with an empty list instList[0]
 		// fails.
 		float dist = 99999;
-		int getPos = 0;
+		int nearest = 0;
 		float tempDist;
 
 		for (i = 0; i < instList.Length; i++) 
@@ -226,12 +224,10 @@ public class TransformScroller : MonoBehaviour
 			if (tempDist < dist)
 			{
 				dist = tempDist;
-				getPos = i;
+				nearest = i;
 			}
 		}
-		trans = instList[getPos];
-
-		return trans;
+		return instList[nearest];
 	}
 
 }
