@@ -53,7 +53,7 @@ public class ButtonTouchAnimation : MonoBehaviour
 		{
 			available = false;
 			enabled = true;
-			SoundFX.ic(soundNr, 1);
+			SoundFX.play(soundNr, 1);
 			// Copy current scale to sizeScale
 			sizeScale = transform.localScale;
 			sizeScaleCash = sizeScale;

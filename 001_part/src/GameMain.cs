@@ -287,7 +287,7 @@ public class GameMain : MonoBehaviour
 		else
 		{
 			ShowInventory inventoryPanel = (ShowInventory)GameObject.Find("ShowInventory(Clone)").GetComponent(typeof(ShowInventory));
-			SoundFX.ic(18, 1);
+			SoundFX.play(18, 1);
 			inventoryPanel.state = "PoppingDown";
 			inventoryPanel.moveSpeed = new Vector3(0, 1.5f, 0);
 		}

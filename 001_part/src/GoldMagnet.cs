@@ -47,7 +47,7 @@ public class GoldMagnet : MonoBehaviour
             emmiter.enableEmission = true;
             cartTrigger.StartCoroutine_Auto(cartTrigger.BurstGold(false));
             playerMain.currentLevel.gold = playerMain.currentLevel.gold + 1;
-            SoundFX.ic(0, 1);
+            SoundFX.play(0, 1);
             Destroy(hit.gameObject);
             yield return new WaitForSeconds(0.3f);
             emmiter.enableEmission = false;
@@ -61,7 +61,7 @@ public class GoldMagnet : MonoBehaviour
                 // gold.
                 int amount = UnityEngine.Random.Range(10, 100);
                 playerMain.currentLevel.gold = playerMain.currentLevel.gold + amount;
-                SoundFX.ic(1, 1);
+                SoundFX.play(1, 1);
                 emmiter.enableEmission = true;
                 cartTrigger.StartCoroutine_Auto(cartTrigger.BurstGold(true));
                 Destroy(hit.gameObject);

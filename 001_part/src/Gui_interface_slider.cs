@@ -87,7 +87,7 @@ public class Gui_interface_slider : MonoBehaviour {
 
         // Float comparison, so any change to the exported value plays the tick once.
         if ((playSound) && (exportValue != last)) {
-            SoundFX.Instance(16, 1.0f);
+            SoundFX.play(16, 1.0f);
             last = exportValue;
         }
 

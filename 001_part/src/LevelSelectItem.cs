@@ -162,7 +162,7 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
                                     + this.selectedLevel;
                                 this.playerMain.currentPlayer.gold -= this.price;
                                 this.playerMain.currentPlayer.level = this.selectedLevel;
-                                SoundFX.ic(10, 1.0F);
+                                SoundFX.play(10, 1.0F);
                                 this.playerMain.currentPlayer.levelstate = "locked";
                                 this.playerMain.WritePlayerStats();
                             }
@@ -170,7 +170,7 @@ public class LevelSelectItem : UnityEngine.MonoBehaviour
                             {
                                 ((UnityEngine.TextMesh) this.instance.GetComponentInChildren(typeof(UnityEngine.TextMesh))).text = "Sorry!" + 
                                     "\n" + "You only have" + "\n" + this.playerMain.currentPlayer.gold + " " + "gold";
-                                SoundFX.ic(21, 1);
+                                SoundFX.play(21, 1);
                                 UnityEngine.Object.Destroy(this.obj);
                             }
 

@@ -485,7 +485,7 @@ public class MainSettings : MonoBehaviour{
 				if(userNameCurrent == "t_tester_2014"){
 					userNameCurrent = "Tester";
 					GameMain.enableConsole = true;
-					SoundFX.ic(14,1);
+					SoundFX.play(14,1);
 				}
 				
 				playerMain.currentPlayer.name = userNameCurrent;
@@ -507,13 +507,13 @@ public class MainSettings : MonoBehaviour{
 
 				if(consoleAction == "levelunlock"){
 					playerMain.currentPlayer.levelstate = "unlockable";
-					SoundFX.ic(2,1);
+					SoundFX.play(2,1);
 				}else if(consoleAction == "lifes"){
 					playerMain.currentPlayer.lifes += 10;
-					SoundFX.ic(2,1);
+					SoundFX.play(2,1);
 				}else if(consoleAction == "gold"){
 					playerMain.currentPlayer.gold += 1000;
-					SoundFX.ic(2,1);
+					SoundFX.play(2,1);
 				}else if(consoleAction == "items"){
 					playerMain.currentPlayer.lifes += 10;
 					playerMain.currentPlayer.inventory.pickaxe = 100;
@@ -522,10 +522,10 @@ public class MainSettings : MonoBehaviour{
 					playerMain.currentPlayer.inventory.levelhint = 100;
 					playerMain.currentPlayer.inventory.booster = 100;
 					playerMain.currentPlayer.inventory.goldmagnet = 100;
-					SoundFX.ic(2,1);
+					SoundFX.play(2,1);
 				}else if(consoleAction == "last"){
 					playerMain.currentPlayer.theme = 4;
-					SoundFX.ic(2,1);
+					SoundFX.play(2,1);
 				}else if(consoleAction == "320"){
 					Screen.SetResolution(320, 160, true);
 				}else if(consoleAction == "512"){
@@ -549,7 +549,7 @@ public class MainSettings : MonoBehaviour{
 					if(int.TryParse(consoleAction.Replace("screen", ""), out num) && num >= 0 && num < resolutions.Length)
 						Screen.SetResolution(resolutions[num].width, resolutions[num].height, true);
 				}else if(consoleAction == "exit"){
-					SoundFX.ic(2,1);
+					SoundFX.play(2,1);
 					GameMain.enableConsole = false;
 				}
 

@@ -281,19 +281,19 @@ public class MineCartEngine : MonoBehaviour
                 shifts[2].enabled = false;
                 shifts[1].enabled = false;
                 shifts[0].enabled = false;
-                SoundFX.ic(6, 1.0f);
+                SoundFX.play(6, 1.0f);
                 break;
             case 1:
                 shifts[2].enabled = false;
                 shifts[1].enabled = false;
                 shifts[0].enabled = true;
-                SoundFX.ic(5, 1.0f);
+                SoundFX.play(5, 1.0f);
                 break;
             case 2:
                 shifts[2].enabled = false;
                 shifts[1].enabled = true;
                 shifts[0].enabled = true;
-                SoundFX.ic(4, 1.0f);
+                SoundFX.play(4, 1.0f);
                 break;
             case 3:
                 shifts[2].enabled = true;
@@ -323,7 +323,7 @@ public class MineCartEngine : MonoBehaviour
                     PlayerDead();
             } else if (collision.relativeVelocity.magnitude > 12) {
                 if (airTime > 0.3f) { //Dont play when going down slopes
-                    SoundFX.ic(15, collision.relativeVelocity.magnitude * 0.02f);
+                    SoundFX.play(15, collision.relativeVelocity.magnitude * 0.02f);
                     if (collision.relativeVelocity.magnitude > 15)
                         miner.animation.Play("BumpDown");
                 } else if (collision.relativeVelocity.magnitude > 20)

@@ -62,7 +62,7 @@ public class MineCartTrigger : MonoBehaviour
 		if(hit.tag == "Gold")
 		{
 			playerMain.currentLevel.gold = playerMain.currentLevel.gold + 1;
-			SoundFX.ic(0, 1);
+			SoundFX.play(0, 1);
 			StartCoroutine(BurstGold(false));
 		}
 		else
@@ -70,7 +70,7 @@ public class MineCartTrigger : MonoBehaviour
 			// Random.Range with integers excludes the upper bound, so a pile gives 10 to 99 gold.
 			int amount = Random.Range(10, 100);
 			playerMain.currentLevel.gold = playerMain.currentLevel.gold + amount;
-			SoundFX.ic(1, 1);
+			SoundFX.play(1, 1);
 			StartCoroutine(BurstGold(true));
 			PopText.Text(amount + " Gold", Color.white, 0.7f, 1);
 		}

@@ -189,7 +189,7 @@ public class MineShop2 : MonoBehaviour
 						{
 							inputEnabled = false;
 							ShowInventory inventoryPanel = (ShowInventory)GameObject.Find("ShowInventory(Clone)").GetComponent(typeof(ShowInventory));
-							SoundFX.ic(18, 1);
+							SoundFX.play(18, 1);
 							inventoryPanel.state = "PoppingDown";
 							inventoryPanel.moveSpeed = new Vector3(0, 1.5f, 0);
 							GameMain.GuiPosition("back", false);
@@ -334,7 +334,7 @@ public class MineShop2 : MonoBehaviour
 			// Pays half of price times amount, rounded down once on the total: 3 items at 25 pay
 			// 75 / 2 = 37.
 			playerMain.currentPlayer.gold += products[cnt].productPrice * amount / 2;
-			SoundFX.ic(11, 1f);
+			SoundFX.play(11, 1f);
 			GameMain.GuiPosition("back", false);
 			yield return new WaitForSeconds(0.5f);
 			Destroy(instance.gameObject);
@@ -346,7 +346,7 @@ public class MineShop2 : MonoBehaviour
 		else
 		{
 			((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = "You don't have\nthat amount";
-			SoundFX.ic(21, 1);
+			SoundFX.play(21, 1);
 			yield return new WaitForSeconds(2f);
 			// The prompt may have been cancelled and destroyed during the two second wait, so it
 			// is checked before the text is restored.
@@ -400,7 +400,7 @@ public class MineShop2 : MonoBehaviour
 			// Gold is taken after the item is added; both happen in the same frame, before any
 			// yield.
 			playerMain.currentPlayer.gold -= products[cnt].productPrice * amount;
-			SoundFX.ic(9, 1f);
+			SoundFX.play(9, 1f);
 			GameMain.GuiPosition("back", false);
 			yield return new WaitForSeconds(0.5f);
 			Destroy(instance.gameObject);
@@ -412,7 +412,7 @@ public class MineShop2 : MonoBehaviour
 		else
 		{
 			((TextMesh)instance.GetComponentInChildren(typeof(TextMesh))).text = "Sorry!\nYou need more gold!";
-			SoundFX.ic(21, 1);
+			SoundFX.play(21, 1);
 			yield return new WaitForSeconds(1f);
 			// The prompt may have been cancelled during the wait, so it is checked before its text
 			// is restored.

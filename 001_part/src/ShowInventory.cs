@@ -30,7 +30,7 @@ public class ShowInventory : MonoBehaviour {
 		cam = GameObject.Find("Main Camera").transform;
 		state = "PoppingUp";
 		moveSpeed = new Vector3(0,-2,0);
-		SoundFX.ic(17,1);
+		SoundFX.play(17,1);
 		// Each count is the player's total plus the current level's. invText needs at least nine
 		// entries in this order.
 		invText[0].text = "X "+(playerMain.currentPlayer.lifes +playerMain.currentLevel.lifes);

@@ -29,19 +29,9 @@ public class SoundFX : MonoBehaviour
 	/// <summary>
 	/// Plays clip n once, over any effect already playing.
 	/// </summary>
-	public static void ic(int n, float volume)
-	{
-		_ThisSoundFX.audio.PlayOneShot(_ThisSoundFX.soundList[n], soundfxVol * volume);
-	}
-
 	public static void play(int n, float volume)
 	{
-		ic(n, volume);
-	}
-
-	public static void Instance(int n, float volume)
-	{
-		ic(n, volume);
+		_ThisSoundFX.audio.PlayOneShot(_ThisSoundFX.soundList[n], soundfxVol * volume);
 	}
 
 	/// <summary>
@@ -57,6 +47,6 @@ public class SoundFX : MonoBehaviour
 		yield return new WaitForSeconds(delay);
 		if(stopPlaying)
 			audio.Stop();
-		ic(n, volume);
+		play(n, volume);
 	}
 }

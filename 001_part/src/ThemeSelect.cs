@@ -111,7 +111,7 @@ public class ThemeSelect : MonoBehaviour
 						// follow a theme tap.
 						playerMain.currentPlayer.gold -= price; //subtract gold from balance !
 						playerMain.currentPlayer.theme = selectedTheme; //raise player theme one step !						
-						SoundFX.ic(10, 1);
+						SoundFX.play(10, 1);
 						// Setting levelstate to "locked" stops another purchase until something
 						// resets it.
 						playerMain.currentPlayer.levelstate = "locked"; //lock the locking thing
@@ -120,7 +120,7 @@ public class ThemeSelect : MonoBehaviour
 						else
 						{
 						(instance.GetComponentInChildren(typeof(TextMesh)) as TextMesh).text = "Sorry!\nYou only have\n"+playerMain.currentPlayer.gold+" gold";
-						SoundFX.ic(21, 1);
+						SoundFX.play(21, 1);
 						Destroy(obj);
 						}
 					
