@@ -1,6 +1,6 @@
 // The host: starts the game at a scene, plays the device for it (taps, keys, axes, tilt, typing) and
 // runs its frames, and reads back what an object shows. Program.cs feeds it the lines typed on
-// standard input; tests call the same methods (Start, then Command or Tap, Key, Wait, Text, Show).
+// standard input; tests call the same methods (Start, then Tap, Hold, Drag, Key, Wait, TextOf ...).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -134,7 +134,8 @@ public static class Host
 		}
 		catch (Exception e)
 		{
-			// Unity logs a script's exception and goes on; the stand-in lets it out of the frame.
+			// A script's exception is logged inside the frame, as Unity does; what reaches here is the
+			// host's or the stand-in's own.
 			Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
 			return "exception: " + inner.GetType().Name + ": " + inner.Message + "\n" + inner.StackTrace;
 		}
@@ -294,8 +295,8 @@ public static class Host
 	{
 		if (v == null)
 			return "null";
-		if (v is UnityEngine.Object uo)
-			return uo ? "'" + uo.name + "'" : "null";
+		if (v is UnityEngine.Object unityObject)
+			return unityObject ? "'" + unityObject.name + "'" : "null";
 		if (v is string s)
 			return "\"" + s.Replace("\n", "\\n") + "\"";
 		if (v is Vector3 v3)
@@ -351,15 +352,15 @@ public static class Host
 	// 0: a tap reaches it; 1: on screen with a collider; 2: on screen; 3: a collider; 4: the rest.
 	static int Rank(GameObject g, Camera cam)
 	{
-		bool live = g.collider != null && g.collider.enabled;
+		bool hasCollider = g.collider != null && g.collider.enabled;
 		if (cam == null)
-			return live ? 3 : 4;
+			return hasCollider ? 3 : 4;
 		Vector3 p = ScreenPoint(g, cam, 0.5f);
-		if (live && HitAt(cam, p) == g)
+		if (hasCollider && HitAt(cam, p) == g)
 			return 0;
 		if (p.z > 0 && p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height)
-			return live ? 1 : 2;
-		return live ? 3 : 4;
+			return hasCollider ? 1 : 2;
+		return hasCollider ? 3 : 4;
 	}
 
 	// The object whose collider a touch at the screen point meets, if the point is on the screen.

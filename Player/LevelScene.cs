@@ -227,9 +227,9 @@ public static partial class Scenes
 		Step(scene, 50, new tutorialInfo { pauseLength = 1, message = "Hop over to the left track", messagePos = messagePos,
 			pointerPos = new Vector3(0, GuiY - 0.45f, 0.75f), leverPos = 0.4919f, power = 10, switchDir = "L", centerMenu = -1 });
 		string[] demo = { "The booster speeds you up", "The gold magnet pulls the gold in", "Time stretch slows the world down" };
-		int[] power = { 2, 0, 1 };
+		int[] powerUp = { 2, 0, 1 };
 		Step(scene, 90, new tutorialInfo { pauseLength = 4, message = demo[number - 1], messagePos = messagePos,
-			leverPos = 0.5919f, power = 15, switchDir = "", centerMenu = power[number - 1] });
+			leverPos = 0.5919f, power = 15, switchDir = "", centerMenu = powerUp[number - 1] });
 	}
 
 	static void Step(GameObject scene, float z, tutorialInfo info)

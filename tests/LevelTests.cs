@@ -1,4 +1,4 @@
-// The level jobs L1-L7 (start screen, driving, power-ups, cameras, quick menu, crash and respawn,
+// The level's parts (start screen, driving, power-ups, cameras, quick menu, crash and respawn,
 // pick-ups), played in a level scene as the host builds it: taps, keys and waits, then what the game
 // shows or stores.
 using System;
@@ -47,7 +47,7 @@ public abstract class CartRunTest : GameTest
 
 public class LevelTests : CartRunTest
 {
-	// L1: the level's name, the award times of the normal or pro table and the best time; a key starts the round.
+	// The level's name, the award times of the normal or pro table and the best time; a key starts the round.
 	[Theory]
 	[InlineData(0, 0f, "00:12.00", "Fastest Time: no record")]
 	[InlineData(1, 9.5f, "00:10.00", "Fastest Time Pro!: 00:09.50 by Ann")]
@@ -79,7 +79,7 @@ public class LevelTests : CartRunTest
 		Assert.True(GameMain.mainTimer > 3);
 	}
 
-	// L2: a gear button sets power, limit and lever; the speed stays at the limit and the rail sound
+	// A gear button sets power, limit and lever; the speed stays at the limit and the rail sound
 	// follows it; a hop moves the cart a lane over and its count comes back; the throttle axis and
 	// the tilt drive and roll the cart.
 	[Fact]
@@ -185,7 +185,7 @@ public class LevelTests : CartRunTest
 		Assert.True(Cart.transform.position.x > x + 0.5f);
 	}
 
-	// L3: the booster from the centre menu: one fewer, the limit up, the camera zooms; it ends.
+	// The booster from the centre menu: one fewer, the limit up, the camera zooms; it ends.
 	[Fact]
 	public void BoosterFromTheCentreMenuRunsAndEnds()
 	{
@@ -288,7 +288,7 @@ public class LevelTests : CartRunTest
 		return on;
 	}
 
-	// L4: the centre menu, the pad and the tab cycle the three cart cameras; the choice is the
+	// The centre menu, the pad and the tab cycle the three cart cameras; the choice is the
 	// player's and the cart comes back with it after a respawn.
 	[Fact]
 	public void SwitchCamCyclesTheCartCamerasAndKeepsTheChoice()
@@ -335,7 +335,7 @@ public class LevelTests : CartRunTest
 		Assert.True(cam.transform.position.z > 180);
 	}
 
-	// L5: the quick menu pauses; ExitGame asks, CancelExit goes back to the game, Exit to the level
+	// The quick menu pauses; ExitGame asks, CancelExit goes back to the game, Exit to the level
 	// select of the main menu.
 	[Fact]
 	public void QuickMenuPausesAndExitAsksFirst()
@@ -435,7 +435,7 @@ public class LevelTests : CartRunTest
 		return block;
 	}
 
-	// L6: the cart's body hitting a block kills (a Stopper does not): a life goes, the screen fades,
+	// The cart's body hitting a block kills (a Stopper does not): a life goes, the screen fades,
 	// the cart comes back at its start point with the timer at the checkpoint time.
 	[Fact]
 	public void CrashCostsALifeAndRespawnsAtTheStartPoint()
@@ -492,7 +492,7 @@ public class LevelTests : CartRunTest
 			Assert.True(Controller.inputEnabled && !CartEngine.crashed);
 	}
 
-	// L7: each nugget the cart runs over is one gold, the pile 10 to 99 with its amount popping up,
+	// Each nugget the cart runs over is one gold, the pile 10 to 99 with its amount popping up,
 	// the crate pops its message, plays its sound and spills three more nuggets ahead.
 	[Fact]
 	public void NuggetsPileAndCrateAddToTheLevelsGold()

@@ -1,5 +1,5 @@
-// The main menu's jobs (M1-M4, M8-M10, M12), played through the host as a player does, and the
-// rules they rest on: the menu history's way back, the sliders' snapping and bounds, a new
+// The main menu, played through the host as a player does, and the
+// rules it rests on: the menu history's way back, the sliders' snapping and bounds, a new
 // profile's starting stats, the name cut and the test console.
 using System;
 using System.IO;
@@ -23,7 +23,7 @@ public class MenuTests : GameTest, IDisposable
 		Dispose();
 	}
 
-	protected static Vector3 Camera
+	protected static Vector3 CamAt
 	{
 		get { return GameObject.Find("SYSTEM/CamPositioner/Main Camera").transform.localPosition; }
 	}
@@ -58,7 +58,7 @@ public class MenuTests : GameTest, IDisposable
 		Assert.Equal("", Host.Hold(slider + "/Gui_sliderTouchArea", 0.1f, x));
 	}
 
-	// M1: a button moves the camera to its menu behind a fade, the button wobbling; escape goes
+	// A button moves the camera to its menu behind a fade, the button wobbling; escape goes
 	// back to the main menu, which saves the player.
 	[Theory]
 	[InlineData("Settings1", 0, -1)]
@@ -74,13 +74,13 @@ public class MenuTests : GameTest, IDisposable
 		Assert.True(Part<ButtonTouchAnimation>(button).enabled);
 		Host.Wait(0.8f);
 		Assert.False(Part<FadeInOut>("ScreenFader").fadeIn);
-		Assert.Equal(0, Camera.z);
+		Assert.Equal(0, CamAt.z);
 		Host.Wait(1);
-		Assert.Equal(new Vector3(0, y, z), Camera);
+		Assert.Equal(new Vector3(0, y, z), CamAt);
 		File.Delete(SettingsFile);
 		Host.Key("escape");
 		Host.Wait(1.2f);
-		Assert.Equal(Vector3.zero, Camera);
+		Assert.Equal(Vector3.zero, CamAt);
 		Assert.True(File.Exists(SettingsFile));
 		Assert.DoesNotContain("Exception", output.ToString());
 	}
@@ -96,23 +96,23 @@ public class MenuTests : GameTest, IDisposable
 		Go("Profiles");
 		Host.Key("Cart_GoldMagnet");
 		Host.Wait(1.2f);
-		Assert.Equal(Vector3.zero, Camera);
+		Assert.Equal(Vector3.zero, CamAt);
 		Host.Key("escape");
 		Host.Wait(1.2f);
-		Assert.Equal(Vector3.zero, Camera);
+		Assert.Equal(Vector3.zero, CamAt);
 
 		Go("Settings1");
 		Go("Settings2");
 		Go("Settings1");
 		Host.Key("escape");
 		Host.Wait(1.2f);
-		Assert.Equal(-2, Camera.z);
+		Assert.Equal(-2, CamAt.z);
 		Host.Key("escape");
 		Host.Wait(1.2f);
-		Assert.Equal(Vector3.zero, Camera);
+		Assert.Equal(Vector3.zero, CamAt);
 	}
 
-	// M12 and back: leaving a level (as the quick menu's Exit does) opens the main menu at the
+	// Leaving a level (as the quick menu's Exit does) opens the main menu at the
 	// level select with an interstitial asked for (this is never the full version); back goes to
 	// the theme select, then to the main menu.
 	[Fact]
@@ -134,11 +134,11 @@ public class MenuTests : GameTest, IDisposable
 		Assert.NotNull(GameObject.Find("ThemeSelect(Clone)"));
 		Host.Key("escape");
 		Host.Wait(2);
-		Assert.Equal(Vector3.zero, Camera);
+		Assert.Equal(Vector3.zero, CamAt);
 		Assert.Null(GameObject.Find("ThemeSelect(Clone)"));
 	}
 
-	// M2: a touch across a slider sets its option: the slider shows it, the player's settings
+	// A touch across a slider sets its option: the slider shows it, the player's settings
 	// hold it (the music slider through the radio), and the main menu saves it.
 	[Fact]
 	public void SlidersSetThePlayersSettingsWhichAreSaved()
@@ -214,7 +214,7 @@ public class MenuTests : GameTest, IDisposable
 		Assert.Equal("AirControl 0", Host.TextOf("AirControl/Value"));
 	}
 
-	// M3: a profile button saves the profile left, loads the chosen one (a new one with the
+	// A profile button saves the profile left, loads the chosen one (a new one with the
 	// starting stats), marks it and shows it; the buttons show the stored names.
 	[Fact]
 	public void ProfileButtonsSwitchProfiles()
@@ -290,14 +290,14 @@ public class MenuTests : GameTest, IDisposable
 		Assert.Equal("", Host.Type("Explorer Joe the Great Miner"));
 		Assert.Equal("Explorer Joe the Gre", Player.currentPlayer.name);
 		Host.Wait(1.2f);
-		Assert.Equal(new Vector3(0, 0, 2), Camera);
+		Assert.Equal(new Vector3(0, 0, 2), CamAt);
 		Go("MainMenu");
 		Go("Profiles");
 		Assert.Equal("EXPLORER", Host.TextOf("ProfileButton1/Player1"));
 		Assert.False(GameMain.enableConsole);
 	}
 
-	// M4: the name t_tester_2014 turns the test console on; the menu key then takes its commands,
+	// The name t_tester_2014 turns the test console on; the menu key then takes its commands,
 	// and exit turns it off.
 	[Fact]
 	public void TestConsoleTakesItsCommands()
@@ -336,7 +336,7 @@ public class MenuTests : GameTest, IDisposable
 		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
-	// M8: the credits scroll up by themselves, a finger drags them, past the end they wrap.
+	// The credits scroll up by themselves, a finger drags them, past the end they wrap.
 	[Fact]
 	public void CreditsScrollDragAndWrap()
 	{
@@ -355,7 +355,7 @@ public class MenuTests : GameTest, IDisposable
 		Assert.Equal(-0.5f, credits.localPosition.y, 2);
 	}
 
-	// M9: Buy Game opens the store address once (taps are ignored for 3 s); ExitGame quits.
+	// Buy Game opens the store address once (taps are ignored for 3 s); ExitGame quits.
 	[Fact]
 	public void BuyGameOpensTheStoreAndExitGameQuits()
 	{
@@ -373,7 +373,7 @@ public class MenuTests : GameTest, IDisposable
 		Assert.Single(Application.openedURLs);
 	}
 
-	// M10: a tutorial button loads its tutorial.
+	// A tutorial button loads its tutorial.
 	[Fact]
 	public void TutorialButtonLoadsItsTutorial()
 	{
@@ -384,7 +384,7 @@ public class MenuTests : GameTest, IDisposable
 		Assert.NotNull(GameObject.Find("SCENE/00LevelSettings"));
 	}
 
-	// M12: the ad service starts with the main menu, and only with both switches on.
+	// The ad service starts with the main menu, and only with both switches on.
 	[Theory]
 	[InlineData(true, true, true)]
 	[InlineData(true, false, false)]

@@ -1,4 +1,4 @@
-// L9: the level's traps (started when the cart enters their trigger, stopped when it leaves) and
+// The level's traps (started when the cart enters their trigger, stopped when it leaves) and
 // the level objects that do their part by themselves or when a scene calls them.
 using System.Linq;
 using UnityEngine;
@@ -439,7 +439,7 @@ public class ObjectTests : GameTest
 		Object.Destroy(probe);
 		return piece.renderer.material.color;
 	}
-	// L13, tools kept in the build: the track builder puts the chosen piece with its B end on the
+	// Tools kept in the build: the track builder puts the chosen piece with its B end on the
 	// builder's A end and stops; the clock prints its time; the strings example lists string's methods.
 	[Fact]
 	public void ToolsKeptInTheBuild()

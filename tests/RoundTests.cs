@@ -1,4 +1,4 @@
-// The round's end (L8): at the finish the results screen counts the level's items and gold into the
+// The round's end: at the finish the results screen counts the level's items and gold into the
 // player's, awards a medal by time, pays the bonuses, keeps the best time, unlocks what comes next,
 // saves and goes back to the main menu's level or theme select.
 using System;
@@ -34,7 +34,7 @@ public class RoundTests : CartRunTest
 		return shown;
 	}
 
-	// L8 as it comes: a clean run in top gear is a gold medal with its bonuses and a new record, all
+	// The round's end as it comes: a clean run in top gear is a gold medal with its bonuses and a new record, all
 	// saved, and the level select opens again.
 	[Fact]
 	public void RoundEndPaysTheMedalKeepsTheRecordAndSaves()

@@ -1,4 +1,4 @@
-// M11, the saved game: the encrypted settings file keeps each profile's stats, settings and level
+// The saved game: the encrypted settings file keeps each profile's stats, settings and level
 // times and the current profile from one start to the next; a missing file is created, one that
 // does not decode is not used.
 using System;
@@ -42,7 +42,7 @@ public class SavedGameTests : GameTest, IDisposable
 		Host.Wait(1.2f);
 	}
 
-	// M11: a setting and the profile chosen are there on the next start; each profile keeps its own.
+	// A setting and the profile chosen are there on the next start; each profile keeps its own.
 	[Fact]
 	public void SettingsAndProfileComeBackOnTheNextStart()
 	{

@@ -1,5 +1,5 @@
-// L11: screen shape (ScreenRatioItem places items for the aspect, ScreenGuiPos pins them to an
-// edge, SetAspectRatio letterboxes). L12: the activation dialog, which never unlocks anything.
+// The screen's shape (ScreenRatioItem places items for the aspect, ScreenGuiPos pins them to an
+// edge, SetAspectRatio letterboxes) and the activation dialog, which never unlocks anything.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The theme select (M6) and the level select (M7): lock states, medals, scrolling, loading a
+// The theme select and the level select: lock states, medals, scrolling, loading a
 // level, and buying the next level with gold, played through the main menu as a player does.
 using System.Linq;
 using UnityEngine;

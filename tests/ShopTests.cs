@@ -1,4 +1,4 @@
-// The mine shop (M5): browsing the shelf, buying with the amount slider, selling for half, the
+// The mine shop: browsing the shelf, buying with the amount slider, selling for half, the
 // refusals, the inventory panel and the way out, played through the main menu as a player does.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// L10: the tutorials. Each step the cart reaches slows time to a stand, shows its message, pointer
+// The tutorials. Each step the cart reaches slows time to a stand, shows its message, pointer
 // and lever, demos a power-up or switches track; the run has no air control; a crash or escape
 // gives the player's back; it and the finish go back to the main menu.
 using System.Collections.Generic;

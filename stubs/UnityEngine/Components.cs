@@ -229,7 +229,7 @@ namespace UnityEngine
 		internal bool isVisible;
 		private Material materialValue;
 
-		/// <summary>This renderer's own material (a copy of the shared one on first use).</summary>
+		/// <summary>The renderer's material; the stand-in keeps one, which sharedMaterial is too.</summary>
 		public Material material
 		{
 			get { return materialValue ?? (materialValue = new Material()); }
@@ -243,7 +243,7 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		/// <summary>The meshes combined into this one.</summary>
+		/// <summary>Stand-in only: the meshes combined into this one (the tests read them).</summary>
 		public List<CombineInstance> parts = new List<CombineInstance>();
 
 		public void CombineMeshes(CombineInstance[] combine) { parts = combine.ToList(); }

@@ -63,7 +63,7 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		/// <summary>Forgets every object, prefab, coroutine, input and time (tests call it between tests).</summary>
+		/// <summary>Forgets every object, prefab, coroutine, input and time (Host.Start calls it first).</summary>
 		public static void Reset()
 		{
 			Scene.objects.Clear();
