@@ -647,8 +647,7 @@ public class RoundFinisher : MonoBehaviour
                 }
                 // Clearing the last entry of this theme's table unlocks the next theme, once: only
                 // while it is the player's highest theme. The player's theme goes up by one and
-                // level resets to 0. The last-played level is stored as 1, so that field counts
-                // from 1 while thisLevel counts from 0.
+                // level resets to 0. The last-played level becomes the new theme's first level, 1.
                 if (GameMain.thisLevel == playerMain.minesPlayerLevelTimes.Length - 1 && playerMain.currentPlayer.theme == currentTheme)
                 {
                     // Unlocking writes the theme, the level and the last-played values into the
@@ -1123,9 +1122,8 @@ public class RoundFinisher : MonoBehaviour
         var camPosition = cam.transform.localPosition;
         camPosition.y = 0;
         cam.transform.localPosition = camPosition;
-        // Destroying this object also ends this coroutine, so nothing placed after this line would
-        // run. The camera is put back to y 0 first so that it is not left at the lowered results
-        // position.
+        // Destroying this object, at the end of the frame, also ends this coroutine. The camera is
+        // put back to y 0 first so that it is not left at the lowered results position.
         Destroy(gameObject);
     }
     public IEnumerator WinParticles(int color)
